@@ -1,0 +1,25 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+using SpacetimeDB.BSATN;
+using SpacetimeDB.ClientApi;
+
+namespace SpacetimeDB.Types
+{
+    [SpacetimeDB.Type]
+    [DataContract]
+    public sealed partial class CombatLog
+    {
+        /// <summary>
+        /// Id is the only indexed column, so Player and Tick filters are not index-backed.
+        /// </summary>
+        [DataMember(Name = "id")]
+        public ulong Id;
+        [DataMember(Name = "player")]
+        public SpacetimeDB.Identity Player;
+        [DataMember(Name = "text")]
+        public string Text;
+        [DataMember(Name = "tick")]
+        public ulong Tick;
+    }
+}
