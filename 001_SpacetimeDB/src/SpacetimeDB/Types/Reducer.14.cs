@@ -9,8 +9,6 @@ namespace SpacetimeDB.Types
 {
     public abstract partial class Reducer
     {
-        [SpacetimeDB.TypeAttribute]
-        [DataContract]
         public sealed partial class SetName : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, System.IEquatable<Reducer.SetName>
         {
             public readonly partial struct BSATN : SpacetimeDB.BSATN.IReadWrite<SetName>

@@ -1,7 +1,5 @@
 namespace SpacetimeDB.Types {
     public abstract partial class Reducer {
-        [SpacetimeDB.TypeAttribute]
-        [System.Runtime.Serialization.DataContract]
         public sealed partial class TradeAnswer : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, System.IEquatable<TradeAnswer>
         {
             public readonly partial struct BSATN : SpacetimeDB.BSATN.IReadWrite<TradeAnswer>

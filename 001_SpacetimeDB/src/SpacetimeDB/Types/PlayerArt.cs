@@ -1,0 +1,24 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+using SpacetimeDB.BSATN;
+using SpacetimeDB.ClientApi;
+
+namespace SpacetimeDB.Types
+{
+    [SpacetimeDB.Type]
+    [DataContract]
+    public sealed partial class PlayerArt
+    {
+        [DataMember(Name = "id")]
+        public ulong Id;
+        [DataMember(Name = "player")]
+        public SpacetimeDB.Identity Player;
+        [DataMember(Name = "key")]
+        public string Key;
+        [DataMember(Name = "rank")]
+        public byte Rank;
+        [DataMember(Name = "equipped")]
+        public bool Equipped;
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+using SpacetimeDB.BSATN;
+using SpacetimeDB.ClientApi;
+
+namespace SpacetimeDB.Types
+{
+    [SpacetimeDB.Type]
+    [DataContract]
+    public sealed partial class PlayerTower
+    {
+        [DataMember(Name = "player")]
+        public SpacetimeDB.Identity Player;
+        [DataMember(Name = "highest_floor")]
+        public byte HighestFloor;
+    }
+}
