@@ -166,6 +166,7 @@ namespace SpacetimeDB
                     var result = await socket.ReceiveAsync(buffer, CancellationToken.None);
                     if (result.MessageType == WebSocketMessageType.Close)
                     {
+                        try { await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None); } catch (Exception) { }
                         var reason = socket.CloseStatusDescription;
                         Closed(string.IsNullOrEmpty(reason) ? null : new Exception(reason));
                         return;
