@@ -32,6 +32,7 @@ namespace UnityEngine
         public EventType type { get; internal set; }
         public KeyCode keyCode { get; internal set; }
         internal char character { get; set; }
+        internal GUIRec.Clickable click;
         public Vector2 mousePosition { get; internal set; }
         public int button { get; internal set; }
         public bool shift { get; internal set; }
@@ -269,7 +270,8 @@ namespace UnityEngine
         static bool recording;
         static Clickable click;
         static bool clickPass;
-        static int fieldCount;
+        static int fieldCount, lastFieldCount;
+        static bool focusPicked;
         static int focused;
         static string focusName;
         internal static string nextName;
@@ -294,15 +296,20 @@ namespace UnityEngine
             var events = new List<Event>(pending);
             pending.Clear();
             foreach (Event e in events)
-                Pass(e, false, callAll);
-            if (click != null)
             {
-                clickPass = true;
-                Pass(new Event { type = EventType.MouseUp, mousePosition = MousePosition() }, false, callAll);
+                // A click is the mouse-up over the control picked on the last frame's screen.
+                click = e.click;
+                clickPass = click != null;
+                Pass(e, false, callAll);
                 clickPass = false;
                 click = null;
             }
             Pass(new Event { type = EventType.Repaint, mousePosition = MousePosition() }, true, callAll);
+            // When the set of fields changes (another screen) or the focused one is gone, the first field takes the
+            // focus, unless the code picked one itself.
+            if ((fieldCount != lastFieldCount && !focusPicked) || focused >= fieldCount) focused = 0;
+            lastFieldCount = fieldCount;
+            focusPicked = false;
             last = lines;
             lastClickables = clickables;
             lines = new List<string>();
@@ -408,11 +415,11 @@ namespace UnityEngine
             if (nextName != null)
             {
                 names[nextName] = index;
-                if (focusName == nextName) { focused = index; focusName = null; }
+                if (focusName == nextName) { focused = index; focusName = null; focusPicked = true; }
                 nextName = null;
             }
             Clickable c = Register("field", "", index);
-            if (Clicked(c)) focused = index;
+            if (Clicked(c)) { focused = index; focusPicked = true; }
             Event e = Event.cur;
             if (index == focused && GUI.enabled && e.type == EventType.KeyDown)
             {
@@ -432,8 +439,12 @@ namespace UnityEngine
             return text;
         }
 
+        static void QueueClick(Clickable c) =>
+            pending.Add(new Event { type = EventType.MouseUp, mousePosition = MousePosition(), click = c });
+
         internal static void Focus(string name)
         {
+            focusPicked = true;
             if (string.IsNullOrEmpty(name)) { focused = -1; return; }
             if (names.TryGetValue(name, out int i)) focused = i;
             else focusName = name;
@@ -452,11 +463,11 @@ namespace UnityEngine
                 // A text field is picked by its place: "field 2" is the second field of the screen.
                 if (text.StartsWith("field ") && int.TryParse(text.Substring(6), out int n))
                     foreach (Clickable c in lastClickables)
-                        if (c.kind == "field" && c.field == n - 1) { focused = c.field; return true; }
+                        if (c.kind == "field" && c.field == n - 1) { QueueClick(c); return true; }
                 return false;
             }
             if (!found.enabled) return false;
-            click = found;
+            QueueClick(found);
             return true;
         }
 
@@ -469,7 +480,7 @@ namespace UnityEngine
                 if (++k == n)
                 {
                     if (!c.enabled) return false;
-                    click = c;
+                    QueueClick(c);
                     return true;
                 }
             }
@@ -485,6 +496,8 @@ namespace UnityEngine
             pending.Clear();
             click = null;
             focused = 0;
+            lastFieldCount = 0;
+            focusPicked = false;
             focusName = null;
             nextName = null;
             GUI.ResetState();

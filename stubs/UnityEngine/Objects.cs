@@ -160,6 +160,9 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
+        /// <summary>Set by the scene builder; "MainCamera" marks Camera.main.</summary>
+        public string tag { get; set; } = "Untagged";
+
         public bool activeSelf => activeSelfState;
 
         public bool activeInHierarchy

@@ -230,7 +230,7 @@ namespace UnityEngine
                 foreach (Camera c in Engine.FindAll<Camera>())
                 {
                     if (!c.enabled) continue;
-                    if (c.name == "Main Camera") return c;
+                    if (c.gameObject.tag == "MainCamera") return c;
                     if (first == null && c.targetTexture == null) first = c;
                 }
                 return first;
