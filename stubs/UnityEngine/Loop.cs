@@ -302,6 +302,8 @@ namespace UnityEngine
 
         static bool Ready(Coroutine co)
         {
+            // Nothing resumes in the frame it yielded in.
+            if (co.yieldFrame >= Time.frameCount) return false;
             if (co.waitOp != null) return co.waitOp.isDone;
             if (co.waitCo != null) return co.waitCo.done;
             return Time.time >= co.resumeAt;
@@ -312,6 +314,7 @@ namespace UnityEngine
             co.waitOp = null;
             co.waitCo = null;
             co.resumeAt = float.MinValue;
+            co.yieldFrame = Time.frameCount;
             while (co.stack.Count > 0)
             {
                 IEnumerator top = co.stack.Peek();

@@ -477,6 +477,7 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal float resumeAt;
+        internal int yieldFrame;
         internal AsyncOperation waitOp;
         internal Coroutine waitCo;
 

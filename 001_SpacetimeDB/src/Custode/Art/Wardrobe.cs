@@ -85,7 +85,7 @@ namespace Custode.Art
             {
                 if (!net) return;
                 // il remoto più vicino fra i Player
-                Player best = null; float bd = 3f;
+                SpacetimeDB.Types.Player best = null; float bd = 3f;
                 foreach (var p in nm.Conn.Db.Player.Iter())
                 {
                     if (p.Identity.Equals(nm.LocalIdentity)) continue;

@@ -512,7 +512,7 @@ namespace Custode.Art
                 Transform owner = null;
                 if (p.Player.Equals(nm.LocalIdentity)) owner = Custode.UI.HudKit.Player;
                 else
-                    foreach (Player pl in nm.Conn.Db.Player.Iter())
+                    foreach (SpacetimeDB.Types.Player pl in nm.Conn.Db.Player.Iter())
                         if (pl.Identity.Equals(p.Player) && pl.Online
                             && remoteByName.TryGetValue(pl.Name, out Transform rt)) owner = rt;
                 // Pets whose owner is offline or has no spawned remote object are left out of

@@ -11,7 +11,7 @@ namespace Custode.UI
         /// </summary>
         private static Vector3 Above(Health h) => h.transform.position + Vector3.up * 2.1f;
 
-        public static void Show(Health target, float amount, bool crit)
+        public static void Show(Health target, float amount, bool crit = false)
         {
             // Critical hits get a "!" suffix, gold color and 1.5 scale; amounts are rounded, so
             // 12.5 shows as 12 under banker's rounding.

@@ -166,7 +166,7 @@ namespace Custode.UI
         }
 
         /// <summary>Stile testo condiviso (cache per dimensione/allineamento).</summary>
-        public static GUIStyle Label(int size, Color c, TextAnchor a)
+        public static GUIStyle Label(int size, Color c, TextAnchor a = TextAnchor.UpperLeft)
         {
             // The key takes size times 100 plus the anchor, which stays unique while the anchor
             // enum keeps values below 100.
@@ -188,7 +188,7 @@ namespace Custode.UI
         }
 
         /// <summary>Testo con ombra per restare leggibile su sfondo mosso.</summary>
-        public static void Text(Rect r, string t, int size, Color c, TextAnchor a)
+        public static void Text(Rect r, string t, int size, Color c, TextAnchor a = TextAnchor.MiddleCenter)
         {
             // The shadow alpha follows the text alpha, so fading text also fades its shadow.
             GUIStyle st = Label(size, new Color(0, 0, 0, 0.8f * c.a), a);

@@ -3,9 +3,7 @@ using UnityEngine.InputSystem;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.Universal;
 using UnityEngine.SceneManagement;
-using Custode.Anim;
 using Custode.Art;
-using Custode.Quest;
 using Custode.Network;
 
 namespace Custode.UI

@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.Universal;
-using Custode.Anim;
 using Custode.Art;
-using Custode.Quest;
 
 namespace Custode.UI
 {

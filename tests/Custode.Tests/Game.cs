@@ -1,0 +1,70 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Custode.Example;
+using Custode.Network;
+using Custode.Server;
+using Custode.UI;
+using UnityEngine;
+using Xunit;
+
+namespace Custode.Tests
+{
+    /// <summary>The example's scene against the server stand-in in-process, driven frame by frame.</summary>
+    public sealed class Game : IDisposable
+    {
+        public readonly GameServer Server;
+        readonly string dir = Directory.CreateTempSubdirectory("custode").FullName;
+
+        public Game(string seedJson = "{}", bool loggedIn = false, string prefs = null)
+        {
+            File.WriteAllText(Path.Combine(dir, "seed.json"), seedJson);
+            Server = new GameServer().Start("http://127.0.0.1:0", Path.Combine(dir, "seed.json"));
+            Headless.Reset();
+            Headless.PrefsPath = prefs ?? Path.Combine(dir, "prefs");
+            LoginScreen.Done = loggedIn;
+            Scene.Build(Server.Url);
+            Headless.Boot(typeof(NetworkManager).Assembly);
+            Until(() => Net.IsSubscribed);
+        }
+
+        public NetworkManager Net => NetworkManager.Instance;
+        public string Me => Net.LocalIdentity.ToString();
+        public string Screen => Headless.ScreenText;
+
+        public void Until(Func<bool> done, double seconds = 10)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out; screen:\n" + Headless.ScreenText);
+                Headless.Frame();
+                Thread.Sleep(1);
+            }
+        }
+
+        public void Frames(int n) => Headless.Frames(n);
+
+        /// <summary>Waits for the server to log a reducer call from this client, and returns it.</summary>
+        public string Call(string reducer)
+        {
+            string line = null;
+            Until(() => (line = Server.Log.LastOrDefault(l => l.StartsWith(reducer + "(") && l.EndsWith(" from " + Me))) != null);
+            return line;
+        }
+
+        public void Click(string button)
+        {
+            Assert.True(Headless.Click(button), "no button " + button + "; screen:\n" + Headless.ScreenText);
+            Headless.Frame();
+        }
+
+        public void Dispose()
+        {
+            Headless.Reset();
+            Server.Dispose();
+        }
+    }
+}
