@@ -245,7 +245,7 @@ namespace Custode.Art
         }
 
         public static Material Cloth(Color c) { return Toon("Stoffa", c, 0.004f); }
-        public static Material Leather(Color c) { return Toon("Cuoio", c * 0.95f, 0.004f); }
+        public static Material Leather(Color c) { return Toon("Cuoio", c, 0.004f); }
         public static Material Fur(Color c) { return Toon("Pelo", c, 0.005f); }
         public static Material HairMat(Color c) { return Toon("Capelli", c, 0.003f); }
         public static Material SkinMat(Color c) { return Toon("Pelle", c, 0.002f); }
