@@ -271,6 +271,10 @@ namespace UnityEngine
         static Clickable click;
         static bool clickPass;
         static int fieldCount, lastFieldCount;
+        // The field whose editor is open; a single-line field that gains the focus has all its text selected, so
+        // typing replaces it, as in Unity.
+        static int editing = -1;
+        static bool selectAll;
         static bool focusPicked;
         static int focused;
         static string focusName;
@@ -307,7 +311,11 @@ namespace UnityEngine
             Pass(new Event { type = EventType.Repaint, mousePosition = MousePosition() }, true, callAll);
             // When the set of fields changes (another screen) or the focused one is gone, the first field takes the
             // focus, unless the code picked one itself.
-            if ((fieldCount != lastFieldCount && !focusPicked) || focused >= fieldCount) focused = 0;
+            if ((fieldCount != lastFieldCount && !focusPicked) || focused >= fieldCount)
+            {
+                focused = 0;
+                editing = -1;
+            }
             lastFieldCount = fieldCount;
             focusPicked = false;
             last = lines;
@@ -419,17 +427,26 @@ namespace UnityEngine
                 nextName = null;
             }
             Clickable c = Register("field", "", index);
-            if (Clicked(c)) { focused = index; focusPicked = true; }
+            if (Clicked(c)) { focused = index; focusPicked = true; editing = -1; }
+            if (index == focused && editing != index)
+            {
+                editing = index;
+                selectAll = !area;
+            }
             Event e = Event.cur;
             if (index == focused && GUI.enabled && e.type == EventType.KeyDown)
             {
                 if (e.keyCode == KeyCode.Backspace)
                 {
-                    if (text.Length > 0) text = text.Substring(0, text.Length - 1);
+                    if (selectAll) text = "";
+                    else if (text.Length > 0) text = text.Substring(0, text.Length - 1);
+                    selectAll = false;
                     e.Use();
                 }
                 else if (e.character != '\0' && (e.character != '\n' || area) && e.character != '\t')
                 {
+                    if (selectAll) text = "";
+                    selectAll = false;
                     if (maxLength <= 0 || text.Length < maxLength) text += e.character;
                     e.Use();
                 }
@@ -496,6 +513,8 @@ namespace UnityEngine
             pending.Clear();
             click = null;
             focused = 0;
+            editing = -1;
+            selectAll = false;
             lastFieldCount = 0;
             focusPicked = false;
             focusName = null;
