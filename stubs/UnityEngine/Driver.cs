@@ -96,6 +96,7 @@ namespace UnityEngine
         {
             UnityEngine.Screen.w = w;
             UnityEngine.Screen.h = h;
+            Mouse.current.Clear();
         }
 
         /// <summary>Seconds of unscaled time per frame (1/60 by default).</summary>

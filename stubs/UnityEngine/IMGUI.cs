@@ -64,7 +64,7 @@ namespace UnityEngine
 
     public sealed class GUIStyle
     {
-        public GUIStyle() { }
+        internal GUIStyle() { }
 
         public GUIStyle(GUIStyle other)
         {
