@@ -44,6 +44,11 @@ namespace Custode.Example
             cam.AddComponent<CinemachineOrbitalFollow>();
             cam.AddComponent<CameraOrbitInput>();
 
+            var ground = GameObject.CreatePrimitive(PrimitiveType.Cube);
+            ground.name = "Terreno";
+            ground.transform.position = new Vector3(0f, -0.5f, 0f);
+            ground.transform.localScale = new Vector3(400f, 1f, 400f);
+
             var sun = new GameObject("Sole").AddComponent<Light>();
             sun.type = LightType.Directional;
             sun.transform.rotation = Quaternion.Euler(50f, -30f, 0f);

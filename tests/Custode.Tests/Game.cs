@@ -55,6 +55,12 @@ namespace Custode.Tests
             return line;
         }
 
+        public void Type(string text)
+        {
+            Headless.Type(text);
+            Headless.Frame();
+        }
+
         public void Click(string button)
         {
             Assert.True(Headless.Click(button), "no button " + button + "; screen:\n" + Headless.ScreenText);
