@@ -59,6 +59,9 @@ namespace Custode.Example
             var portal = new GameObject("PortaleTorre").AddComponent<TowerPortal>();
             portal.transform.position = new Vector3(8f, 0f, 8f);
 
+            var brazier = new GameObject("Braciere").AddComponent<BrazierView>();
+            brazier.transform.position = new Vector3(3f, 0f, 5f);
+
             var enemy = new GameObject("Lupo");
             enemy.transform.position = new Vector3(-10f, 0f, -10f);
             enemy.AddComponent<EnemyAI>();
