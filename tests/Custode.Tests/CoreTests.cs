@@ -78,9 +78,7 @@ namespace Custode.Tests
         public void MovingThePlayerSendsItsPosition()
         {
             using var game = new Game(loggedIn: true);
-            game.Server.Command("insert player_character {\"player\": \"me\", \"race\": \"Umano\", \"class\": \"Guerriero\", \"level\": 1, \"height\": 1}");
-            game.Server.Command("insert player_style {\"player\": \"me\"}");
-            game.Until(() => !CharacterCreation.IsOpen);
+            game.Enter();
             Headless.Hold("w");
             game.Frames(60);
             Headless.Release("w");

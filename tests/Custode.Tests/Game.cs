@@ -17,9 +17,13 @@ namespace Custode.Tests
     {
         public readonly GameServer Server;
         readonly string dir = Directory.CreateTempSubdirectory("custode").FullName;
+        // The engine stand-in writes the game's exceptions to stderr: a job that throws fails its test.
+        readonly StringWriter errors = new StringWriter();
+        readonly TextWriter stderr = Console.Error;
 
         public Game(string seedJson = "{}", bool loggedIn = false, string prefs = null)
         {
+            Console.SetError(errors);
             File.WriteAllText(Path.Combine(dir, "seed.json"), seedJson);
             Server = new GameServer().Start("http://127.0.0.1:0", Path.Combine(dir, "seed.json"));
             Headless.Reset();
@@ -67,10 +71,24 @@ namespace Custode.Tests
             Headless.Frame();
         }
 
+        /// <summary>
+        /// Gives this device a character, as the server does once it is created: the creation screen closes and the
+        /// player moves.
+        /// </summary>
+        public void Enter()
+        {
+            Server.Command("insert player {\"identity\": \"me\", \"name\": \"Anna\", \"online\": true, \"hp\": 100, \"max_hp\": 100}");
+            Server.Command("insert player_character {\"player\": \"me\", \"race\": \"Umano\", \"class\": \"Guerriero\", \"level\": 1, \"height\": 1}");
+            Server.Command("insert player_style {\"player\": \"me\"}");
+            Until(() => !CharacterCreation.IsOpen && HudKit.Net != null);
+        }
+
         public void Dispose()
         {
             Headless.Reset();
             Server.Dispose();
+            Console.SetError(stderr);
+            Assert.DoesNotContain("[Unity]", errors.ToString());
         }
     }
 }
