@@ -1,0 +1,117 @@
+using Custode.Network;
+using Custode.Player;
+using UnityEngine;
+using Xunit;
+
+namespace Custode.Tests
+{
+    public class WorldJobTests
+    {
+        static void PlaceAt(float x, float z) =>
+            Object.FindFirstObjectByType<PlayerMovement>().transform.position = new Vector3(x, 0f, z);
+
+        [Fact]
+        public void ClimbTheTowerOnlyOneFloorPastTheHighest()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            var portal = Object.FindFirstObjectByType<TowerPortal>();
+            portal.targetFloor = 2;
+            PlaceAt(portal.transform.position.x + 1f, portal.transform.position.z);
+            game.Until(() => game.Screen.Contains("Sali - supera prima il piano precedente"));
+            Headless.Press("e");
+            game.Frames(10);
+            Assert.DoesNotContain(game.Server.Log, l => l.StartsWith("enter_floor"));
+
+            game.Server.Command("insert player_tower {\"player\": \"me\", \"highest_floor\": 1}");
+            game.Until(() => game.Screen.Contains("Premi E: Sali"));
+            Headless.Press("e");
+            Assert.Equal($"enter_floor(floor=2) from {game.Me}", game.Call("enter_floor"));
+        }
+
+        [Fact]
+        public void EnterAThresholdPortalAndLeaveItsArena()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            game.Server.Command("insert portal {\"id\": 4, \"rank\": 2, \"level\": 12, \"x\": 100, \"z\": 0, \"arena_x\": 300, \"arena_z\": 300, \"state\": 1, \"name\": \"Varco del Lupo\"}");
+            PlaceAt(103f, 0f);
+            game.Until(() => game.Screen.Contains("Z: entra nel Varco del Lupo"));
+            Headless.Press("z");
+            Assert.Equal($"enter_portal(slot=4) from {game.Me}", game.Call("enter_portal"));
+
+            PlaceAt(310f, 300f);
+            game.Until(() => game.Screen.Contains("Z: esci dal portale (Varco del Lupo)"));
+            Headless.Press("z");
+            Assert.Equal($"leave_portal() from {game.Me}", game.Call("leave_portal"));
+        }
+
+        [Fact]
+        public void GatherAnHerb()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            game.Server.Command("insert item_def {\"key\": \"salvia\", \"name\": \"Salvia\"}");
+            game.Server.Command("insert herb_node {\"id\": 9, \"x\": 20, \"z\": 20, \"herb\": \"salvia\", \"amount\": 2}");
+            PlaceAt(21f, 21f);
+            game.Until(() => game.Screen.Contains("Z: raccogli Salvia"));
+            Headless.Press("z");
+            Assert.Equal($"gather_herb(node_id=9) from {game.Me}", game.Call("gather_herb"));
+        }
+
+        [Fact]
+        public void GoFishingWithARod()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            PlaceAt(101f, -100f);
+            game.Until(() => game.Screen.Contains("serve una canna da pesca"));
+            Headless.Press("z");
+            game.Frames(10);
+            Assert.DoesNotContain(game.Server.Log, l => l.StartsWith("fish_cast"));
+
+            game.Server.Command("insert inventory_item {\"id\": 1, \"owner\": \"me\", \"key\": \"canna_pesca\", \"qty\": 1}");
+            game.Until(() => game.Screen.Contains("Z: pesca"));
+            Headless.Press("z");
+            Assert.Equal($"fish_cast() from {game.Me}", game.Call("fish_cast"));
+            game.Until(() => game.Screen.Contains("Peschi... aspetta che il galleggiante vada giu'"));
+        }
+
+        [Fact]
+        public void RentAndUseAHouse()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            const string house = "\"id\": 3, \"city\": 1, \"x\": 40, \"z\": 40, \"rent\": 500";
+            game.Server.Command("insert house {" + house + "}");
+            PlaceAt(42f, 40f);
+            game.Until(() => game.Screen.Contains("Z: casa in affitto"));
+            Headless.Press("z");
+            game.Until(() => game.Screen.Contains("[Button Affitta per una settimana]"));
+            game.Click("Affitta per una settimana");
+            Assert.Equal($"rent_house(plot=3) from {game.Me}", game.Call("rent_house"));
+
+            game.Server.Command("update house {" + house + ", \"has_owner\": true, \"owner\": \"me\", \"name\": \"Casa Anna\"}");
+            game.Server.Command("insert inventory_item {\"id\": 5, \"owner\": \"me\", \"key\": \"pozione\", \"qty\": 2}");
+            game.Server.Command("insert house_item {\"id\": 6, \"house_id\": 3, \"key\": \"spada\", \"qty\": 1}");
+            game.Until(() => game.Screen.Contains("[Button Metti]") && game.Screen.Contains("[Button Prendi]"));
+            game.Click("Paga 4 settimane");
+            Assert.Equal($"pay_rent(weeks=4) from {game.Me}", game.Call("pay_rent"));
+            game.Click("paga dalla banca");
+            Assert.Equal($"set_house_auto_pay(on=True) from {game.Me}", game.Call("set_house_auto_pay"));
+            game.Click("Dormi nel tuo letto");
+            Assert.Equal($"house_rest() from {game.Me}", game.Call("house_rest"));
+            game.Click("field 1");
+            game.Type("Villa");
+            game.Click("Rinomina");
+            Assert.Equal($"rename_house(name=\"Villa\") from {game.Me}", game.Call("rename_house"));
+            game.Click("Metti");
+            Assert.Equal($"house_store(inv_id=5, qty=0) from {game.Me}", game.Call("house_store"));
+            game.Click("Prendi");
+            Assert.Equal($"house_take(item_id=6) from {game.Me}", game.Call("house_take"));
+            game.Click("Lascia la casa");
+            game.Click("Sicuro? Clicca ancora");
+            Assert.Equal($"leave_house() from {game.Me}", game.Call("leave_house"));
+        }
+    }
+}
