@@ -143,7 +143,7 @@ namespace Custode.Tests
             using var game = new Game(loggedIn: true);
             game.Enter();
             var gone = game.Server.Url;
-            game.Server.StopAsync().GetAwaiter().GetResult();
+            game.Server.Dispose();
             game.Until(() => !game.Net.IsConnected);
             Assert.Contains("[Button Server...]", game.Screen);
             game.Frames(8 * 60 + 2);
@@ -181,6 +181,176 @@ namespace Custode.Tests
             game.Until(() => game.Screen.Contains("EPISODIO 3"));
             Assert.Contains("La Prima Torre", game.Screen);
             Assert.Contains("Sei tornato, Anna.", game.Screen);
+        }
+
+        static string Pc(int level, string more = "") =>
+            $"update player_character {{\"player\": \"me\", \"race\": \"Umano\", \"class\": \"Guerriero\", \"level\": {level}, \"height\": 1{more}}}";
+
+        [Fact]
+        public void SeeTheLevelAndXpAndSpendAStatPoint()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            game.Until(() => game.Screen.Contains("Umano  -  Guerriero  |  Livello 1"));
+            Assert.DoesNotContain("[Button +For]", game.Screen);
+            string said = null;
+            Action<string> heard = m => said = m;
+            NetworkManager.Announce += heard;
+            game.Server.Command(Pc(2, ", \"xp\": 250, \"xp_next\": 600, \"stat_points\": 2"));
+            game.Until(() => game.Screen.Contains("Umano  -  Guerriero  |  Livello 2"));
+            NetworkManager.Announce -= heard;
+            Assert.Equal("Sei salito al livello 2! Hai punti caratteristica da spendere.", said);
+            Assert.Contains("XP 250 / 600", game.Screen);
+            Assert.Contains("Punti caratteristica da spendere: 2", game.Screen);
+            game.Click("+Des");
+            Assert.Equal($"spend_stat_point(stat=1) from {game.Me}", game.Call("spend_stat_point"));
+        }
+
+        [Fact]
+        public void ACharacterWithNoLookGetsTheDefaultExtrasOnce()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            Assert.Equal($"set_look_extras(eye=0, build=2, voice=0, marking=0, cloth=0, patron=0) from {game.Me}", game.Call("set_look_extras"));
+            game.Frames(120);
+            Assert.Single(game.Server.Log, l => l.StartsWith("set_look_extras("));
+        }
+
+        [Fact]
+        public void ChooseAClassPathAtLevel25And50()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            game.Server.Command(Pc(50, ", \"class_id\": 4"));
+            game.Until(() => game.Screen.Contains("Livello 50"));
+            Headless.Press("k");
+            game.Frames(2);
+            game.Click("Sentieri");
+            Assert.Contains("Livello 75:  si aprira' piu' avanti", game.Screen);
+            game.Click("Sentiero del Velo");
+            Assert.Equal($"choose_path(slot=0, index=1) from {game.Me}", game.Call("choose_path"));
+            game.Server.Command("insert player_path {\"player\": \"me\", \"path_25\": \"Sentiero del Velo\"}");
+            game.Until(() => game.Screen.Contains("Livello 25:  Sentiero del Velo"));
+            Assert.Contains("Livello 50: scegli", game.Screen);
+        }
+
+        static void Near(float x, float z) =>
+            UnityEngine.Object.FindFirstObjectByType<Custode.Player.PlayerMovement>().transform.position = new Vector3(x, 0f, z + 1.5f);
+
+        static void Npc(Game game, string id, string name, int shopType) =>
+            game.Server.Command($"insert npc_profile {{\"id\": \"{id}\", \"name\": \"{name}\", \"shop_type\": {shopType}, \"x\": 20, \"z\": 20}}");
+
+        [Fact]
+        public void TheMirrorOpensByItselfOnceThenOnF6AndSetsTheStyle()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Server.Command("insert player {\"identity\": \"me\", \"name\": \"Anna\", \"hp\": 100, \"max_hp\": 100}");
+            game.Server.Command("insert player_character {\"player\": \"me\", \"race\": \"Umano\", \"class\": \"Guerriero\", \"level\": 1, \"height\": 1}");
+            game.Until(() => game.Screen.Contains("Lo Specchio del Custode"));
+            game.Click("Chiudi");
+            Assert.DoesNotContain("Lo Specchio del Custode", game.Screen);
+            Headless.Press("f6");
+            game.Frames(2);
+            game.Click("Donna");
+            game.Click("Con la barba");
+            game.Click("Alzato");
+            game.Click("Conferma");
+            Assert.Equal($"set_style(female=True, beard=True, hood_up=True, outfit=0) from {game.Me}", game.Call("set_style"));
+            Assert.DoesNotContain("Lo Specchio del Custode", game.Screen);
+        }
+
+        [Fact]
+        public void AHaircutAtTheBarber()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            Npc(game, "rino", "Rino", 7);
+            Near(20f, 20f);
+            game.Until(() => GameObject.Find("Abitante_rino") != null);
+            game.Frames(30);
+            Headless.Press("b");
+            game.Until(() => game.Screen.Contains("Il barbiere Rino"));
+            game.Click("Trecce Kalingar");
+            game.Click("Rame");
+            game.Click("Taglia e sistema (2 ca)");
+            Assert.Equal($"change_look(npc_id=\"rino\", hair_style=3, hair_color=2) from {game.Me}", game.Call("change_look"));
+        }
+
+        [Fact]
+        public void RaiseAbilitiesRethinkThePathChooseTheLegendGiftATitleAndAnAura()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            game.Server.Command(Pc(20));
+            for (int i = 0; i < 2; i++)
+                game.Server.Command($"insert ability_def {{\"key\": \"c0_{i}\", \"name\": \"Colpo {i}\", \"text\": \"Un colpo.\"}}");
+            for (int i = 0; i < 3; i++)
+                game.Server.Command($"insert ability_def {{\"key\": \"L{i}\", \"name\": \"Dono {i}\", \"text\": \"Leggenda.\"}}");
+            game.Server.Command("insert player_skill {\"id\": 1, \"player\": \"me\", \"key\": \"a0\", \"rank\": 3}");
+            game.Server.Command("insert player_growth {\"player\": \"me\", \"legend\": true, \"legend_gift\": 3, \"resets\": 1}");
+            game.Server.Command("insert player_flair {\"player\": \"me\", \"titles\": 4, \"auras\": 2}");
+            Npc(game, "ugo", "Frate Ugo", 8);
+            Near(20f, 20f);
+            Headless.Press("n");
+            game.Until(() => game.Screen.Contains("punti abilita' liberi: 20 (su 22)  -  grado massimo ora: 3"));
+            Assert.Contains("[Button Dal livello 35] (disabled)", game.Screen);
+            game.Click("Perfeziona");
+            Assert.Equal($"raise_skill(key=\"a1\") from {game.Me}", game.Call("raise_skill"));
+            game.Click("Ripensa il cammino da Frate Ugo (20 monete d'oro)");
+            Assert.Equal($"reset_skills(npc_id=\"ugo\") from {game.Me}", game.Call("reset_skills"));
+            game.Click("Dono e Leggenda");
+            game.Click("Dono 1 - Leggenda.");
+            Assert.Equal($"choose_legend_gift(gift=1) from {game.Me}", game.Call("choose_legend_gift"));
+            game.Click("Aspetto e onore");
+            game.Click("Ammazzadraghi");
+            Assert.Equal($"set_flair(title=2, aura=0, emblem=0) from {game.Me}", game.Call("set_flair"));
+            game.Click("Brace");
+            game.Until(() => game.Server.Log.Contains($"set_flair(title=0, aura=1, emblem=0) from {game.Me}"));
+        }
+
+        [Fact]
+        public void ChooseATalentRethinkThemAndRaiseTheDefence()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            game.Server.Command(Pc(30));
+            game.Server.Command("insert talent_def {\"key\": \"t_muro\", \"tier\": 0, \"pick\": 0, \"name\": \"Muro\", \"text\": \"+2 CA\"}");
+            game.Server.Command("insert talent_def {\"key\": \"t_ira\", \"tier\": 0, \"pick\": 1, \"name\": \"Ira\", \"text\": \"+2 danni\"}");
+            game.Server.Command("insert talent_def {\"key\": \"t_eco\", \"tier\": 2, \"pick\": 0, \"name\": \"Eco\", \"text\": \"+1 eco\"}");
+            game.Server.Command("insert ability_def {\"key\": \"k0\", \"name\": \"Parata\", \"text\": \"Para un colpo.\", \"cd\": 300}");
+            Npc(game, "ugo", "Frate Ugo", 8);
+            Near(20f, 20f);
+            Headless.Press("y");
+            game.Until(() => game.Screen.Contains("DIFESA (tasto 7): Parata   grado 1/5"));
+            Assert.Contains("Grado 3 - dal livello 60  (bloccato)", game.Screen);
+            Assert.Contains("[Button Ripensa i talenti (5 monete d'oro)] (disabled)", game.Screen);
+            game.Click("Ira\n+2 danni");
+            Assert.Equal($"choose_talent(key=\"t_ira\") from {game.Me}", game.Call("choose_talent"));
+            game.Server.Command("insert player_talent {\"id\": 1, \"player\": \"me\", \"tier\": 0, \"key\": \"t_ira\"}");
+            game.Until(() => game.Screen.Contains("[Button [scelto] Ira"));
+            game.Click("Ripensa i talenti (5 monete d'oro)");
+            Assert.Equal($"reset_talents() from {game.Me}", game.Call("reset_talents"));
+            game.Click("Perfeziona (33 punti)");
+            Assert.Equal($"raise_skill(key=\"def\") from {game.Me}", game.Call("raise_skill"));
+        }
+
+        [Fact]
+        public void TheBookOfDeedsAndTheBattleLog()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            game.Server.Command("insert gesta_done {\"id\": 1, \"player\": \"me\", \"key\": \"g_kill1\"}");
+            game.Server.Command("insert player_extra {\"player\": \"me\", \"gesta_points\": 5}");
+            game.Server.Command("insert server_clock {\"id\": 0, \"tick\": 1000}");
+            game.Server.Command("insert combat_log {\"id\": 1, \"player\": \"me\", \"text\": \"Hai colpito il Lupo per 7.\", \"tick\": 400}");
+            Headless.Press("y");
+            game.Frames(2);
+            game.Click("Gesta");
+            game.Until(() => game.Screen.Contains("IL LIBRO DELLE GESTA - 1/32 gesta, 5 punti"));
+            Assert.Contains("[fatto] Primo sangue (5)", game.Screen);
+            Assert.Contains("[ ] Cento lame (10)", game.Screen);
+            game.Click("Battaglia");
+            game.Until(() => game.Screen.Contains("1 min fa: Hai colpito il Lupo per 7."));
         }
     }
 }
