@@ -1,3 +1,4 @@
+using System.Linq;
 using Custode.Network;
 using Custode.Player;
 using UnityEngine;
@@ -9,6 +10,9 @@ namespace Custode.Tests
     {
         static void PlaceAt(float x, float z) =>
             Object.FindFirstObjectByType<PlayerMovement>().transform.position = new Vector3(x, 0f, z);
+
+        /// <summary>Waits for this reducer call, with these arguments, from this client.</summary>
+        static void Sent(Game game, string call) => game.Until(() => game.Server.Log.Contains(call + " from " + game.Me));
 
         [Fact]
         public void ClimbTheTowerOnlyOneFloorPastTheHighest()
@@ -112,6 +116,80 @@ namespace Custode.Tests
             game.Click("Lascia la casa");
             game.Click("Sicuro? Clicca ancora");
             Assert.Equal($"leave_house() from {game.Me}", game.Call("leave_house"));
+        }
+
+        [Fact]
+        public void MountAHorseThatRunsFasterAndDismount()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            Headless.Press("v");
+            Sent(game, "set_mount(kind=1)");
+            game.Server.Command("insert player_mount {\"player\": \"me\", \"kind\": 1}");
+            game.Frames(30);
+            var player = Object.FindFirstObjectByType<PlayerMovement>().transform;
+            Headless.Hold("w");
+            game.Frames(60);
+            var from = player.position;
+            game.Frames(60);
+            Headless.Release("w");
+            Assert.InRange(Vector3.Distance(from, player.position), 1.7f * 5.335f, 1.9f * 5.335f);
+            Headless.Press("q");
+            Sent(game, "set_mount(kind=0)");
+
+            game.Server.Command("delete player_mount {\"player\": \"me\"}");
+            game.Server.Command("update player_character {\"player\": \"me\", \"race\": \"Umano\", \"class\": \"Guerriero\", \"level\": 30, \"height\": 1}");
+            game.Frames(30);
+            Headless.Press("v");
+            Sent(game, "set_mount(kind=2)");
+        }
+
+        [Fact]
+        public void MineOre()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            game.Server.Command("insert mining_node {\"id\": 11, \"x\": -20, \"z\": 15, \"ore\": \"rame_grezzo\", \"amount\": 3}");
+            game.Until(() => GameObject.Find("Vena_11") != null);
+            PlaceAt(-21f, 16f);
+            game.Until(() => game.Screen.Contains("E: estrai il minerale (serve un piccone)"));
+            Headless.Press("e");
+            Assert.Equal($"mine_node(node_id=11) from {game.Me}", game.Call("mine_node"));
+        }
+
+        [Fact]
+        public void RestAtAnInn()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            game.Server.Command("insert npc_profile {\"id\": \"oste\", \"name\": \"Bruno\", \"job\": \"oste\", \"shop_type\": 5, \"x\": 12, \"z\": -12}");
+            game.Until(() => GameObject.Find("Abitante_oste") != null);
+            PlaceAt(12f, -11f);
+            game.Until(() => game.Screen.Contains("L: dormi (5 ca)"));
+            Headless.Press("l");
+            Assert.Equal($"rest_at_inn(npc_id=\"oste\") from {game.Me}", game.Call("rest_at_inn"));
+        }
+
+        [Fact]
+        public void BeJailedThenStunned()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            var player = Object.FindFirstObjectByType<PlayerMovement>();
+            game.Server.Command("insert jail {\"player\": \"me\", \"name\": \"Anna\", \"until\": 900, \"last_tick\": 300, \"count\": 1}");
+            game.Until(() => game.Screen.Contains("PRIGIONE DELLA ROCCA"));
+            Assert.Contains("Liberazione tra 1:00  -  puoi solo parlare", game.Screen);
+            Assert.False(player.enabled);
+            game.Server.Command("delete jail {\"player\": \"me\"}");
+            game.Until(() => player.enabled && !game.Screen.Contains("PRIGIONE DELLA ROCCA"));
+
+            game.Server.Command("insert player_effect {\"id\": 1, \"player\": \"me\", \"kind\": 6}");
+            game.Until(() => !player.enabled);
+            game.Server.Command("delete player_effect {\"id\": 1}");
+            game.Frames(90);
+            Assert.False(player.enabled);
+            game.Frames(60);
+            Assert.True(player.enabled);
         }
     }
 }
