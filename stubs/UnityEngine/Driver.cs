@@ -58,6 +58,9 @@ namespace UnityEngine
         /// "field N" focuses the N-th text field instead.</summary>
         public static bool Click(string buttonText) => GUIRec.ClickText(buttonText ?? "");
 
+        /// <summary>Moves the mouse onto the middle of the text drawn at a place in the last frame (exact, or containing it).</summary>
+        public static bool Point(string text) => GUIRec.Point(text ?? "");
+
         /// <summary>Clicks, at the next frame, the n-th (1-based) button, toggle or choice of the last frame.</summary>
         public static bool ClickIndex(int n) => GUIRec.ClickIndex(n);
 

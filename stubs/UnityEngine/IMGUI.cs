@@ -193,8 +193,13 @@ namespace UnityEngine
         public static void SetNextControlName(string name) => GUIRec.nextName = name;
         public static void FocusControl(string name) => GUIRec.Focus(name);
 
-        public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) => scrollPosition;
-        public static void EndScrollView() { }
+        public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
+        {
+            GUIRec.BeginScroll(new Vector2(position.x, position.y) - scrollPosition);
+            return scrollPosition;
+        }
+
+        public static void EndScrollView() => GUIRec.EndScroll();
     }
 
     public static class GUILayout
@@ -281,6 +286,10 @@ namespace UnityEngine
         internal static string nextName;
         static string prevLabel;
         static Rect prevRect;
+        // Where the labels were drawn on the screen (a scroll view moves its contents and the mouse), for Headless.Point.
+        static List<(string text, Rect r)> spots = new List<(string, Rect)>(), lastSpots = new List<(string, Rect)>();
+        static readonly Stack<Vector2> shifts = new Stack<Vector2>();
+        static Vector2 shift;
 
         internal static IReadOnlyList<string> Screen => last;
 
@@ -319,6 +328,8 @@ namespace UnityEngine
             lastFieldCount = fieldCount;
             focusPicked = false;
             last = lines;
+            lastSpots = spots;
+            spots = new List<(string, Rect)>();
             lastClickables = clickables;
             lines = new List<string>();
             clickables = new List<Clickable>();
@@ -335,6 +346,9 @@ namespace UnityEngine
             fieldCount = 0;
             prevLabel = null;
             lines.Clear();
+            spots.Clear();
+            shifts.Clear();
+            shift = Vector2.zero;
             clickables.Clear();
             callAll();
             GUI.ResetState();
@@ -378,6 +392,7 @@ namespace UnityEngine
                 return;
             prevLabel = text;
             prevRect = r ?? default;
+            if (recording && r.HasValue) spots.Add((Plain(text), new Rect(r.Value.x + shift.x, r.Value.y + shift.y, r.Value.width, r.Value.height)));
             Add(text);
         }
 
@@ -488,6 +503,31 @@ namespace UnityEngine
             return true;
         }
 
+        internal static void BeginScroll(Vector2 d)
+        {
+            shifts.Push(d);
+            shift += d;
+            Event.cur.mousePosition -= d;
+        }
+
+        internal static void EndScroll()
+        {
+            if (shifts.Count == 0) return;
+            Vector2 d = shifts.Pop();
+            shift -= d;
+            Event.cur.mousePosition += d;
+        }
+
+        internal static bool Point(string text)
+        {
+            int i = lastSpots.FindIndex(s => s.text == text);
+            if (i < 0) i = lastSpots.FindIndex(s => text.Length > 0 && s.text.Contains(text));
+            if (i < 0) return false;
+            Vector2 c = lastSpots[i].r.center;
+            InputSystem.Mouse.current.position.value = new Vector2(c.x, UnityEngine.Screen.height - c.y);
+            return true;
+        }
+
         internal static bool ClickIndex(int n)
         {
             int k = 0;
@@ -510,6 +550,8 @@ namespace UnityEngine
             last = new List<string>();
             clickables = new List<Clickable>();
             lastClickables = new List<Clickable>();
+            spots = new List<(string, Rect)>();
+            lastSpots = new List<(string, Rect)>();
             pending.Clear();
             click = null;
             focused = 0;

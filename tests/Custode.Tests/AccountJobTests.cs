@@ -352,5 +352,46 @@ namespace Custode.Tests
             game.Click("Battaglia");
             game.Until(() => game.Screen.Contains("1 min fa: Hai colpito il Lupo per 7."));
         }
+
+        [Fact]
+        public void TheCharacterSheetAndBackpackUseEquipUnequipAndOfferItems()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            game.Server.Command(Pc(3, ", \"str\": 15, \"dex\": 9, \"xp\": 40, \"xp_next\": 90"));
+            game.Server.Command("insert item_def {\"key\": \"pugnale\", \"name\": \"Pugnale\", \"kind\": 0, \"dice_count\": 1, \"dice_sides\": 4, \"max_durability\": 40, \"price\": 99}");
+            game.Server.Command("insert item_def {\"key\": \"pozione\", \"name\": \"Pozione\", \"kind\": 3, \"heal\": 20, \"price\": 10}");
+            game.Server.Command("insert inventory_item {\"id\": 5, \"owner\": \"me\", \"key\": \"pugnale\", \"qty\": 1, \"durability\": 10}");
+            game.Server.Command("insert inventory_item {\"id\": 6, \"owner\": \"me\", \"key\": \"pozione\", \"qty\": 2}");
+            game.Server.Command("insert wallet {\"player\": \"me\", \"copper\": 1234}");
+            game.Server.Command("insert art_def {\"key\": \"a_tempra\", \"name\": \"Tempra\"}");
+            game.Server.Command("insert player_art {\"id\": 1, \"player\": \"me\", \"key\": \"a_tempra\", \"rank\": 2, \"equipped\": true}");
+            Headless.Press("c");
+            game.Until(() => Headless.Screen.Contains("Pu"));
+            foreach (var shown in new[] { "Umano - Guerriero", "Livello 3", "40 / 90 esperienza", "12 corone  3 argento  4 rame", "Forza:  15  (+2)", "Destrezza:  9  (+0)", "niente", "Tempra 2", "x2" })
+                Assert.Contains(shown, game.Screen);
+            Assert.True(Headless.Point("Pu"));
+            game.Frames(1);
+            Assert.Contains("Pugnale  -  Arma, Non comune  -  danno 1d4  -  usura 10/40", game.Screen);
+            Headless.Press("mouse0");
+            Assert.Equal($"equip_item(inv_id=5) from {game.Me}", game.Call("equip_item"));
+            game.Server.Command("update inventory_item {\"id\": 5, \"owner\": \"me\", \"key\": \"pugnale\", \"qty\": 1, \"durability\": 10, \"equipped\": true}");
+            game.Until(() => game.Screen.Contains("Arma: Pugnale"));
+            Headless.Press("mouse1");
+            Assert.Equal($"unequip_item(inv_id=5) from {game.Me}", game.Call("unequip_item"));
+            Assert.True(Headless.Point("Po"));
+            Headless.Press("mouse0");
+            Assert.Equal($"use_item(inv_id=6) from {game.Me}", game.Call("use_item"));
+
+            Headless.Press("h");
+            game.Frames(2);
+            game.Click("field 1");
+            game.Type("Bea");
+            Headless.Hold("leftShift");
+            Headless.Press("mouse0");
+            game.Frames(1);
+            Headless.Release("leftShift");
+            Assert.Equal($"trade_offer_item(to_name=\"Bea\", inv_id=6, qty=2, price=0) from {game.Me}", game.Call("trade_offer_item"));
+        }
     }
 }
