@@ -191,5 +191,89 @@ namespace Custode.Tests
             game.Frames(60);
             Assert.True(player.enabled);
         }
+
+        [Fact]
+        public void MinimapZoomsNamesTheZoneAndMOpensTheWorldMap()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            game.Until(() => game.Screen.Contains("Piazza di Kermas") && game.Screen.Contains("[Button +]"));
+            var map = GameObject.Find("CameraMappa").GetComponent<Camera>();
+            game.Click("+");
+            game.Frames(3);
+            Assert.Equal(34f, map.orthographicSize);
+            game.Click("-");
+            game.Click("-");
+            game.Frames(3);
+            Assert.Equal(50f, map.orthographicSize);
+            PlaceAt(-98f, -97f);
+            game.Until(() => game.Screen.Contains("Prati dei lupi"));
+
+            Headless.Press("m");
+            game.Until(() => game.Screen.Contains("Mappa di Kalendur"));
+            Assert.Contains("Portone della Prima Torre", game.Screen);
+            game.Frames(2);
+            Headless.Press("m");
+            game.Until(() => !game.Screen.Contains("Mappa di Kalendur"));
+        }
+
+        [Fact]
+        public void TheClockShowsTheServersTimeAndWeather()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            game.Server.Command("insert world_time {\"id\": 0, \"year\": 2, \"month\": 3, \"day\": 12, \"hour\": 13, \"minute\": 5, \"season\": 1}");
+            game.Until(() => game.Screen.Contains("13:05  |  12 Messe, anno 2  |  Solenne (estate)  |  Sereno"));
+            var sun = GameObject.Find("Sole").GetComponent<Light>();
+            game.Frames(5);
+            float noon = sun.intensity;
+            game.Server.Command("update world_time {\"id\": 0, \"year\": 2, \"month\": 3, \"day\": 12, \"hour\": 23, \"minute\": 40, \"season\": 1, \"weather\": 4, \"seris_phase\": 14, \"kaur_phase\": 6}");
+            game.Until(() => game.Screen.Contains("23:40  |  12 Messe, anno 2  |  Solenne (estate)  |  Neve  |  NOTTE DOPPIA"));
+            game.Frames(5);
+            Assert.True(sun.intensity < noon / 2f);
+        }
+
+        [Fact]
+        public void ZoneWeatherLetterAndColossusNotices()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            game.Until(() => game.Screen.Contains("Zona franca: Kermas"));
+            PlaceAt(160f, 150f);
+            game.Until(() => game.Screen.Contains("Entri: Terre Contese: PvP libero"));
+            game.Server.Command("insert world_time {\"id\": 0, \"hour\": 12, \"weather\": 2}");
+            game.Until(() => game.Screen.Contains("Pioggia: Fuoco -20%, archi -10%, pesca abbondante, erbe che ricrescono prima"));
+            game.Server.Command("insert letter {\"id\": 1, \"player\": \"me\", \"from\": \"Bruno\", \"text\": \"ciao\"}");
+            game.Until(() => game.Screen.Contains("Hai 1 lettera da leggere (Y, Lettere)"));
+
+            game.Server.Command("insert world_boss {\"id\": 1, \"enemy_id\": 50, \"warned\": true, \"x\": 160, \"z\": 190, \"name\": \"Golem\", \"place\": \"Nido di Brace\"}");
+            game.Until(() => game.Screen.Contains("Tra poco Golem si risveglia presso Nido di Brace"));
+            game.Server.Command("insert enemy {\"id\": 50, \"name\": \"Golem\", \"x\": 160, \"z\": 190, \"hp\": 500, \"max_hp\": 1000}");
+            game.Server.Command("update world_boss {\"id\": 1, \"enemy_id\": 50, \"alive\": true, \"x\": 160, \"z\": 190, \"name\": \"Golem\", \"place\": \"Nido di Brace\"}");
+            game.Until(() => game.Screen.Contains("COLOSSO: Golem presso Nido di Brace - 40 m a nord"));
+        }
+
+        [Fact]
+        public void TheGuideLeadsTheFirstStepsAndCountsTheHunt()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            game.Until(() => game.Screen.Contains("GUIDA - Un tetto per la notte"));
+            foreach (var (x, z, next) in new[] { (5.5f, -6f, "La voce del Palazzo"), (0f, 21f, "Oltre le mura"), (0f, -68f, "I lupi dei prati") })
+            {
+                PlaceAt(x, z);
+                game.Until(() => game.Screen.Contains("GUIDA - " + next));
+            }
+            Assert.Contains("Sconfiggi 3 creature nei Prati dei lupi.  (0/3)", game.Screen);
+            PlaceAt(-100f, -100f);
+            for (int i = 1; i <= 3; i++)
+                game.Server.Command("insert enemy {\"id\": " + i + ", \"x\": -95, \"z\": -100, \"hp\": 5, \"max_hp\": 5}");
+            game.Frames(30);
+            for (int i = 1; i <= 3; i++)
+                game.Server.Command("update enemy {\"id\": " + i + ", \"x\": -95, \"z\": -100, \"max_hp\": 5, \"dead\": true}");
+            game.Until(() => game.Screen.Contains("Guida compiuta: I lupi dei prati"));
+            Assert.Contains("GUIDA - Mani esperte", game.Screen);
+            Assert.Equal(5, PlayerPrefs.GetInt("diario_" + game.Me.Substring(game.Me.Length - 16), 0));
+        }
     }
 }
