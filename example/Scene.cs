@@ -64,6 +64,7 @@ namespace Custode.Example
 
             var enemy = new GameObject("Lupo");
             enemy.transform.position = new Vector3(-10f, 0f, -10f);
+            enemy.AddComponent<Health>().Faction = Faction.Nemico;
             enemy.AddComponent<EnemyAI>();
             enemy.AddComponent<WorldHealthBar>();
         }
