@@ -18,6 +18,7 @@ namespace Custode.Tests
         static string Hex(byte[] b) => Convert.ToHexString(b).ToLowerInvariant();
         static string Sha(string s) => Hex(SHA256.HashData(Encoding.UTF8.GetBytes(s)));
         static string IdOf(string token) => Sha(token);
+        static readonly string Aid = Sha("custode-aid|" + Email)[..32];
         static string WrapKey(string pass) =>
             Hex(Rfc2898DeriveBytes.Pbkdf2(pass, Encoding.UTF8.GetBytes("custode-wrap|" + Email), 20000, HashAlgorithmName.SHA256, 32));
 
@@ -43,7 +44,7 @@ namespace Custode.Tests
         static string Arg(string call, string name) => call.Split(name + "=\"")[1].Split('"')[0];
 
         static string Link(ulong id, string character, string token) =>
-            $"insert char_link {{\"id\": {id}, \"aid\": \"{Sha("custode-aid|" + Email)[..32]}\", \"character\": \"{character}\", \"blob\": \"{Seal(token)}\", \"created\": {id}}}";
+            $"insert char_link {{\"id\": {id}, \"aid\": \"{Aid}\", \"character\": \"{character}\", \"blob\": \"{Seal(token)}\", \"created\": {id}}}";
 
         static void Character(Game game, string who, string name, string race, string cls, int level)
         {
@@ -60,13 +61,13 @@ namespace Custode.Tests
             game.Click("Entra");
             game.Call("login_account");
             foreach (var link in links) game.Server.Command(link);
-            game.Server.Command($"insert account_wrap {{\"aid\": \"{Sha("custode-aid|" + Email)[..32]}\", \"wrap\": \"{Wrap(Pass)}\"}}");
+            game.Server.Command($"insert account_wrap {{\"aid\": \"{Aid}\", \"wrap\": \"{Wrap(Pass)}\"}}");
             OpenSession(game);
             game.Until(() => game.Screen.Contains("scegli il personaggio"));
         }
 
         static void OpenSession(Game game) =>
-            game.Server.Command($"insert login_session {{\"player\": \"me\", \"aid\": \"{Sha("custode-aid|" + Email)[..32]}\", \"display\": \"{Email}\"}}");
+            game.Server.Command($"insert login_session {{\"player\": \"me\", \"aid\": \"{Aid}\", \"display\": \"{Email}\"}}");
 
         [Fact]
         public void ResetAForgottenPasswordWithTheEmailedCode()
@@ -287,12 +288,13 @@ namespace Custode.Tests
             for (int i = 0; i < 3; i++)
                 game.Server.Command($"insert ability_def {{\"key\": \"L{i}\", \"name\": \"Dono {i}\", \"text\": \"Leggenda.\"}}");
             game.Server.Command("insert player_skill {\"id\": 1, \"player\": \"me\", \"key\": \"a0\", \"rank\": 3}");
-            game.Server.Command("insert player_growth {\"player\": \"me\", \"legend\": true, \"legend_gift\": 3, \"resets\": 1}");
             game.Server.Command("insert player_flair {\"player\": \"me\", \"titles\": 4, \"auras\": 2}");
+            game.Server.Command("insert player_growth {\"player\": \"me\", \"legend\": true, \"legend_gift\": 3, \"resets\": 1}");
             Npc(game, "ugo", "Frate Ugo", 8);
             Near(20f, 20f);
             Headless.Press("n");
-            game.Until(() => game.Screen.Contains("punti abilita' liberi: 20 (su 22)  -  grado massimo ora: 3"));
+            game.Until(() => game.Screen.Contains("Ripensa il cammino da Frate Ugo (20 monete d'oro)"));
+            Assert.Contains("punti abilita' liberi: 20 (su 22)  -  grado massimo ora: 3", game.Screen);
             Assert.Contains("[Button Dal livello 35] (disabled)", game.Screen);
             game.Click("Perfeziona");
             Assert.Equal($"raise_skill(key=\"a1\") from {game.Me}", game.Call("raise_skill"));
@@ -314,11 +316,11 @@ namespace Custode.Tests
             using var game = new Game(loggedIn: true);
             game.Enter();
             game.Server.Command(Pc(30));
+            Npc(game, "ugo", "Frate Ugo", 8);
             game.Server.Command("insert talent_def {\"key\": \"t_muro\", \"tier\": 0, \"pick\": 0, \"name\": \"Muro\", \"text\": \"+2 CA\"}");
             game.Server.Command("insert talent_def {\"key\": \"t_ira\", \"tier\": 0, \"pick\": 1, \"name\": \"Ira\", \"text\": \"+2 danni\"}");
             game.Server.Command("insert talent_def {\"key\": \"t_eco\", \"tier\": 2, \"pick\": 0, \"name\": \"Eco\", \"text\": \"+1 eco\"}");
             game.Server.Command("insert ability_def {\"key\": \"k0\", \"name\": \"Parata\", \"text\": \"Para un colpo.\", \"cd\": 300}");
-            Npc(game, "ugo", "Frate Ugo", 8);
             Near(20f, 20f);
             Headless.Press("y");
             game.Until(() => game.Screen.Contains("DIFESA (tasto 7): Parata   grado 1/5"));
@@ -341,7 +343,7 @@ namespace Custode.Tests
             game.Enter();
             game.Server.Command("insert gesta_done {\"id\": 1, \"player\": \"me\", \"key\": \"g_kill1\"}");
             game.Server.Command("insert player_extra {\"player\": \"me\", \"gesta_points\": 5}");
-            game.Server.Command("insert server_clock {\"id\": 0, \"tick\": 1000}");
+            game.Server.Command("insert server_clock {\"id\": 0, \"tick\": 1234}");
             game.Server.Command("insert combat_log {\"id\": 1, \"player\": \"me\", \"text\": \"Hai colpito il Lupo per 7.\", \"tick\": 400}");
             Headless.Press("y");
             game.Frames(2);
@@ -367,7 +369,7 @@ namespace Custode.Tests
             game.Server.Command("insert art_def {\"key\": \"a_tempra\", \"name\": \"Tempra\"}");
             game.Server.Command("insert player_art {\"id\": 1, \"player\": \"me\", \"key\": \"a_tempra\", \"rank\": 2, \"equipped\": true}");
             Headless.Press("c");
-            game.Until(() => Headless.Screen.Contains("Pu"));
+            game.Until(() => Headless.Screen.Contains("Tempra 2"));
             foreach (var shown in new[] { "Umano - Guerriero", "Livello 3", "40 / 90 esperienza", "12 corone  3 argento  4 rame", "Forza:  15  (+2)", "Destrezza:  9  (+0)", "niente", "Tempra 2", "x2" })
                 Assert.Contains(shown, game.Screen);
             Assert.True(Headless.Point("Pu"));
