@@ -95,6 +95,12 @@ namespace UnityEngine
 
         public static void Release(string key) => Control(key).Release();
 
+        /// <summary>Moves the mouse by this many pixels over the next frame (its delta).</summary>
+        public static void MoveMouse(float dx, float dy) => Mouse.current.nextDelta += new Vector2(dx, dy);
+
+        /// <summary>Turns the mouse wheel for the next frame (positive is away from the user).</summary>
+        public static void Scroll(float y) => Mouse.current.nextScroll += new Vector2(0f, y);
+
         public static void SetScreenSize(int w, int h)
         {
             UnityEngine.Screen.w = w;

@@ -175,8 +175,8 @@ namespace UnityEngine
         public static bool Button(Rect position, string text, GUIStyle style) => GUIRec.Button(text, position);
         public static bool Button(Rect position, GUIContent content, GUIStyle style) => GUIRec.Button(content?.text, position);
 
-        public static void Box(Rect position, GUIContent content) => GUIRec.Box(content?.text);
-        public static void Box(Rect position, string text, GUIStyle style) => GUIRec.Box(text);
+        public static void Box(Rect position, GUIContent content) => GUIRec.Box(content?.text, position);
+        public static void Box(Rect position, string text, GUIStyle style) => GUIRec.Box(text, position);
 
         public static void DrawTexture(Rect position, Texture image) { }
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
@@ -396,9 +396,11 @@ namespace UnityEngine
             Add(text);
         }
 
-        internal static void Box(string text)
+        internal static void Box(string text, Rect r)
         {
-            if (!string.IsNullOrEmpty(text)) Add("| " + text + " |");
+            if (string.IsNullOrEmpty(text)) return;
+            if (recording) spots.Add((Plain(text), new Rect(r.x + shift.x, r.y + shift.y, r.width, r.height)));
+            Add("| " + text + " |");
         }
 
         internal static bool Button(string text, Rect? r)

@@ -28,6 +28,10 @@ namespace UnityEngine.InputSystem
         {
             int f = Time.frameCount;
             foreach (ButtonControl b in buttons) b.Advance(f);
+            Mouse m = Mouse.current;
+            m.delta.value = m.nextDelta;
+            m.scroll.value = m.nextScroll;
+            m.nextDelta = m.nextScroll = Vector2.zero;
         }
 
         internal static void Reset()
@@ -125,9 +129,12 @@ namespace UnityEngine.InputSystem
         public ButtonControl leftButton { get; } = new ButtonControl();
         public ButtonControl rightButton { get; } = new ButtonControl();
         public Vector2Control scroll { get; } = new Vector2Control();
+        /// <summary>Motion and wheel for the next frame only (Headless.MoveMouse, Headless.Scroll).</summary>
+        internal Vector2 nextDelta, nextScroll;
 
         internal void Clear()
         {
+            nextDelta = nextScroll = Vector2.zero;
             position.value = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
             delta.value = Vector2.zero;
             scroll.value = Vector2.zero;

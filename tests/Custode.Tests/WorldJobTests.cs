@@ -1,4 +1,5 @@
 using System.Linq;
+using Custode.CameraSystem;
 using Custode.Network;
 using Custode.Player;
 using UnityEngine;
@@ -274,6 +275,65 @@ namespace Custode.Tests
             game.Until(() => game.Screen.Contains("Guida compiuta: I lupi dei prati"));
             Assert.Contains("GUIDA - Mani esperte", game.Screen);
             Assert.Equal(5, PlayerPrefs.GetInt("diario_" + game.Me.Substring(game.Me.Length - 16), 0));
+        }
+
+        [Fact]
+        public void F9ShowsTheTouchControlsWhoseButtonsAndStickDriveThePlayer()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            var player = Object.FindFirstObjectByType<PlayerMovement>();
+            Headless.Press("f9");
+            game.Until(() => game.Screen.Contains("| Attacco |") && game.Screen.Contains("Trascina qui per muoverti"));
+            Assert.True(Headless.Point("Auto"));
+            Headless.Press("mouse0");
+            game.Frames(60);
+            Assert.True(player.AutoRun);
+            Assert.True(player.transform.position.magnitude > 3f);
+
+            Headless.Press("s");
+            PlaceAt(0f, 0f);
+            Assert.True(Headless.Point("Trascina qui per muoverti"));
+            Headless.Hold("mouse0");
+            game.Frames(2);
+            Assert.False(player.AutoRun);
+            Assert.True(Headless.Point("Zona franca: Kermas"));
+            game.Frames(60);
+            Headless.Release("mouse0");
+            Assert.True(player.transform.position.magnitude > 3f);
+
+            Headless.Press("f9");
+            game.Until(() => !game.Screen.Contains("| Attacco |"));
+        }
+
+        [Fact]
+        public void OrbitZoomAndFirstPerson()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            Transform cam = Camera.main.transform, player = Object.FindFirstObjectByType<PlayerMovement>().transform;
+            float Distance() => Vector3.Distance(cam.position, player.position);
+            game.Frames(60);
+            float yaw = cam.eulerAngles.y;
+            Headless.Hold("mouse1");
+            Headless.MoveMouse(200f, 0f);
+            game.Frames(2);
+            Headless.Release("mouse1");
+            Assert.Equal(30f, Mathf.DeltaAngle(yaw, cam.eulerAngles.y), 1);
+
+            Headless.Scroll(120f);
+            game.Frames(120);
+            Assert.Equal(2.8f, Distance(), 1);
+            Headless.Scroll(120f);
+            game.Frames(120);
+            Assert.True(CameraOrbitInput.FirstPerson && Distance() < 0.2f);
+            Headless.Press("f4");
+            game.Frames(120);
+            Assert.False(CameraOrbitInput.FirstPerson);
+            Assert.Equal(2.8f, Distance(), 1);
+            Headless.Scroll(-120f);
+            game.Frames(120);
+            Assert.Equal(4.8f, Distance(), 1);
         }
     }
 }
