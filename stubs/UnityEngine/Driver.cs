@@ -64,9 +64,17 @@ namespace UnityEngine
         /// <summary>Clicks, at the next frame, the n-th (1-based) button, toggle or choice of the last frame.</summary>
         public static bool ClickIndex(int n) => GUIRec.ClickIndex(n);
 
-        /// <summary>Types into the focused IMGUI text field at the next frame, one KeyDown event per character.</summary>
+        /// <summary>Types into the activated uGUI input field if one is showing, else into the focused IMGUI text field at
+        /// the next frame, one KeyDown event per character.</summary>
         public static void Type(string text)
         {
+            UI.InputField f = UI.InputField.focused;
+            if (f != null && f.isActiveAndEnabled)
+            {
+                string t = f.text + text;
+                f.text = f.characterLimit > 0 && t.Length > f.characterLimit ? t.Substring(0, f.characterLimit) : t;
+                return;
+            }
             foreach (char c in text ?? "")
             {
                 KeyCode code = KeyCode.None;
@@ -129,6 +137,7 @@ namespace UnityEngine
             Time.Reset();
             InputState.Reset();
             GUIRec.Reset();
+            UI.InputField.focused = null;
             Rendering.RenderPipelineManager.Reset();
             Random.Reset();
             Cursor.lockState = CursorLockMode.None;

@@ -327,6 +327,10 @@ namespace UnityEngine
             }
             lastFieldCount = fieldCount;
             focusPicked = false;
+            // uGUI: the text of the screen-space canvases shows after what OnGUI drew.
+            foreach (UI.Text t in Object.FindObjectsByType<UI.Text>(FindObjectsSortMode.None))
+                if (t.isActiveAndEnabled && t.text.Length > 0 && t.GetComponentInParent<Canvas>()?.renderMode == RenderMode.ScreenSpaceOverlay)
+                    Add(t.text);
             last = lines;
             lastSpots = spots;
             spots = new List<(string, Rect)>();

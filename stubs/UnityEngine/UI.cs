@@ -1,5 +1,6 @@
-// Headless stand-in for the Unity engine: Canvas, the uGUI components and the EventSystem as inert holders that keep
-// what is set on them (no layout, no drawing, no pointer events).
+// Headless stand-in for the Unity engine: Canvas, the uGUI components and the EventSystem as holders that keep what is
+// set on them (no layout, no pointer events); the screen shows the text of overlay canvases, and typing goes to the
+// activated input field.
 namespace UnityEngine
 {
     public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
@@ -64,13 +65,22 @@ namespace UnityEngine.UI
     {
         public enum LineType { SingleLine = 0, MultiLineSubmit = 1, MultiLineNewline = 2 }
 
-        public string text { get; set; } = "";
+        /// <summary>The field that takes the typing, as the last ActivateInputField made it, while it is active.</summary>
+        internal static InputField focused;
+        string value = "";
+
+        /// <summary>Shown through textComponent, as the field draws its text there.</summary>
+        public string text
+        {
+            get => value;
+            set { this.value = value ?? ""; if (textComponent != null) textComponent.text = this.value; }
+        }
         public Text textComponent { get; set; }
         public Graphic placeholder { get; set; }
         public int characterLimit { get; set; }
         public LineType lineType { get; set; }
-        public bool isFocused => false;
+        public bool isFocused => focused == this && isActiveAndEnabled;
 
-        public void ActivateInputField() { }
+        public void ActivateInputField() => focused = this;
     }
 }

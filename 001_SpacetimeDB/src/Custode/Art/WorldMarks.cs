@@ -26,7 +26,7 @@ namespace Custode.Art
         GameObject cage;
         float scanAt, guardEnd, stunEnd, levelFlashAt = -10f;
         uint lastLevel;
-        bool jailedMe;
+        bool jailedMe, held;
         float myJailEnd;
 
         // Materiale "toon": un colore solo, con contorno. Le tombe e il
@@ -92,7 +92,7 @@ namespace Custode.Art
                 var mov = pl.GetComponent<PlayerMovement>();
                 // Written only when the state must change, so movement is not re-enabled or
                 // re-disabled every frame.
-                if (mov != null && mov.enabled == imm) mov.enabled = !imm;
+                if (mov != null && held != imm) { mov.enabled = !imm; held = imm; }
                 if (cage != null)
                 {
                     cage.SetActive(jailedMe && Time.unscaledTime < myJailEnd);
