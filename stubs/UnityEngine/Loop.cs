@@ -408,6 +408,9 @@ namespace UnityEngine
             pendingDestroy = new List<(Object, float)>();
             coroutines = new List<Coroutine>();
             reported.Clear();
+            // A new process starts at the default quality level with no frame cap.
+            QualitySettings.SetQualityLevel(3, true);
+            Application.targetFrameRate = -1;
         }
     }
 
