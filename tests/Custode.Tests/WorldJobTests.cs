@@ -127,6 +127,7 @@ namespace Custode.Tests
             Headless.Press("v");
             Sent(game, "set_mount(kind=1)");
             game.Server.Command("insert player_mount {\"player\": \"me\", \"kind\": 1}");
+            game.Until(() => game.Net.Conn.Db.PlayerMount.Iter().Any());
             game.Frames(30);
             var player = Object.FindFirstObjectByType<PlayerMovement>().transform;
             Headless.Hold("w");
@@ -140,6 +141,7 @@ namespace Custode.Tests
 
             game.Server.Command("delete player_mount {\"player\": \"me\"}");
             game.Server.Command("update player_character {\"player\": \"me\", \"race\": \"Umano\", \"class\": \"Guerriero\", \"level\": 30, \"height\": 1}");
+            game.Until(() => Custode.UI.HudKit.PlayerLevel() == 30 && !game.Net.Conn.Db.PlayerMount.Iter().Any());
             game.Frames(30);
             Headless.Press("v");
             Sent(game, "set_mount(kind=2)");
@@ -187,7 +189,8 @@ namespace Custode.Tests
             game.Server.Command("insert player_effect {\"id\": 1, \"player\": \"me\", \"kind\": 6}");
             game.Until(() => !player.enabled);
             game.Server.Command("delete player_effect {\"id\": 1}");
-            game.Frames(90);
+            game.Until(() => !game.Net.Conn.Db.PlayerEffect.Iter().Any());
+            game.Frames(80);
             Assert.False(player.enabled);
             game.Frames(60);
             Assert.True(player.enabled);
@@ -269,6 +272,7 @@ namespace Custode.Tests
             PlaceAt(-100f, -100f);
             for (int i = 1; i <= 3; i++)
                 game.Server.Command("insert enemy {\"id\": " + i + ", \"x\": -95, \"z\": -100, \"hp\": 5, \"max_hp\": 5}");
+            game.Until(() => GameObject.Find("NemicoServer_3") != null);
             game.Frames(30);
             for (int i = 1; i <= 3; i++)
                 game.Server.Command("update enemy {\"id\": " + i + ", \"x\": -95, \"z\": -100, \"max_hp\": 5, \"dead\": true}");
