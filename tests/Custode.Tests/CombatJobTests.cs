@@ -44,6 +44,12 @@ namespace Custode.Tests
             using var game = Start();
             game.Server.Command("insert enemy " + EnemyRow(7, "Lupo", Ahead(1.5f)));
             game.Until(() => GameObject.Find("NemicoServer_7") != null);
+            Headless.Hold("mouse1");   // the right button orbits the camera: no attack
+            Headless.Press("mouse0");
+            game.Frames(30);
+            Assert.DoesNotContain(game.Server.Log, l => l.StartsWith("attack_enemy"));
+            Headless.Release("mouse1");
+            game.Frames(2);
             Headless.Press("mouse0");
             Assert.Equal($"attack_enemy(enemy_id=7) from {game.Me}", game.Call("attack_enemy"));
 
@@ -52,6 +58,7 @@ namespace Custode.Tests
             game.Frames(60);
             Headless.Press("mouse0");
             game.Until(() => wolf.Current < wolf.Max);
+            Assert.Contains(wolf.Max - wolf.Current, new[] { 12f, 24f });
         }
 
         [Fact]
