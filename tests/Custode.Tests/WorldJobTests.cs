@@ -174,6 +174,25 @@ namespace Custode.Tests
         }
 
         [Fact]
+        public void RespawnAfterDeath()
+        {
+            using var game = new Game(loggedIn: true);
+            game.Enter();
+            var player = Object.FindFirstObjectByType<PlayerMovement>();
+            PlaceAt(20f, 20f);
+            game.Server.Command("update player {\"identity\": \"me\", \"name\": \"Anna\", \"online\": true, \"hp\": 0, \"max_hp\": 100, \"dead\": true}");
+            game.Until(() => Object.FindObjectsByType<TextMesh>(FindObjectsSortMode.None).Any(t => t.text == "Sei caduto"));
+            Assert.False(player.enabled);
+            game.Frames(150);
+            Assert.DoesNotContain(game.Server.Log, l => l.StartsWith("request_respawn"));
+            game.Frames(70);
+            Assert.Equal($"request_respawn() from {game.Me}", game.Call("request_respawn"));
+            Assert.True(player.enabled);
+            Assert.True(Vector3.Distance(Vector3.zero, player.transform.position) < 1f);
+            Assert.Equal(100f, player.GetComponent<Custode.Combat.Health>().Current);
+        }
+
+        [Fact]
         public void BeJailedThenStunned()
         {
             using var game = new Game(loggedIn: true);
