@@ -64,6 +64,8 @@ namespace Custode.Tests
             Assert.Equal((3f, 4f), (enemy.transform.position.x, enemy.transform.position.z));
             Assert.Equal((10f, 20f), (enemy.GetComponent<Health>().Current, enemy.GetComponent<Health>().Max));
 
+            Headless.Press("tab");
+            game.Until(() => Custode.UI.TargetFrame.TargetId == 7);
             enemy.GetComponent<ServerEnemy>().RequestAttack();
             Assert.Equal($"attack_enemy(enemy_id=7) from {game.Me}", game.Call("attack_enemy"));
 
@@ -72,6 +74,7 @@ namespace Custode.Tests
             game.Server.Command("delete enemy {\"id\": 7}");
             game.Server.Command("update player {\"identity\": \"" + Other + "\", \"name\": \"Bruno\", \"online\": false}");
             game.Until(() => GameObject.Find("NemicoServer_7") == null && GameObject.Find("GiocatoreRemoto_Bruno") == null);
+            game.Until(() => Custode.UI.TargetFrame.TargetId == 0);
         }
 
         [Fact]

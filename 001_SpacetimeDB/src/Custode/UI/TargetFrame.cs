@@ -65,12 +65,12 @@ namespace Custode.UI
             if (Application.isMobilePlatform && Target == null && Time.frameCount % 20 == 0)
                 Nearest(pl, 9f);                         // su mobile niente tap a mondo aperto: il bersaglio e' automatico
 
-            if (Target != null)
+            if ((object)Target != null)
             {
-                bool gone = !Target.gameObject.activeInHierarchy;
+                bool gone = Target == null || !Target.gameObject.activeInHierarchy;
                 // The target is dropped beyond 50 units, which is larger than the 35 used when
                 // cycling, so moving a little away does not lose it.
-                bool far = pl != null && (Target.position - pl.position).sqrMagnitude > 50f * 50f;
+                bool far = !gone && pl != null && (Target.position - pl.position).sqrMagnitude > 50f * 50f;
                 // A dead target stays shown for 1.5 s.
                 if (gone || far || (dead && Time.time > deadAt)) Clear();
             }
