@@ -39,13 +39,15 @@ namespace Custode.Tests
             Npc(game, "gaspare", 2);
             game.Server.Command("insert item_def {\"key\": \"pugnale\", \"name\": \"Pugnale\", \"kind\": 0, \"dice_sides\": 4, \"speed_ticks\": 10, \"max_durability\": 40, \"price\": 200}");
             game.Server.Command("insert inventory_item {\"id\": 5, \"owner\": \"me\", \"key\": \"pugnale\", \"qty\": 1, \"durability\": 10}");
+            game.Server.Command("update player_character {\"player\": \"me\", \"race\": \"Umano\", \"class\": \"Guerriero\", \"level\": 1, \"height\": 1, \"cha\": 16}");
             game.Server.Command("insert wallet {\"player\": \"me\", \"copper\": 1234}");
             Near(20f, 20f);
             game.Until(() => GameObject.Find("Abitante_gaspare") != null);
             game.Frames(30);
             Headless.Press("b");
-            game.Until(() => game.Screen.Contains("Le tue monete: 12 co 3 ca 4 cr"));
+            game.Until(() => game.Screen.Contains("Le tue monete: 12 co 3 ca 4 cr") && game.Screen.Contains("[Button Vendi 0 co 8 ca 0 cr]"));
             Assert.Contains("Fabbro di Gaspare", game.Screen);
+            Assert.Contains("Pugnale  (d4, 1.0 s)\n1 co 8 ca 8 cr\n[Button Compra]", game.Screen);
             game.Click("Compra");
             Assert.Equal($"buy_item(npc_id=\"gaspare\", item_key=\"pugnale\", qty=1) from {game.Me}", game.Call("buy_item"));
             game.Click("Vendi 0 co 8 ca 0 cr");
@@ -53,6 +55,7 @@ namespace Custode.Tests
             game.Click("Ripara");
             Assert.Equal($"repair_item(npc_id=\"gaspare\", inv_id=5) from {game.Me}", game.Call("repair_item"));
         }
+
         [Fact]
         public void ANewCharacterClaimsTheStarterKitOnce()
         {
