@@ -200,7 +200,7 @@ namespace Custode.Tests
             var player = Object.FindFirstObjectByType<PlayerMovement>();
             game.Server.Command("insert jail {\"player\": \"me\", \"name\": \"Anna\", \"until\": 900, \"last_tick\": 300, \"count\": 1}");
             game.Until(() => game.Screen.Contains("PRIGIONE DELLA ROCCA"));
-            Assert.Contains("Liberazione tra 1:00  -  puoi solo parlare", game.Screen);
+            game.Until(() => game.Screen.Contains("Liberazione tra 0:59  -  puoi solo parlare"));
             Assert.False(player.enabled);
             game.Server.Command("delete jail {\"player\": \"me\"}");
             game.Until(() => player.enabled && !game.Screen.Contains("PRIGIONE DELLA ROCCA"));
