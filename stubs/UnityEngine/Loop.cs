@@ -439,11 +439,13 @@ namespace UnityEngine
             unscaled += delta;
         }
 
+        /// <summary>
+        /// Like a new scene in the same run: the clock goes on, because the game's static fields (timers among them)
+        /// outlive the scene.
+        /// </summary>
         internal static void Reset()
         {
             scale = 1f;
-            time_ = unscaled = 0f;
-            frames = 0;
         }
     }
 
