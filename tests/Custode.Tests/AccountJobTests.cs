@@ -235,9 +235,6 @@ namespace Custode.Tests
             Assert.Contains("Livello 50: scegli", game.Screen);
         }
 
-        static void Near(float x, float z) =>
-            UnityEngine.Object.FindFirstObjectByType<Custode.Player.PlayerMovement>().transform.position = new Vector3(x, 0f, z + 1.5f);
-
         static void Npc(Game game, string id, string name, int shopType) =>
             game.Server.Command($"insert npc_profile {{\"id\": \"{id}\", \"name\": \"{name}\", \"shop_type\": {shopType}, \"x\": 20, \"z\": 20}}");
 
@@ -266,7 +263,7 @@ namespace Custode.Tests
             using var game = new Game(loggedIn: true);
             game.Enter();
             Npc(game, "rino", "Rino", 7);
-            Near(20f, 20f);
+            Game.Near(20f, 20f);
             game.Until(() => GameObject.Find("Abitante_rino") != null);
             game.Frames(30);
             Headless.Press("b");
@@ -291,7 +288,7 @@ namespace Custode.Tests
             game.Server.Command("insert player_flair {\"player\": \"me\", \"titles\": 4, \"auras\": 2}");
             game.Server.Command("insert player_growth {\"player\": \"me\", \"legend\": true, \"legend_gift\": 3, \"resets\": 1}");
             Npc(game, "ugo", "Frate Ugo", 8);
-            Near(20f, 20f);
+            Game.Near(20f, 20f);
             Headless.Press("n");
             game.Until(() => game.Screen.Contains("Ripensa il cammino da Frate Ugo (20 monete d'oro)"));
             Assert.Contains("punti abilita' liberi: 20 (su 22)  -  grado massimo ora: 3", game.Screen);
@@ -321,7 +318,7 @@ namespace Custode.Tests
             game.Server.Command("insert talent_def {\"key\": \"t_ira\", \"tier\": 0, \"pick\": 1, \"name\": \"Ira\", \"text\": \"+2 danni\"}");
             game.Server.Command("insert talent_def {\"key\": \"t_eco\", \"tier\": 2, \"pick\": 0, \"name\": \"Eco\", \"text\": \"+1 eco\"}");
             game.Server.Command("insert ability_def {\"key\": \"k0\", \"name\": \"Parata\", \"text\": \"Para un colpo.\", \"cd\": 300}");
-            Near(20f, 20f);
+            Game.Near(20f, 20f);
             Headless.Press("y");
             game.Until(() => game.Screen.Contains("DIFESA (tasto 7): Parata   grado 1/5"));
             Assert.Contains("Grado 3 - dal livello 60  (bloccato)", game.Screen);

@@ -12,7 +12,7 @@ namespace Custode.Tests
         const string Other = "bbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbb";
         const string Another = "cccccccccccccccccccccccccccccccccccccccccccccccccccccccccccccccc";
 
-        static Transform Player => Object.FindFirstObjectByType<PlayerMovement>().transform;
+        static Transform Player => Game.Player;
 
         /// <summary>A point <paramref name="ahead"/> metres in front of the player, where the camera looks.</summary>
         static Vector3 Ahead(float ahead)

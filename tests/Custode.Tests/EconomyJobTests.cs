@@ -9,14 +9,8 @@ namespace Custode.Tests
     {
         const string Other = "bbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbb";
 
-        static void Near(float x, float z) =>
-            Object.FindFirstObjectByType<PlayerMovement>().transform.position = new Vector3(x, 0f, z + 1.5f);
-
         static void Npc(Game game, string id, int shopType, float x = 20f, float z = 20f) =>
             game.Server.Command("insert npc_profile {\"id\": \"" + id + "\", \"name\": \"Gaspare\", \"title\": \"bottegaio\", \"shop_type\": " + shopType + ", \"generosity\": 3, \"x\": " + x + ", \"z\": " + z + "}");
-
-        /// <summary>Waits for this call from this client (for a reducer called before with other arguments).</summary>
-        static void Sent(Game game, string call) => game.Until(() => game.Server.Log.Contains(call + " from " + game.Me));
 
         /// <summary>Clicks the second button with this text (the first is taken by Click).</summary>
         static void Second(Game game, string text)
@@ -41,7 +35,7 @@ namespace Custode.Tests
             game.Server.Command("insert inventory_item {\"id\": 5, \"owner\": \"me\", \"key\": \"pugnale\", \"qty\": 1, \"durability\": 10}");
             game.Server.Command("update player_character {\"player\": \"me\", \"race\": \"Umano\", \"class\": \"Guerriero\", \"level\": 1, \"height\": 1, \"cha\": 16}");
             game.Server.Command("insert wallet {\"player\": \"me\", \"copper\": 1234}");
-            Near(20f, 20f);
+            Game.Near(20f, 20f);
             game.Until(() => GameObject.Find("Abitante_gaspare") != null);
             game.Frames(30);
             Headless.Press("b");
@@ -104,7 +98,7 @@ namespace Custode.Tests
             game.Server.Command("insert bank_item {\"id\": 9, \"player\": \"me\", \"key\": \"corda\", \"qty\": 1}");
             game.Server.Command("insert bank_account {\"player\": \"me\", \"copper\": 1500, \"slots\": 40}");
             game.Server.Command("insert wallet {\"player\": \"me\", \"copper\": 250}");
-            Near(20f, 25f);
+            Game.Near(20f, 25f);
             game.Until(() => game.Screen.Contains("U: Banca e Casa d'Aste da Gaspare"));
             Headless.Press("u");
             game.Until(() => game.Screen.Contains("La banca apre i suoi forzieri dal livello 10."));
@@ -115,7 +109,7 @@ namespace Custode.Tests
             game.Click("Deposita");
             Assert.Equal($"bank_coins(amount=300, deposit=True) from {game.Me}", game.Call("bank_coins"));
             game.Click("Ritira");
-            Sent(game, "bank_coins(amount=300, deposit=False)");
+            game.Sent("bank_coins(amount=300, deposit=False)");
             game.Click("Compra 20 spazi");
             Assert.Equal($"bank_buy_slots() from {game.Me}", game.Call("bank_buy_slots"));
             Second(game, "Deposita");
@@ -135,7 +129,7 @@ namespace Custode.Tests
             game.Server.Command("insert inventory_item {\"id\": 4, \"owner\": \"me\", \"key\": \"corda\", \"qty\": 1}");
             game.Server.Command("insert auction_lot {\"id\": 1, \"seller\": \"" + Other + "\", \"seller_name\": \"Bruno\", \"key\": \"torcia\", \"qty\": 1, \"price\": 900}");
             game.Server.Command("insert auction_lot {\"id\": 2, \"seller\": \"me\", \"seller_name\": \"Anna\", \"key\": \"corda\", \"qty\": 3, \"price\": 400}");
-            Near(20f, 25f);
+            Game.Near(20f, 25f);
             game.Until(() => game.Screen.Contains("U: Banca e Casa d'Aste"));
             Headless.Press("u");
             game.Frames(2);
@@ -168,9 +162,9 @@ namespace Custode.Tests
             game.Click("Accetta");
             Assert.Equal($"trade_answer(offer_id=1, accept=True) from {game.Me}", game.Call("trade_answer"));
             game.Click("Rifiuta");
-            Sent(game, "trade_answer(offer_id=1, accept=False)");
+            game.Sent("trade_answer(offer_id=1, accept=False)");
             game.Click("Ritira");
-            Sent(game, "trade_answer(offer_id=2, accept=False)");
+            game.Sent("trade_answer(offer_id=2, accept=False)");
 
             game.Server.Command("insert inventory_item {\"id\": 4, \"owner\": \"me\", \"key\": \"corda\", \"qty\": 2}");
             game.Click("field 1");
@@ -196,7 +190,7 @@ namespace Custode.Tests
             Npc(game, "banchiere", 10, -2f, 0f);
             game.Server.Command("insert city_rep {\"id\": 1, \"player\": \"me\", \"city\": 0, \"points\": 1000}");
             game.Server.Command("insert wallet {\"player\": \"me\", \"copper\": 6000}");
-            Near(0f, 0f);
+            Game.Near(0f, 0f);
             Headless.Press("y");
             game.Frames(2);
             game.Click("Citta'");
@@ -225,7 +219,7 @@ namespace Custode.Tests
             Npc(game, "allevatrice", 12, 0f, 0f);
             game.Server.Command("insert wallet {\"player\": \"me\", \"copper\": 3000}");
             game.Server.Command("insert inventory_item {\"id\": 6, \"owner\": \"me\", \"key\": \"cucciolo_lupo\", \"qty\": 1}");
-            Near(0f, 0f);
+            Game.Near(0f, 0f);
             Headless.Press("y");
             game.Frames(2);
             game.Click("Compagno");
@@ -247,7 +241,7 @@ namespace Custode.Tests
             game.Server.Command("update player_pet {\"player\": \"me\", \"kind\": 0, \"name\": \"Argo\", \"level\": 3, \"xp\": 50, \"out\": true}");
             game.Until(() => game.Screen.Contains("[Button Mandalo a riposare]"));
             game.Click("Mandalo a riposare");
-            Sent(game, "pet_out(on=False)");
+            game.Sent("pet_out(on=False)");
         }
 
         [Fact]
@@ -259,7 +253,7 @@ namespace Custode.Tests
             game.Server.Command("insert item_def {\"key\": \"lingotto_ferro\", \"name\": \"Lingotto di ferro\", \"kind\": 4}");
             game.Server.Command("insert item_def {\"key\": \"pugnale\", \"name\": \"Pugnale\", \"kind\": 0}");
             game.Server.Command("insert inventory_item {\"id\": 3, \"owner\": \"me\", \"key\": \"lingotto_ferro\", \"qty\": 1}");
-            Near(0f, 0f);
+            Game.Near(0f, 0f);
             Headless.Press("k");
             game.Frames(2);
             game.Click("Mestieri");
@@ -300,7 +294,7 @@ namespace Custode.Tests
             game.Server.Command("insert inventory_item {\"id\": 4, \"owner\": \"me\", \"key\": \"erba\", \"qty\": 1}");
             game.Server.Command("insert inventory_item {\"id\": 5, \"owner\": \"me\", \"key\": \"lino\", \"qty\": 1}");
             game.Server.Command("insert player_craft {\"id\": 1, \"player\": \"me\", \"craft\": 1, \"skill\": 12}");
-            Near(0f, 0f);
+            Game.Near(0f, 0f);
             Headless.Press("p");
             game.Until(() => game.Screen.Contains("[x] Cucina 1") && game.Screen.Contains("[ ] Alchimia 12"));
             Assert.Contains("Stufato x2   (abilita' 1)\nCarne 3/2\n[Button Prepara]\n", game.Screen);
@@ -310,7 +304,7 @@ namespace Custode.Tests
             game.Click("Alchimia 12");
             game.Until(() => game.Screen.Contains("pozione_minore   (abilita' 10)\nerba 1/1\n[Button Prepara]\n"));
             game.Click("Prepara");
-            Sent(game, "craft_recipe(key=\"pozione\")");
+            game.Sent("craft_recipe(key=\"pozione\")");
             game.Click("Sartoria 1");
             game.Until(() => game.Screen.Contains("Per lavorare devi essere vicino a un sarto"));
             Assert.Contains("[Button Prepara] (disabled)", game.Screen);
@@ -328,7 +322,7 @@ namespace Custode.Tests
             game.Server.Command("insert profession {\"id\": 1, \"player\": \"me\", \"prof\": 3, \"skill\": 30, \"primary\": true}");
             game.Server.Command("insert profession {\"id\": 2, \"player\": \"me\", \"prof\": 12, \"skill\": 30}");
             game.Server.Command("insert inventory_item {\"id\": 7, \"owner\": \"me\", \"key\": \"forziere_sigillato\", \"qty\": 2}");
-            Near(0f, 0f);
+            Game.Near(0f, 0f);
             Headless.Press("y");
             game.Frames(2);
             game.Click("Mestieri");
@@ -359,7 +353,7 @@ namespace Custode.Tests
             game.Server.Command("insert inventory_item {\"id\": 3, \"owner\": \"me\", \"key\": \"spadone\", \"qty\": 1}");
             game.Server.Command("insert inventory_item {\"id\": 4, \"owner\": \"me\", \"key\": \"spadone\", \"qty\": 1}");
             game.Server.Command("insert personal_item {\"inv_id\": 4, \"name\": \"Furia\"}");
-            Near(0f, 0f);
+            Game.Near(0f, 0f);
             game.Until(() => game.Screen.Contains("X: Forgia delle Leggende"));
             Headless.Press("x");
             // Item rarities are re-read every 3 s of a clock that each test restarts.
@@ -367,7 +361,7 @@ namespace Custode.Tests
             game.Click("Gelo (3 pellicce di yeti)");
             Assert.Equal($"forge_unlock(what=2) from {game.Me}", game.Call("forge_unlock"));
             game.Click("Emblema 8");
-            Sent(game, "forge_unlock(what=18)");
+            game.Sent("forge_unlock(what=18)");
             game.Click("field 1");
             game.Type("Alba");
             game.Click("Risveglia: Spadone");
@@ -399,7 +393,7 @@ namespace Custode.Tests
             game.Click("Crea");
             Assert.Equal($"art_craft(key=\"a_fiamma\") from {game.Me}", game.Call("art_craft"));
             game.Click("Migliora");
-            Sent(game, "art_craft(key=\"a_gelo\")");
+            game.Sent("art_craft(key=\"a_gelo\")");
             game.Click("Disattiva");
             Assert.Equal($"art_equip(key=\"a_gelo\", on=False) from {game.Me}", game.Call("art_equip"));
         }

@@ -51,6 +51,14 @@ namespace Custode.Tests
 
         public void Frames(int n) => Headless.Frames(n);
 
+        public static Transform Player => UnityEngine.Object.FindFirstObjectByType<Custode.Player.PlayerMovement>().transform;
+
+        /// <summary>Puts the player 1.5 m north of a point: within reach of whoever stands there.</summary>
+        public static void Near(float x, float z) => Player.position = new Vector3(x, 0f, z + 1.5f);
+
+        /// <summary>Waits for this reducer call, with these arguments, from this client.</summary>
+        public void Sent(string call) => Until(() => Server.Log.Contains(call + " from " + Me));
+
         /// <summary>Waits for the server to log a reducer call from this client, and returns it.</summary>
         public string Call(string reducer)
         {

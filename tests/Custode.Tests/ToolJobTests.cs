@@ -8,7 +8,7 @@ namespace Custode.Tests
 {
     public class ToolJobTests
     {
-        static Transform Player => Object.FindFirstObjectByType<PlayerMovement>().transform;
+        static Transform Player => Game.Player;
 
         /// <summary>The text the uGUI combat HUD shows at this path under its canvas.</summary>
         static string Hud(string path) => GameObject.Find("HUDCanvas").transform.Find(path).GetComponent<Text>().text;

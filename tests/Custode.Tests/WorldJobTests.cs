@@ -9,11 +9,7 @@ namespace Custode.Tests
 {
     public class WorldJobTests
     {
-        static void PlaceAt(float x, float z) =>
-            Object.FindFirstObjectByType<PlayerMovement>().transform.position = new Vector3(x, 0f, z);
-
-        /// <summary>Waits for this reducer call, with these arguments, from this client.</summary>
-        static void Sent(Game game, string call) => game.Until(() => game.Server.Log.Contains(call + " from " + game.Me));
+        static void PlaceAt(float x, float z) => Game.Player.position = new Vector3(x, 0f, z);
 
         [Fact]
         public void ClimbTheTowerOnlyOneFloorPastTheHighest()
@@ -125,7 +121,7 @@ namespace Custode.Tests
             using var game = new Game(loggedIn: true);
             game.Enter();
             Headless.Press("v");
-            Sent(game, "set_mount(kind=1)");
+            game.Sent("set_mount(kind=1)");
             game.Server.Command("insert player_mount {\"player\": \"me\", \"kind\": 1}");
             game.Until(() => game.Net.Conn.Db.PlayerMount.Iter().Any());
             game.Frames(30);
@@ -137,14 +133,14 @@ namespace Custode.Tests
             Headless.Release("w");
             Assert.InRange(Vector3.Distance(from, player.position), 1.7f * 5.335f, 1.9f * 5.335f);
             Headless.Press("q");
-            Sent(game, "set_mount(kind=0)");
+            game.Sent("set_mount(kind=0)");
 
             game.Server.Command("delete player_mount {\"player\": \"me\"}");
             game.Server.Command("update player_character {\"player\": \"me\", \"race\": \"Umano\", \"class\": \"Guerriero\", \"level\": 30, \"height\": 1}");
             game.Until(() => Custode.UI.HudKit.PlayerLevel() == 30 && !game.Net.Conn.Db.PlayerMount.Iter().Any());
             game.Frames(30);
             Headless.Press("v");
-            Sent(game, "set_mount(kind=2)");
+            game.Sent("set_mount(kind=2)");
         }
 
         [Fact]
