@@ -107,7 +107,7 @@ namespace Custode.Tests
             using var game = new Game(loggedIn: true);
             game.Enter();
             Headless.Press("f12");
-            game.Until(() => game.Screen.Contains("[Button Conferma]"));
+            game.Until(() => game.Screen.Contains("Questo potere appartiene solo al Custode del mondo"));
             Assert.DoesNotContain("[Button Oggetti]", game.Screen);
             game.Click("field 1");
             game.Type("123456");
