@@ -237,7 +237,7 @@ namespace Custode.Tests
             using var game = new Game();   // no character yet: the player's health is still local
             var me = Player.GetComponent<Health>();
             var wolf = GameObject.Find("Lupo").GetComponent<Health>();
-            var home = wolf.transform.position;
+            var home = new Vector3(-10f, 0f, -10f);   // where the scene puts it
             wolf.transform.position = Ahead(9f);
             game.Until(() => me.Current == me.Max - 8f);
             Assert.True((wolf.transform.position - Player.position).magnitude < 2.2f);

@@ -206,8 +206,9 @@ namespace Custode.Tests
             game.Click("Assicurati per una settimana");
             Assert.Equal($"buy_insurance() from {game.Me}", game.Call("buy_insurance"));
 
-            game.Server.Command("insert server_clock {\"id\": 0, \"tick\": 1000}");
-            game.Server.Command("insert player_extra {\"player\": \"me\", \"insured_until\": 37300}");
+            // A tick no other test sends: the game keeps the last clock it saw, and when, in static fields.
+            game.Server.Command("insert server_clock {\"id\": 0, \"tick\": 2000}");
+            game.Server.Command("insert player_extra {\"player\": \"me\", \"insured_until\": 38300}");
             game.Until(() => game.Screen.Contains("Sei assicurato ancora per 1 h 0 min"));
         }
 
