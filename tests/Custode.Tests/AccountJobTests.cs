@@ -15,16 +15,14 @@ namespace Custode.Tests
         const string Email = "anna@kalendur.it", Pass = "segreta123";
         static readonly byte[] Key = Enumerable.Range(1, 32).Select(i => (byte)i).ToArray();
 
-        static string Hex(byte[] b) => Convert.ToHexString(b).ToLowerInvariant();
-        static string Sha(string s) => Hex(SHA256.HashData(Encoding.UTF8.GetBytes(s)));
-        static string IdOf(string token) => Sha(token);
-        static readonly string Aid = Sha("custode-aid|" + Email)[..32];
+        static string IdOf(string token) => Game.Sha(token);
+        static readonly string Aid = Game.Sha("custode-aid|" + Email)[..32];
         static string WrapKey(string pass) =>
-            Hex(Rfc2898DeriveBytes.Pbkdf2(pass, Encoding.UTF8.GetBytes("custode-wrap|" + Email), 20000, HashAlgorithmName.SHA256, 32));
+            Game.Hex(Rfc2898DeriveBytes.Pbkdf2(pass, Encoding.UTF8.GetBytes("custode-wrap|" + Email), 20000, HashAlgorithmName.SHA256, 32));
 
         /// <summary>The account key as the server keeps it: XOR-ed with the hash of the password's wrap key.</summary>
         static string Wrap(string pass) =>
-            Hex(Key.Zip(SHA256.HashData(Encoding.UTF8.GetBytes(WrapKey(pass) + "|wrap")), (a, b) => (byte)(a ^ b)).ToArray());
+            Game.Hex(Key.Zip(SHA256.HashData(Encoding.UTF8.GetBytes(WrapKey(pass) + "|wrap")), (a, b) => (byte)(a ^ b)).ToArray());
 
         static string Seal(string token)
         {
@@ -86,7 +84,7 @@ namespace Custode.Tests
             game.Type(game.Server.Log.Last(l => l.StartsWith("code " + Email + " ")).Split(' ')[2]);
             game.Click("Conferma");
             var call = game.Call("reset_password");
-            Assert.StartsWith($"reset_password(email=\"{Email}\", auth=\"{Sha($"custode-auth|{Email}|nuova-segreta")}\", wrap_key_hex=\"{WrapKey("nuova-segreta")}\", ticket=\"", call);
+            Assert.StartsWith($"reset_password(email=\"{Email}\", auth=\"{Game.Sha($"custode-auth|{Email}|nuova-segreta")}\", wrap_key_hex=\"{WrapKey("nuova-segreta")}\", ticket=\"", call);
             Assert.DoesNotContain("ticket=\"\"", call);
         }
 
@@ -100,7 +98,7 @@ namespace Custode.Tests
             Assert.Contains("[Button ?  -  da creare]", game.Screen);
             game.Click("Bea  -  Elfo, Mago, livello 7");
             game.Until(() => game.Net.IsSubscribed && game.Me == IdOf("tok-bea"));
-            Assert.Equal($"login_account(email=\"{Email}\", auth=\"{Sha($"custode-auth|{Email}|{Pass}")}\") from {IdOf("tok-bea")}", game.Call("login_account"));
+            Assert.Equal($"login_account(email=\"{Email}\", auth=\"{Game.Sha($"custode-auth|{Email}|{Pass}")}\") from {IdOf("tok-bea")}", game.Call("login_account"));
             Assert.False(LoginScreen.Done);
             OpenSession(game);
             game.Until(() => LoginScreen.Done);

@@ -51,6 +51,9 @@ namespace Custode.Tests
 
         public void Frames(int n) => Headless.Frames(n);
 
+        public static string Hex(byte[] b) => Convert.ToHexString(b).ToLowerInvariant();
+        public static string Sha(string s) => Hex(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(s)));
+
         public static Transform Player => UnityEngine.Object.FindFirstObjectByType<Custode.Player.PlayerMovement>().transform;
 
         /// <summary>Puts the player 1.5 m north of a point: within reach of whoever stands there.</summary>

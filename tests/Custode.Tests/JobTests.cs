@@ -1,6 +1,4 @@
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using Custode.UI;
 using UnityEngine;
 using Xunit;
@@ -9,9 +7,6 @@ namespace Custode.Tests
 {
     public class JobTests
     {
-        static string Sha(string s) => Convert(SHA256.HashData(Encoding.UTF8.GetBytes(s)));
-        static string Convert(byte[] b) => System.Convert.ToHexString(b).ToLowerInvariant();
-
         [Fact]
         public void LogInSendsTheEmailAndThePasswordsHash()
         {
@@ -21,7 +16,7 @@ namespace Custode.Tests
             Headless.Press("tab");
             game.Type("segreta123");
             game.Click("Entra");
-            Assert.Equal($"login_account(email=\"anna@kalendur.it\", auth=\"{Sha("custode-auth|anna@kalendur.it|segreta123")}\") from {game.Me}",
+            Assert.Equal($"login_account(email=\"anna@kalendur.it\", auth=\"{Game.Sha("custode-auth|anna@kalendur.it|segreta123")}\") from {game.Me}",
                 game.Call("login_account"));
         }
 
@@ -66,7 +61,7 @@ namespace Custode.Tests
             game.Type(game.Server.Log.Last(l => l.StartsWith("code anna@kalendur.it ")).Split(' ')[2]);
             game.Click("Conferma");
             var call = game.Call("register_account");
-            Assert.StartsWith($"register_account(email=\"anna@kalendur.it\", auth=\"{Sha("custode-auth|anna@kalendur.it|segreta123")}\"", call);
+            Assert.StartsWith($"register_account(email=\"anna@kalendur.it\", auth=\"{Game.Sha("custode-auth|anna@kalendur.it|segreta123")}\"", call);
             Assert.DoesNotContain("ticket=\"\"", call);
         }
 
