@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.Threading;
 using Custode.Network;
 using UnityEngine;
@@ -12,7 +13,8 @@ namespace Custode.Example
     /// </summary>
     public static class Program
     {
-        const string Help = "comandi: frames N | key K | hold K | release K | click TESTO | click #N | type TESTO | screen | quit";
+        const string Help = "comandi: frames N | key K | hold K | release K | click TESTO | click #N | type TESTO | point TESTO"
+            + " | mouse DX DY | scroll Y | slide N VALORE | screen | quit";
 
         public static int Main(string[] args)
         {
@@ -46,6 +48,12 @@ namespace Custode.Example
                         case "release": Headless.Release(arg); break;
                         case "type": Headless.Type(arg); break;
                         case "screen": Console.WriteLine(Headless.ScreenText); break;
+                        case "point": if (!Headless.Point(arg)) Console.WriteLine("nessun testo: " + arg); break;
+                        case "mouse": Headless.MoveMouse(Number(arg, 0), Number(arg, 1)); break;
+                        case "scroll": Headless.Scroll(Number(arg, 0)); break;
+                        case "slide":
+                            if (!Headless.Slide((int)Number(arg, 0), Number(arg, 1))) Console.WriteLine("nessun cursore: " + arg);
+                            break;
                         case "click":
                             bool found = arg.StartsWith("#") && int.TryParse(arg.Substring(1), out var index)
                                 ? Headless.ClickIndex(index) : Headless.Click(arg);
@@ -59,6 +67,13 @@ namespace Custode.Example
                 var left = TimeSpan.FromSeconds(1.0 / 60) - (DateTime.UtcNow - started);
                 if (left > TimeSpan.Zero) Thread.Sleep(left);
             }
+        }
+
+        /// <summary>The i-th number of a command's argument, or 0.</summary>
+        static float Number(string arg, int i)
+        {
+            var words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            return i < words.Length && float.TryParse(words[i], NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : 0f;
         }
     }
 }

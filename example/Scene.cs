@@ -23,6 +23,15 @@ namespace Custode.Example
             net.RemoteAvatar = new Avatar();
             net.RemoteAnimator = new RuntimeAnimatorController();
 
+            // The engine runs Awake inside AddComponent: the camera comes first, so the player steers by it.
+            var cam = new GameObject("Main Camera");
+            cam.tag = "MainCamera";
+            cam.AddComponent<Camera>();
+            cam.transform.position = new Vector3(0f, 3f, -6f);
+            var follow = cam.AddComponent<CinemachineCamera>();
+            cam.AddComponent<CinemachineOrbitalFollow>();
+            cam.AddComponent<CameraOrbitInput>();
+
             var player = new GameObject("Giocatore");
             var body = new GameObject("Corpo");
             body.transform.SetParent(player.transform, false);
@@ -35,14 +44,7 @@ namespace Custode.Example
             player.AddComponent<AbilityCaster>();
             player.AddComponent<PlayerRespawn>();
             player.AddComponent<HitFlash>();
-
-            var cam = new GameObject("Main Camera");
-            cam.tag = "MainCamera";
-            cam.AddComponent<Camera>();
-            cam.transform.position = new Vector3(0f, 3f, -6f);
-            cam.AddComponent<CinemachineCamera>().Follow = player.transform;
-            cam.AddComponent<CinemachineOrbitalFollow>();
-            cam.AddComponent<CameraOrbitInput>();
+            follow.Follow = player.transform;
 
             var ground = GameObject.CreatePrimitive(PrimitiveType.Cube);
             ground.name = "Terreno";
@@ -58,6 +60,8 @@ namespace Custode.Example
             new GameObject("Aster").AddComponent<NpcDialogue>();
             var portal = new GameObject("PortaleTorre").AddComponent<TowerPortal>();
             portal.transform.position = new Vector3(8f, 0f, 8f);
+            portal.targetFloor = 2;
+            portal.label = "Sali al piano 2";
 
             var brazier = new GameObject("Braciere").AddComponent<BrazierView>();
             brazier.transform.position = new Vector3(3f, 0f, 5f);

@@ -126,13 +126,14 @@ namespace SpacetimeDB
         {
             this.onConnect = onConnect;
             this.onDisconnect = onDisconnect;
-            var target = new UriBuilder(uri.TrimEnd('/') + $"/v1/database/{module}/subscribe");
-            target.Scheme = target.Scheme == "https" ? "wss" : "ws";
             if (token != "") socket.Options.SetRequestHeader("Authorization", "Bearer " + token);
             _ = Task.Run(async () =>
             {
                 try
                 {
+                    // A malformed address fails as an unreachable server does: through the connect-error callback.
+                    var target = new UriBuilder(uri.TrimEnd('/') + $"/v1/database/{module}/subscribe");
+                    target.Scheme = target.Scheme == "https" ? "wss" : "ws";
                     await socket.ConnectAsync(target.Uri, CancellationToken.None);
                 }
                 catch (Exception e)

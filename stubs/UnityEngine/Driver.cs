@@ -64,6 +64,9 @@ namespace UnityEngine
         /// <summary>Clicks, at the next frame, the n-th (1-based) button, toggle or choice of the last frame.</summary>
         public static bool ClickIndex(int n) => GUIRec.ClickIndex(n);
 
+        /// <summary>Moves, at the next frame, the n-th (1-based) slider of the last frame to this value.</summary>
+        public static bool Slide(int n, float value) => GUIRec.Slide(n, value);
+
         /// <summary>Types into the activated uGUI input field if one is showing, else into the focused IMGUI text field at
         /// the next frame, one KeyDown event per character.</summary>
         public static void Type(string text)

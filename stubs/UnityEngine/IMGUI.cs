@@ -236,11 +236,8 @@ namespace UnityEngine
 
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options) => GUIRec.Toggle(value, text, null);
 
-        public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
-        {
-            GUIRec.Add($"[slider {value:0.##} of {leftValue:0.##}..{rightValue:0.##}]");
-            return value;
-        }
+        public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) =>
+            GUIRec.Slider(value, leftValue, rightValue);
 
         public static string TextField(string text, int maxLength, params GUILayoutOption[] options) =>
             GUIRec.Field(text, maxLength, false, null);
@@ -261,6 +258,7 @@ namespace UnityEngine
             internal int occurrence;
             internal bool enabled;
             internal int field = -1;
+            internal float value;
         }
 
         static readonly Regex Tags = new Regex(@"</?(b|i|color|size|material)(=[^>]*)?>", RegexOptions.Compiled);
@@ -437,6 +435,14 @@ namespace UnityEngine
             return result;
         }
 
+        /// <summary>A slider moves to the value the driver set on it (Headless.Slide), within its range.</summary>
+        internal static float Slider(float value, float left, float right)
+        {
+            Clickable c = Register("slider", "");
+            Add($"[slider {value:0.##} of {left:0.##}..{right:0.##}]");
+            return Clicked(c) ? Mathf.Clamp(click.value, Mathf.Min(left, right), Mathf.Max(left, right)) : value;
+        }
+
         internal static string Field(string text, int maxLength, bool password, Rect? r, char mask = '*', bool area = false)
         {
             text = text ?? "";
@@ -539,7 +545,7 @@ namespace UnityEngine
             int k = 0;
             foreach (Clickable c in lastClickables)
             {
-                if (c.kind == "field") continue;
+                if (c.kind == "field" || c.kind == "slider") continue;
                 if (++k == n)
                 {
                     if (!c.enabled) return false;
@@ -548,6 +554,15 @@ namespace UnityEngine
                 }
             }
             return false;
+        }
+
+        internal static bool Slide(int n, float value)
+        {
+            List<Clickable> sliders = lastClickables.FindAll(s => s.kind == "slider");
+            if (n < 1 || n > sliders.Count || !sliders[n - 1].enabled) return false;
+            Clickable c = sliders[n - 1];
+            QueueClick(new Clickable { kind = c.kind, text = c.text, occurrence = c.occurrence, value = value });
+            return true;
         }
 
         internal static void Reset()

@@ -134,6 +134,12 @@ namespace Custode.Tests
             OpenSession(game);
             Assert.Equal(game.Net.CurrentToken, Open(Arg(game.Call("bind_character"), "blob")));
             game.Until(() => LoginScreen.Done && CharacterCreation.IsOpen);
+            // While the wizard is open the player stays put.
+            Headless.Hold("w");
+            game.Frames(30);
+            Headless.Release("w");
+            Assert.Equal(0f, Game.Player.position.z, 2);
+            Assert.DoesNotContain(game.Server.Log, l => l.StartsWith("move_player"));
         }
 
         [Fact]
@@ -150,6 +156,15 @@ namespace Custode.Tests
             game.Click("Chiudi");
             game.Click("Server...");
             Assert.Contains($"[field: {gone}]", game.Screen);
+            // An empty address is a connection that fails: nothing throws and the overlay comes back.
+            game.Click("field 1");
+            Headless.Press("backspace");
+            game.Frames(1);
+            game.Click("Collegati");
+            Assert.DoesNotContain("[Button Collegati]", game.Screen);
+            game.Frames(8 * 60 + 2);
+            Assert.Contains("Non riesco a collegarmi. Indirizzo del server:", game.Screen);
+            Assert.Contains("[field: ]", game.Screen);
             using var other = new GameServer().Start("http://127.0.0.1:0");
             game.Click("field 1");
             game.Type(other.Url);

@@ -82,11 +82,17 @@ namespace Custode.Tests
         {
             using var game = new Game(loggedIn: true);
             game.Enter();
-            Headless.Hold("w");
-            game.Frames(60);
-            Headless.Release("w");
-            var move = game.Call("move_player");
-            Assert.DoesNotContain("speed=0)", move);
+            // W, A, S and D walk forward, left, back and right of the camera, which looks along +z.
+            foreach (var (key, dx, dz) in new[] { ("w", 0, 1), ("a", -1, 0), ("s", 0, -1), ("d", 1, 0) })
+            {
+                var from = Game.Player.position;
+                Headless.Hold(key);
+                game.Frames(30);
+                Headless.Release(key);
+                var step = Game.Player.position - from;
+                Assert.True(step.x * dx + step.z * dz > 1f, key + " walked to " + Game.Player.position);
+                Assert.DoesNotContain("speed=0)", game.Call("move_player"));
+            }
         }
 
         [Fact]

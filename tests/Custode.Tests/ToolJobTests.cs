@@ -41,7 +41,11 @@ namespace Custode.Tests
                 game.Click("Low");
                 game.Click("4x");
                 game.Click("Senza limite");
+                Assert.Contains("Volume generale: 100%", game.Screen);
+                Assert.True(Headless.Slide(3, 0.4f));
+                game.Frames(1);
                 game.Click("Applica e salva");
+                Assert.Equal(0.4f, PlayerPrefs.GetFloat("opt_vol", 1f));
                 Assert.Equal((1, -1), (QualitySettings.GetQualityLevel(), Application.targetFrameRate));
                 game.Click("Chiudi (O)");
                 game.Until(() => !game.Screen.Contains("Applica e salva"));
@@ -54,6 +58,7 @@ namespace Custode.Tests
                 Assert.Contains("(o) Low", game.Screen);
                 Assert.Contains("(o) 4x", game.Screen);
                 Assert.Contains("(o) Senza limite", game.Screen);
+                Assert.Contains("Volume generale: 40%", game.Screen);
             }
         }
 

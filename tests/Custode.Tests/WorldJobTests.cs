@@ -17,15 +17,14 @@ namespace Custode.Tests
             using var game = new Game(loggedIn: true);
             game.Enter();
             var portal = Object.FindFirstObjectByType<TowerPortal>();
-            portal.targetFloor = 2;
             PlaceAt(portal.transform.position.x + 1f, portal.transform.position.z);
-            game.Until(() => game.Screen.Contains("Sali - supera prima il piano precedente"));
+            game.Until(() => game.Screen.Contains("Sali al piano 2 - supera prima il piano precedente"));
             Headless.Press("e");
             game.Frames(10);
             Assert.DoesNotContain(game.Server.Log, l => l.StartsWith("enter_floor"));
 
             game.Server.Command("insert player_tower {\"player\": \"me\", \"highest_floor\": 1}");
-            game.Until(() => game.Screen.Contains("Premi E: Sali"));
+            game.Until(() => game.Screen.Contains("Premi E: Sali al piano 2"));
             Headless.Press("e");
             Assert.Equal($"enter_floor(floor=2) from {game.Me}", game.Call("enter_floor"));
         }
@@ -35,14 +34,22 @@ namespace Custode.Tests
         {
             using var game = new Game(loggedIn: true);
             game.Enter();
-            game.Server.Command("insert portal {\"id\": 4, \"rank\": 2, \"level\": 12, \"x\": 100, \"z\": 0, \"arena_x\": 300, \"arena_z\": 300, \"state\": 1, \"name\": \"Varco del Lupo\"}");
+            game.Server.Command("insert portal {\"id\": 4, \"rank\": 2, \"level\": 12, \"x\": 100, \"z\": 0, \"arena_x\": 1000, \"arena_z\": 450, \"state\": 1, \"name\": \"Varco del Lupo\"}");
             PlaceAt(103f, 0f);
             game.Until(() => game.Screen.Contains("Z: entra nel Varco del Lupo"));
             Headless.Press("z");
             Assert.Equal($"enter_portal(slot=4) from {game.Me}", game.Call("enter_portal"));
 
-            PlaceAt(310f, 300f);
+            // The server puts the player in the arena; its own moves after that are not pulled back.
+            game.Server.Command("update player {\"identity\": \"me\", \"name\": \"Anna\", \"online\": true, \"hp\": 100, \"max_hp\": 100, \"x\": 1000, \"z\": 450}");
             game.Until(() => game.Screen.Contains("Z: esci dal portale (Varco del Lupo)"));
+            Assert.True(Vector3.Distance(new Vector3(1000f, 0f, 450f), Game.Player.position) < 0.1f);
+            Headless.Hold("w");
+            game.Frames(30);
+            Headless.Release("w");
+            game.Until(() => game.Server.Log.Any(l => l.StartsWith("move_player(") && float.Parse(l.Split("z=")[1].Split(',')[0], System.Globalization.CultureInfo.InvariantCulture) > 452f));
+            game.Frames(30);
+            Assert.True(Game.Player.position.z > 452f);
             Headless.Press("z");
             Assert.Equal($"leave_portal() from {game.Me}", game.Call("leave_portal"));
         }

@@ -44,6 +44,8 @@ namespace Custode.Network
 
         /// <summary>Position updates go out at most ten times a second.</summary>
         private const float SendInterval = 0.1f;
+        /// <summary>As SoundFX: 15 m/s or more is no step but a teleport.</summary>
+        private const float TeleportSpeed = 15f;
 
         private readonly Dictionary<Identity, RemotePlayer> remotes = new Dictionary<Identity, RemotePlayer>();
         private readonly Dictionary<ulong, GameObject> enemies = new Dictionary<ulong, GameObject>();
@@ -57,6 +59,10 @@ namespace Custode.Network
         private bool measured;
         private Vector3 lastPos, sentPos;
         private float sentYaw, sentSpeed;
+        // The own row's last position, and the positions sent lately: their echoes are no server move.
+        private Vector3 rowPos;
+        private bool rowSeen;
+        private readonly Queue<Vector3> recentSent = new Queue<Vector3>();
 
         public static void Say(string message)
         {
@@ -100,6 +106,7 @@ namespace Custode.Network
             if (Conn != null && Conn.IsActive) Conn.Disconnect();
             IsConnected = false;
             IsSubscribed = false;
+            rowSeen = false;
             CurrentToken = token;
             DbConnection made = null;
             made = DbConnection.Builder()
@@ -164,14 +171,34 @@ namespace Custode.Network
                         break;
                     }
             var health = local.GetComponent<Health>();
-            if (health != null)
-                foreach (SpacetimeDB.Types.Player p in Conn.Db.Player.Iter())
-                    if (p.Identity.Equals(LocalIdentity))
-                    {
-                        health.ServerDriven = true;
-                        health.SetFromServer(p.Dead ? 0 : p.Hp, p.MaxHp);
-                        break;
-                    }
+            foreach (SpacetimeDB.Types.Player p in Conn.Db.Player.Iter())
+                if (p.Identity.Equals(LocalIdentity))
+                {
+                    FollowRow(new Vector3(p.X, p.Y, p.Z));
+                    if (health == null) break;
+                    health.ServerDriven = true;
+                    health.SetFromServer(p.Dead ? 0 : p.Hp, p.MaxHp);
+                    break;
+                }
+        }
+
+        /// <summary>
+        /// Il server sposta il giocatore (portale, piano, prigione): quando la sua riga salta dove nessun
+        /// passo arriva, il giocatore va li'. Gli echi delle proprie move_player non lo riportano indietro.
+        /// </summary>
+        private void FollowRow(Vector3 at)
+        {
+            bool moved = rowSeen && at != rowPos;
+            rowPos = at;
+            rowSeen = true;
+            if (!moved || recentSent.Contains(at)
+                || Vector3.Distance(at, local.transform.position) < TeleportSpeed * SendInterval) return;
+            // The CharacterController is off for the move, as in PlayerRespawn, so it does not undo it.
+            var controller = local.GetComponent<CharacterController>();
+            if (controller != null) controller.enabled = false;
+            local.transform.position = at;
+            if (controller != null) controller.enabled = true;
+            lastPos = sentPos = at;
         }
 
         /// <summary>Un RemotePlayer per ogni altro giocatore in linea.</summary>
@@ -273,6 +300,8 @@ namespace Custode.Network
             sentPos = pos;
             sentYaw = yaw;
             sentSpeed = speed;
+            recentSent.Enqueue(pos);
+            if (recentSent.Count > 20) recentSent.Dequeue();
             Conn.Reducers.MovePlayer(pos.x, pos.y, pos.z, yaw, speed);
         }
     }

@@ -297,7 +297,7 @@ namespace Custode.UI
             if (Done)
             {
                 // ingresso fatto: ridai il movimento al giocatore, una volta sola
-                if (!released && mover != null) { mover.enabled = true; released = true; }
+                if (!released && mover != null && !CharacterCreation.IsOpen) { mover.enabled = true; released = true; }
                 return;
             }
             // cursore libero SUBITO, prima ancora di aver finito di caricare: il movimento si
