@@ -40,16 +40,22 @@ namespace Custode.Tests
             Headless.Press("z");
             Assert.Equal($"enter_portal(slot=4) from {game.Me}", game.Call("enter_portal"));
 
-            // The server puts the player in the arena; its own moves after that are not pulled back.
-            game.Server.Command("update player {\"identity\": \"me\", \"name\": \"Anna\", \"online\": true, \"hp\": 100, \"max_hp\": 100, \"x\": 1000, \"z\": 450}");
+            // The server puts the player in the arena; an echo of its own earlier move does not pull it back.
+            static string Row(string x, string y, string z) =>
+                $"update player {{\"identity\": \"me\", \"name\": \"Anna\", \"online\": true, \"hp\": 100, \"max_hp\": 100, \"x\": {x}, \"y\": {y}, \"z\": {z}}}";
+            game.Server.Command(Row("1000", "0", "450"));
             game.Until(() => game.Screen.Contains("Z: esci dal portale (Varco del Lupo)"));
             Assert.True(Vector3.Distance(new Vector3(1000f, 0f, 450f), Game.Player.position) < 0.1f);
             Headless.Hold("w");
-            game.Frames(30);
+            game.Frames(60);
             Headless.Release("w");
-            game.Until(() => game.Server.Log.Any(l => l.StartsWith("move_player(") && float.Parse(l.Split("z=")[1].Split(',')[0], System.Globalization.CultureInfo.InvariantCulture) > 452f));
+            static string Arg(string call, string name) => call.Split(name + "=")[1].Split(',')[0];
+            string echo = null;
+            game.Until(() => (echo = game.Server.Log.FirstOrDefault(l => l.StartsWith("move_player(") && Arg(l, "z").StartsWith("451"))) != null);
+            game.Until(() => Game.Player.position.z > 453f);
+            game.Server.Command(Row(Arg(echo, "x"), Arg(echo, "y"), Arg(echo, "z")));
             game.Frames(30);
-            Assert.True(Game.Player.position.z > 452f);
+            Assert.True(Game.Player.position.z > 453f);
             Headless.Press("z");
             Assert.Equal($"leave_portal() from {game.Me}", game.Call("leave_portal"));
         }
