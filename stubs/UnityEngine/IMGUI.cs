@@ -560,8 +560,8 @@ namespace UnityEngine
         {
             List<Clickable> sliders = lastClickables.FindAll(s => s.kind == "slider");
             if (n < 1 || n > sliders.Count || !sliders[n - 1].enabled) return false;
-            Clickable c = sliders[n - 1];
-            QueueClick(new Clickable { kind = c.kind, text = c.text, occurrence = c.occurrence, value = value });
+            sliders[n - 1].value = value;
+            QueueClick(sliders[n - 1]);
             return true;
         }
 

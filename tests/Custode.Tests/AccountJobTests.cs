@@ -135,9 +135,7 @@ namespace Custode.Tests
             Assert.Equal(game.Net.CurrentToken, Open(Arg(game.Call("bind_character"), "blob")));
             game.Until(() => LoginScreen.Done && CharacterCreation.IsOpen);
             // While the wizard is open the player stays put.
-            Headless.Hold("w");
-            game.Frames(30);
-            Headless.Release("w");
+            game.Hold("w", 30);
             Assert.Equal(0f, Game.Player.position.z, 2);
             Assert.DoesNotContain(game.Server.Log, l => l.StartsWith("move_player"));
         }

@@ -86,9 +86,7 @@ namespace Custode.Tests
             foreach (var (key, dx, dz) in new[] { ("w", 0, 1), ("a", -1, 0), ("s", 0, -1), ("d", 1, 0) })
             {
                 var from = Game.Player.position;
-                Headless.Hold(key);
-                game.Frames(30);
-                Headless.Release(key);
+                game.Hold(key, 30);
                 var step = Game.Player.position - from;
                 Assert.True(step.x * dx + step.z * dz > 1f, key + " walked to " + Game.Player.position);
                 Assert.DoesNotContain("speed=0)", game.Call("move_player"));

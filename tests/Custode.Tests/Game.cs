@@ -51,6 +51,14 @@ namespace Custode.Tests
 
         public void Frames(int n) => Headless.Frames(n);
 
+        /// <summary>Holds a key down for this many frames, then lets it go.</summary>
+        public void Hold(string key, int frames)
+        {
+            Headless.Hold(key);
+            Headless.Frames(frames);
+            Headless.Release(key);
+        }
+
         public static string Hex(byte[] b) => Convert.ToHexString(b).ToLowerInvariant();
         public static string Sha(string s) => Hex(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(s)));
 

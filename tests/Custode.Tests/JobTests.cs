@@ -86,9 +86,7 @@ namespace Custode.Tests
             Assert.Equal("Benvenuto a Kalendur, Umano Guerriero. Il Custode ricordera' il tuo giuramento.", said);
             game.Call("set_look_extras");
             game.Call("set_style");
-            Headless.Hold("w");
-            game.Frames(30);
-            Headless.Release("w");
+            game.Hold("w", 30);
             Assert.True(Game.Player.position.z > 1f);
         }
 

@@ -46,9 +46,7 @@ namespace Custode.Tests
             game.Server.Command(Row("1000", "0", "450"));
             game.Until(() => game.Screen.Contains("Z: esci dal portale (Varco del Lupo)"));
             Assert.True(Vector3.Distance(new Vector3(1000f, 0f, 450f), Game.Player.position) < 0.1f);
-            Headless.Hold("w");
-            game.Frames(60);
-            Headless.Release("w");
+            game.Hold("w", 60);
             static string Arg(string call, string name) => call.Split(name + "=")[1].Split(',')[0];
             string echo = null;
             game.Until(() => (echo = game.Server.Log.FirstOrDefault(l => l.StartsWith("move_player(") && Arg(l, "z").StartsWith("451"))) != null);

@@ -175,9 +175,11 @@ namespace Custode.Network
                 if (p.Identity.Equals(LocalIdentity))
                 {
                     FollowRow(new Vector3(p.X, p.Y, p.Z));
-                    if (health == null) break;
-                    health.ServerDriven = true;
-                    health.SetFromServer(p.Dead ? 0 : p.Hp, p.MaxHp);
+                    if (health != null)
+                    {
+                        health.ServerDriven = true;
+                        health.SetFromServer(p.Dead ? 0 : p.Hp, p.MaxHp);
+                    }
                     break;
                 }
         }
