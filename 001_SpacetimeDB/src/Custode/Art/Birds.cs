@@ -54,10 +54,12 @@ namespace Custode.Art
         {
             Vector3[] v = {
                 new Vector3(0f, 0, 0.12f), new Vector3(1.0f, 0, 0.05f),
+                new Vector3(0.9f, 0, -0.25f), new Vector3(0.25f, 0, -0.32f),
+                new Vector3(0f, 0, 0.12f), new Vector3(1.0f, 0, 0.05f),
                 new Vector3(0.9f, 0, -0.25f), new Vector3(0.25f, 0, -0.32f) };
             // Each triangle is listed in both windings, so the wing shows from either side without
             // a double-sided shader.
-            int[] tr = { 0, 1, 2, 0, 2, 3, 0, 2, 1, 0, 3, 2 };
+            int[] tr = { 0, 1, 2, 0, 2, 3, 4, 6, 5, 4, 7, 6 };
             Mesh m = new() { name = "Ala", vertices = v, triangles = tr };
             m.RecalculateNormals();
             m.RecalculateBounds();
