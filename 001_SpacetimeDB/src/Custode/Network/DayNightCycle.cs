@@ -83,8 +83,6 @@ namespace Custode.Network
             go.AddComponent<Custode.Art.MonsterAura>();
             go.AddComponent<Custode.UI.WorldEcho>();
             go.AddComponent<Custode.UI.DebugProbe>();
-            go.AddComponent<Custode.Art.GrassField>();
-            go.AddComponent<Custode.Art.Birds>();
             go.AddComponent<Custode.Controls.TouchControls>();
         }
 
