@@ -378,7 +378,7 @@ namespace Custode.Tests
             game.Server.Command("insert player_art {\"id\": 1, \"player\": \"me\", \"key\": \"a_tempra\", \"rank\": 2, \"equipped\": true}");
             Headless.Press("c");
             game.Until(() => Headless.Screen.Contains("Tempra 2"));
-            foreach (var shown in new[] { "Umano - Guerriero", "Livello 3", "40 / 90 esperienza", "12 corone  3 argento  4 rame", "Forza:  15  (+2)", "Destrezza:  9  (+0)", "niente", "Tempra 2", "x2" })
+            foreach (var shown in new[] { "Umano - Guerriero", "Livello 3", "40 / 90 esperienza", "12 corone  3 argento  4 rame", "Forza:  15  (+2)", "Destrezza:  9  (-1)", "niente", "Tempra 2", "x2" })
                 Assert.Contains(shown, game.Screen);
             Assert.True(Headless.Point("Pu"));
             game.Frames(1);

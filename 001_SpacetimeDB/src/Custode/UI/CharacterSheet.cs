@@ -190,9 +190,9 @@ namespace Custode.UI
                 int[] sv = { pc.Str, pc.Dex, pc.Con, pc.Intel, pc.Wis, pc.Cha };
                 for (int i = 0; i < 6; i++)
                 {
-                    // Integer division truncates toward zero, so a score of 9 gives (9-10)/2 = 0
-                    // rather than -1.
-                    int mod = (sv[i] - 10) / 2;
+                    // The modifier rounds down, so a score of 9 gives (9-10)/2 = -1
+                    // rather than 0.
+                    int mod = Mathf.FloorToInt((sv[i] - 10) / 2f);
                     HudKit.Text(new Rect(mid.x, my, mid.width, 20 * U),
                         sn[i] + ":  " + sv[i] + "  (" + (mod >= 0 ? "+" : "") + mod + ")", 15,
                         HudKit.Parchment, TextAnchor.UpperLeft);
