@@ -142,7 +142,7 @@ namespace Custode.UI
                 input = GUI.TextField(new Rect(x, y + h * Mathf.Max(lines.Count, 1) + 4 * U, w, 26 * U), input, 200);
                 // Focus is requested once, on the first frame after opening, so the text field is
                 // ready without a click.
-                if (focus) { GUI.FocusControl("chat"); focus = false; }
+                if (focus && e.type == EventType.Repaint) { GUI.FocusControl("chat"); focus = false; }
                 HudKit.Text(new Rect(x, y - 24 * U, w, 20 * U), "Invio manda  -  /g gruppo  -  /invita Nome  -  /esci  -  /caccia Nome  -  /duello Nome  -  /accetta", 12,
                     HudKit.Gold, TextAnchor.UpperLeft);
             }
