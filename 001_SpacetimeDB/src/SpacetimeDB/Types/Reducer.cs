@@ -146,23 +146,8 @@ namespace SpacetimeDB.Types
 
         [SpacetimeDB.Type]
         [DataContract]
-        public sealed class AdoptWolfCub : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, System.IEquatable<AdoptWolfCub>
+        public sealed partial class AdoptWolfCub : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, System.IEquatable<AdoptWolfCub>
         {
-
-            /// <summary>
-            /// This type has no fields, so nothing is read and zero bytes are consumed.
-            /// </summary>
-            public void ReadFields(BinaryReader reader)
-            {
-            }
-
-            /// <summary>
-            /// Nothing is written, so the argument payload for this reducer is empty.
-            /// </summary>
-            public void WriteFields(BinaryWriter writer)
-            {
-            }
-
             string IReducerArgs.ReducerName => "adopt_wolf_cub";
             public readonly struct BSATN : SpacetimeDB.BSATN.IReadWrite<AdoptWolfCub>
             {
