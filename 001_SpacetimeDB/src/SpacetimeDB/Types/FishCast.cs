@@ -15,26 +15,12 @@ namespace SpacetimeDB.Types
         /// </summary>
         [SpacetimeDB.Type]
         [DataContract]
-        public sealed class FishCast : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, IEquatable<Reducer.FishCast>
+        public sealed partial class FishCast : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, IEquatable<Reducer.FishCast>
         {
             /// <summary>
             /// Has to match the server's reducer name exactly or the call will not find its target.
             /// </summary>
             string IReducerArgs.ReducerName => "fish_cast";
-            /// <summary>
-            /// No fields to read: decoding takes no bytes from the reader.
-            /// </summary>
-            public void ReadFields(System.IO.BinaryReader reader)
-            {
-            }
-
-            /// <summary>
-            /// No fields to write, so the encoded arguments have zero length.
-            /// </summary>
-            public void WriteFields(System.IO.BinaryWriter writer)
-            {
-            }
-
             object SpacetimeDB.BSATN.IStructuralReadWrite.GetSerializer() => default(Reducer.FishCast.BSATN);
 
             public override string ToString() => $"FishCast {{  }}";

@@ -15,23 +15,12 @@ namespace SpacetimeDB.Types
         /// </summary>
         [SpacetimeDB.Type]
         [DataContract]
-        public sealed class GmClaimOwner : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, IEquatable<Reducer.GmClaimOwner>
+        public sealed partial class GmClaimOwner : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, IEquatable<Reducer.GmClaimOwner>
         {
             /// <summary>
             /// The server reducer name; a mismatch makes the call fail.
             /// </summary>
             string IReducerArgs.ReducerName => "gm_claim_owner";
-            /// <summary>
-            /// Nothing to decode; the reader is left where it was.
-            /// </summary>
-            public void ReadFields(System.IO.BinaryReader reader)
-            {
-            }
-
-            public void WriteFields(System.IO.BinaryWriter writer)
-            {
-            }
-
             object SpacetimeDB.BSATN.IStructuralReadWrite.GetSerializer() => default(Reducer.GmClaimOwner.BSATN);
 
             public override string ToString() => $"GmClaimOwner {{  }}";

@@ -13,23 +13,12 @@ namespace SpacetimeDB.Types
         /// </summary>
         [SpacetimeDB.Type]
         [DataContract]
-        public sealed class KalendurSeed : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, IEquatable<KalendurSeed>
+        public sealed partial class KalendurSeed : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, IEquatable<KalendurSeed>
         {
             /// <summary>
             /// The only data this message conveys is which server reducer to call.
             /// </summary>
             string IReducerArgs.ReducerName => "kalendur_seed";
-
-            /// <summary>
-            /// Nothing to read, since the message has no fields.
-            /// </summary>
-            public void ReadFields(BinaryReader reader)
-            {
-            }
-
-            public void WriteFields(BinaryWriter writer)
-            {
-            }
 
             object SpacetimeDB.BSATN.IStructuralReadWrite.GetSerializer() => new BSATN();
             public override string ToString() =>

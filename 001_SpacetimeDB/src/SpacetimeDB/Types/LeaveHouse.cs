@@ -13,23 +13,12 @@ namespace SpacetimeDB.Types
         /// </summary>
         [SpacetimeDB.Type]
         [DataContract]
-        public sealed class LeaveHouse : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, IEquatable<LeaveHouse>
+        public sealed partial class LeaveHouse : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, IEquatable<LeaveHouse>
         {
             /// <summary>
             /// Server reducer name; it alone identifies what this call does.
             /// </summary>
             string IReducerArgs.ReducerName => "leave_house";
-
-            /// <summary>
-            /// Empty because there are no fields; no bytes are consumed.
-            /// </summary>
-            public void ReadFields(BinaryReader reader)
-            {
-            }
-
-            public void WriteFields(BinaryWriter writer)
-            {
-            }
 
             object SpacetimeDB.BSATN.IStructuralReadWrite.GetSerializer() => new BSATN();
             public override string ToString() =>

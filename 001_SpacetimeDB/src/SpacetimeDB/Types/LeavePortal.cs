@@ -13,23 +13,12 @@ namespace SpacetimeDB.Types
         /// </summary>
         [SpacetimeDB.Type]
         [DataContract]
-        public sealed class LeavePortal : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, IEquatable<LeavePortal>
+        public sealed partial class LeavePortal : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, IEquatable<LeavePortal>
         {
             /// <summary>
             /// Server reducer name; it must match the server's definition.
             /// </summary>
             string IReducerArgs.ReducerName => "leave_portal";
-
-            public void ReadFields(BinaryReader reader)
-            {
-            }
-
-            /// <summary>
-            /// Writes nothing, since the message has no fields.
-            /// </summary>
-            public void WriteFields(BinaryWriter writer)
-            {
-            }
 
             object SpacetimeDB.BSATN.IStructuralReadWrite.GetSerializer() => new BSATN();
             public override string ToString() =>

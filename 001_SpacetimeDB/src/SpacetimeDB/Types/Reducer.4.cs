@@ -644,24 +644,9 @@ namespace SpacetimeDB.Types
         /// </summary>
         [SpacetimeDB.Type]
         [DataContract]
-        public sealed class CitySeed : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, IEquatable<CitySeed>
+        public sealed partial class CitySeed : Reducer, IReducerArgs, SpacetimeDB.BSATN.IStructuralReadWrite, IEquatable<CitySeed>
         {
             string IReducerArgs.ReducerName => "city_seed";
-
-            /// <summary>
-            /// No fields exist, so nothing is consumed from the reader and the stream position
-            /// stays where it was.
-            /// </summary>
-            public void ReadFields(System.IO.BinaryReader reader)
-            {
-            }
-
-            /// <summary>
-            /// Writes nothing, so the argument payload for city_seed is zero bytes.
-            /// </summary>
-            public void WriteFields(System.IO.BinaryWriter writer)
-            {
-            }
 
             object SpacetimeDB.BSATN.IStructuralReadWrite.GetSerializer() => new BSATN();
             public override string ToString() => $"CitySeed {{  }}";
