@@ -53,8 +53,6 @@ namespace SpacetimeDB
     public readonly struct U256 { }
     public readonly struct I128 { }
     public readonly struct I256 { }
-    public readonly struct F32 { }
-    public readonly struct F64 { }
 
     /// <summary>A reducer's argument record: the server knows it by ReducerName.</summary>
     public interface IReducerArgs : SpacetimeDB.BSATN.IStructuralReadWrite

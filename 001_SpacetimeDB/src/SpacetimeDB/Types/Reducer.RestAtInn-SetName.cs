@@ -21,8 +21,8 @@ using I32 = System.Int32;
 using I64 = System.Int64;
 using I128 = SpacetimeDB.I128;
 using I256 = SpacetimeDB.I256;
-using F32 = SpacetimeDB.F32;
-using F64 = SpacetimeDB.F64;
+using F32 = System.Single;
+using F64 = System.Double;
 
 
 namespace SpacetimeDB.Types
