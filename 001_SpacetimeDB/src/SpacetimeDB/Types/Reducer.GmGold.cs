@@ -100,8 +100,8 @@ namespace SpacetimeDB.Types
                     return false;
                 var that_crowns = that.Crowns;
                 var this_crowns = this.Crowns;
-                var crownss_equal = this_crowns.Equals(that_crowns);
-                return crownss_equal;
+                var crowns_equal = this_crowns.Equals(that_crowns);
+                return crowns_equal;
             }
 
             public override bool Equals(object that)

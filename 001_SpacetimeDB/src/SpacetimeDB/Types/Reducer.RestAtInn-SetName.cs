@@ -105,7 +105,7 @@ namespace SpacetimeDB.Types
 
             public override bool Equals(object? that)
             {
-                if (((object?)that) == null)
+                if (that == null)
                 {
                     return false;
                 }
@@ -235,7 +235,7 @@ namespace SpacetimeDB.Types
 
             public override bool Equals(object? that)
             {
-                if (((object?)that) == null)
+                if (that == null)
                 {
                     return false;
                 }
@@ -339,7 +339,7 @@ namespace SpacetimeDB.Types
 
             public override bool Equals(object? that)
             {
-                if (((object?)that) == null)
+                if (that == null)
                 {
                     return false;
                 }
@@ -450,7 +450,7 @@ namespace SpacetimeDB.Types
 
             public override bool Equals(object? that)
             {
-                if (((object?)that) == null)
+                if (that == null)
                 {
                     return false;
                 }
@@ -558,7 +558,7 @@ namespace SpacetimeDB.Types
 
             public override bool Equals(object? that)
             {
-                if (((object?)that) == null)
+                if (that == null)
                 {
                     return false;
                 }
@@ -681,7 +681,7 @@ namespace SpacetimeDB.Types
 
             public override bool Equals(object? that)
             {
-                if (((object?)that) == null)
+                if (that == null)
                 {
                     return false;
                 }
@@ -795,7 +795,7 @@ namespace SpacetimeDB.Types
 
             public override bool Equals(object? that)
             {
-                if (((object?)that) == null)
+                if (that == null)
                 {
                     return false;
                 }
@@ -899,7 +899,7 @@ namespace SpacetimeDB.Types
 
             public override bool Equals(object? that)
             {
-                if (((object?)that) == null)
+                if (that == null)
                 {
                     return false;
                 }

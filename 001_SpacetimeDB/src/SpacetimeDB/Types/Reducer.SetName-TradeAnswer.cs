@@ -92,9 +92,9 @@ namespace SpacetimeDB.Types
                     // field at its default (false, false, false, 0), and then overwrites the
                     // fields from the stream. ReadFields must consume exactly the bytes
                     // WriteFields produces, in the same order.
-                    var ReducerArgsVar = new Reducer.SetStyle();
-                    ReducerArgsVar.ReadFields(reader);
-                    return ReducerArgsVar;
+                    var result = new Reducer.SetStyle();
+                    result.ReadFields(reader);
+                    return result;
                 }
 
                 public void Write(System.IO.BinaryWriter writer, Reducer.SetStyle value)
@@ -217,9 +217,9 @@ namespace SpacetimeDB.Types
             {
                 public Reducer.SetupWorldV2 Read(System.IO.BinaryReader reader)
                 {
-                    var ReducerArgsVar = new Reducer.SetupWorldV2();
-                    ReducerArgsVar.ReadFields(reader);
-                    return ReducerArgsVar;
+                    var result = new Reducer.SetupWorldV2();
+                    result.ReadFields(reader);
+                    return result;
                 }
 
                 public void Write(System.IO.BinaryWriter writer, Reducer.SetupWorldV2 value)
@@ -311,9 +311,9 @@ namespace SpacetimeDB.Types
             {
                 public Reducer.SetupWorldV3 Read(System.IO.BinaryReader reader)
                 {
-                    var ReducerArgsVar = new Reducer.SetupWorldV3();
-                    ReducerArgsVar.ReadFields(reader);
-                    return ReducerArgsVar;
+                    var result = new Reducer.SetupWorldV3();
+                    result.ReadFields(reader);
+                    return result;
                 }
 
                 public void Write(System.IO.BinaryWriter writer, Reducer.SetupWorldV3 value)
@@ -396,9 +396,9 @@ namespace SpacetimeDB.Types
             {
                 public Reducer.SetupWorldV4 Read(System.IO.BinaryReader reader)
                 {
-                    var ReducerArgsVar = new Reducer.SetupWorldV4();
-                    ReducerArgsVar.ReadFields(reader);
-                    return ReducerArgsVar;
+                    var result = new Reducer.SetupWorldV4();
+                    result.ReadFields(reader);
+                    return result;
                 }
 
                 public void Write(System.IO.BinaryWriter writer, Reducer.SetupWorldV4 value)
@@ -481,9 +481,9 @@ namespace SpacetimeDB.Types
             {
                 public Reducer.SetupWorldV5 Read(System.IO.BinaryReader reader)
                 {
-                    var ReducerArgsVar = new Reducer.SetupWorldV5();
-                    ReducerArgsVar.ReadFields(reader);
-                    return ReducerArgsVar;
+                    var result = new Reducer.SetupWorldV5();
+                    result.ReadFields(reader);
+                    return result;
                 }
 
                 public void Write(System.IO.BinaryWriter writer, Reducer.SetupWorldV5 value)
@@ -566,9 +566,9 @@ namespace SpacetimeDB.Types
             {
                 public Reducer.SetupWorldV6 Read(System.IO.BinaryReader reader)
                 {
-                    var ReducerArgsVar = new Reducer.SetupWorldV6();
-                    ReducerArgsVar.ReadFields(reader);
-                    return ReducerArgsVar;
+                    var result = new Reducer.SetupWorldV6();
+                    result.ReadFields(reader);
+                    return result;
                 }
 
                 public void Write(System.IO.BinaryWriter writer, Reducer.SetupWorldV6 value)
@@ -666,9 +666,9 @@ namespace SpacetimeDB.Types
 
                 public Reducer.SpendStatPoint Read(System.IO.BinaryReader reader)
                 {
-                    var ReducerArgsVar = new Reducer.SpendStatPoint();
-                    ReducerArgsVar.ReadFields(reader);
-                    return ReducerArgsVar;
+                    var result = new Reducer.SpendStatPoint();
+                    result.ReadFields(reader);
+                    return result;
                 }
 
                 public void Write(System.IO.BinaryWriter writer, Reducer.SpendStatPoint value)
@@ -770,9 +770,9 @@ namespace SpacetimeDB.Types
 
                 public Reducer.TalkToNpc Read(System.IO.BinaryReader reader)
                 {
-                    var ReducerArgsVar = new Reducer.TalkToNpc();
-                    ReducerArgsVar.ReadFields(reader);
-                    return ReducerArgsVar;
+                    var result = new Reducer.TalkToNpc();
+                    result.ReadFields(reader);
+                    return result;
                 }
 
                 public void Write(System.IO.BinaryWriter writer, Reducer.TalkToNpc value)

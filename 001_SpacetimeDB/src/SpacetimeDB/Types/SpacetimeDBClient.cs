@@ -102,9 +102,9 @@ public sealed partial class GmSetCode : Reducer, IReducerArgs, IStructuralReadWr
             // Read builds the object with the parameterless constructor and then overwrites the
             // fields from the stream, so that constructor must stay public and must not require
             // arguments.
-            var that = new GmSetCode();
-            that.ReadFields(reader);
-            return that;
+            var result = new GmSetCode();
+            result.ReadFields(reader);
+            return result;
         }
         
         public void Write(BinaryWriter writer, GmSetCode value)
@@ -198,9 +198,9 @@ public sealed partial class GmSetHour : Reducer, IReducerArgs, IStructuralReadWr
         
         public GmSetHour Read(BinaryReader reader)
         {
-            var that = new GmSetHour();
-            that.ReadFields(reader);
-            return that;
+            var result = new GmSetHour();
+            result.ReadFields(reader);
+            return result;
         }
         
         public void Write(BinaryWriter writer, GmSetHour value)
@@ -290,9 +290,9 @@ public sealed partial class GmSetLevel : Reducer, IReducerArgs, IStructuralReadW
         
         public GmSetLevel Read(BinaryReader reader)
         {
-            var that = new GmSetLevel();
-            that.ReadFields(reader);
-            return that;
+            var result = new GmSetLevel();
+            result.ReadFields(reader);
+            return result;
         }
         
         public void Write(BinaryWriter writer, GmSetLevel value)
@@ -383,9 +383,9 @@ public sealed partial class GmSetWeather : Reducer, IReducerArgs, IStructuralRea
         
         public GmSetWeather Read(BinaryReader reader)
         {
-            var that = new GmSetWeather();
-            that.ReadFields(reader);
-            return that;
+            var result = new GmSetWeather();
+            result.ReadFields(reader);
+            return result;
         }
         
         public void Write(BinaryWriter writer, GmSetWeather value)
@@ -476,9 +476,9 @@ public sealed partial class GmSummonAll : Reducer, IReducerArgs, IStructuralRead
         
         public GmSummonAll Read(BinaryReader reader)
         {
-            var that = new GmSummonAll();
-            that.ReadFields(reader);
-            return that;
+            var result = new GmSummonAll();
+            result.ReadFields(reader);
+            return result;
         }
         
         public void Write(BinaryWriter writer, GmSummonAll value)
@@ -534,14 +534,14 @@ public sealed partial class GmSummonCreature : Reducer, IReducerArgs, IStructura
         
         // Species is a public field and can be set to null after construction, so the hash falls
         // back to 0 for it instead of throwing, matching the null-aware comparison in Equals.
-        int hashccode = (Species == null) ? 0 : ((object)Species).GetHashCode();
+        int hashCode = (Species == null) ? 0 : Species.GetHashCode();
         
         
         
         // The three field hashes are XORed, so equal objects always hash alike, but swapping
         // values between fields of the same hash can collide; that only costs speed in hashed
         // collections, never correctness.
-        return hashccode ^ Level.GetHashCode()
+        return hashCode ^ Level.GetHashCode()
 ^Rank.GetHashCode()
 ;
     }
@@ -605,9 +605,9 @@ public sealed partial class GmSummonCreature : Reducer, IReducerArgs, IStructura
         
         public GmSummonCreature Read(BinaryReader reader)
         {
-            var that = new GmSummonCreature();
-            that.ReadFields(reader);
-            return that;
+            var result = new GmSummonCreature();
+            result.ReadFields(reader);
+            return result;
         }
         
         public void Write(BinaryWriter writer, GmSummonCreature value)
@@ -708,9 +708,9 @@ public void WriteFields(System.IO.BinaryWriter writer)
     {
         public Heartbeat32 Read(BinaryReader reader)
         {
-            var that = new Heartbeat32();
-            that.ReadFields(reader);
-            return that;
+            var result = new Heartbeat32();
+            result.ReadFields(reader);
+            return result;
         }
         
         public void Write(BinaryWriter writer, Heartbeat32 value)
@@ -802,9 +802,9 @@ public sealed partial class HeraldChallenge : Reducer, IReducerArgs, IStructural
         
         public HeraldChallenge Read(BinaryReader reader)
         {
-            var that = new HeraldChallenge();
-            that.ReadFields(reader);
-            return that;
+            var result = new HeraldChallenge();
+            result.ReadFields(reader);
+            return result;
         }
         
         public void Write(BinaryWriter writer, HeraldChallenge value)
@@ -893,9 +893,9 @@ public void WriteFields(System.IO.BinaryWriter writer)
     {
         public HouseRest Read(BinaryReader reader)
         {
-            var that = new HouseRest();
-            that.ReadFields(reader);
-            return that;
+            var result = new HouseRest();
+            result.ReadFields(reader);
+            return result;
         }
         
         public void Write(BinaryWriter writer, HouseRest value)

@@ -224,8 +224,7 @@ public abstract partial class Reducer
 
         public override int GetHashCode()
         {
-            int hashCode = 0;
-            return hashCode;
+            return 0;
         }
 
         public bool Equals(OpenChestAtSmith? that)
@@ -314,8 +313,7 @@ public abstract partial class Reducer
 
         public override int GetHashCode()
         {
-            int hashCode = 0;
-            return hashCode;
+            return 0;
         }
 
         public bool Equals(PartyAccept? that)
@@ -606,8 +604,7 @@ public abstract partial class Reducer
 
         public override int GetHashCode()
         {
-            int hashCode = 0;
-            return hashCode;
+            return 0;
         }
 
         public bool Equals(PartyLeave? that)
