@@ -218,7 +218,7 @@ namespace Custode.Art
         static readonly Dictionary<string, Material> mats = new Dictionary<string, Material>();
 
         /// <summary>
-        /// Toon material of one colour, built from "Custode/Toon" as WorldMarks and World31 do and
+        /// Toon material of one colour, built from "Custode/Toon" as WorldMarks and WorldObjects do and
         /// shared by everyone asking for the same kind and colour. Null without the shader, and
         /// the part then keeps no special material.
         /// </summary>
@@ -260,7 +260,7 @@ namespace Custode.Art
 
         /// <summary>
         /// Luce propria (occhi, gemme, visiere): the glow material of ImpactFX tinted, as
-        /// World31.Glow does, falling back to a toon colour when there is none.
+        /// WorldObjects.Glow does, falling back to a toon colour when there is none.
         /// </summary>
         public static Material Glow(Color c)
         {

@@ -76,9 +76,9 @@ namespace Custode.Network
             go.AddComponent<Custode.UI.BankWindow>();
             go.AddComponent<Custode.UI.LegendForge>();
             go.AddComponent<Custode.Art.WorldMarks>();
-            go.AddComponent<Custode.UI.Hud31>();
-            go.AddComponent<Custode.UI.Path31Window>();
-            go.AddComponent<Custode.Art.World31>();
+            go.AddComponent<Custode.UI.WorldHud>();
+            go.AddComponent<Custode.UI.CamminoWindow>();
+            go.AddComponent<Custode.Art.WorldObjects>();
             go.AddComponent<Custode.UI.OverheadBars>();
             go.AddComponent<Custode.Art.MonsterAura>();
             go.AddComponent<Custode.UI.WorldEcho>();

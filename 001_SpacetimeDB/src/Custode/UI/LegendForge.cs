@@ -11,7 +11,7 @@ namespace Custode.UI
     /// Origins/OriginPerk, Pets/PetPrice/PetText, and Ranks/Diff/RankMin/RankColor. Reordering one
     /// array means reordering its partners too.
     /// </summary>
-    public static class K31
+    public static class WorldTables
     {
         public static readonly string[] Cities = { "Kermas", "Borgomarino", "Pietralta", "Vallechiara" };
         public static readonly float[] CityX = { 0f, 85f, -60f, -95f };

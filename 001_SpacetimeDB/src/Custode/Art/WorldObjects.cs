@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Custode.Art
 {
-    public class World31 : MonoBehaviour
+    public class WorldObjects : MonoBehaviour
     {
         readonly System.Collections.Generic.Dictionary<uint, GameObject> portals =
             new System.Collections.Generic.Dictionary<uint, GameObject>();
@@ -190,7 +190,7 @@ namespace Custode.Art
             {
                 // The rank is capped at 5 to index the six-entry rank tables. The same cap is used
                 // for the label text.
-                Color col = Custode.UI.K31.RankColor[Mathf.Min(5, p.Rank)];
+                Color col = Custode.UI.WorldTables.RankColor[Mathf.Min(5, p.Rank)];
                 // le gemme dell'arena si mostrano solo finché il portale è attivo
                 if (arenaGems.TryGetValue(p.Id, out Renderer[] gs))
                     foreach (Renderer r in gs)
@@ -244,8 +244,8 @@ namespace Custode.Art
                     l.range = 14;
                     l.intensity = 2.5f;
                     Label(go.transform, new Vector3(0, 5.8f, 0),
-                        "Portale di rango " + Custode.UI.K31.Ranks[Mathf.Min(5, p.Rank)] + "\n"
-                        + Custode.UI.K31.Diff[Mathf.Min(5, p.Rank)] + " - livello " + p.Level
+                        "Portale di rango " + Custode.UI.WorldTables.Ranks[Mathf.Min(5, p.Rank)] + "\n"
+                        + Custode.UI.WorldTables.Diff[Mathf.Min(5, p.Rank)] + " - livello " + p.Level
                         + (p.State == 3 ? "\nconquistato" : ""), col, 0.05f);
                     portals[p.Id] = go;
                 }
@@ -438,7 +438,7 @@ namespace Custode.Art
 
         void Bobber(Transform me)
         {
-            bool fishing = me != null && Time.time < Custode.UI.Hud31.FishingUntil;
+            bool fishing = me != null && Time.time < Custode.UI.WorldHud.FishingUntil;
             if (!fishing)
             {
                 if (bobber != null) bobber.SetActive(false);
@@ -458,8 +458,8 @@ namespace Custode.Art
                 lr.sharedMaterial = Toon(new Color(0.9f, 0.9f, 0.9f));
             }
             bobber.SetActive(true);
-            Vector3 at = Custode.UI.Hud31.FishingAt;
-            float left = Custode.UI.Hud31.FishingUntil - Time.time;
+            Vector3 at = Custode.UI.WorldHud.FishingAt;
+            float left = Custode.UI.WorldHud.FishingUntil - Time.time;
             // abbocca: nell'ultimo secondo il galleggiante affonda
             at.y = Mathf.Max(-0.3f, Ground(at.x, at.z)) + 0.05f + Mathf.Sin(Time.time * 6f) * 0.03f
                    - (left < 1f ? 0.15f : 0f);

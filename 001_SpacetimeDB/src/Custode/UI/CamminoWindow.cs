@@ -11,7 +11,7 @@ namespace Custode.UI
     /// La finestra di Y: talenti, difesa e arte di classe, professioni, reputazioni, assicurazione dal Banchiere,
     /// incarichi della bacheca, portali e colossi, compagno animale, gesta, lettere e diario di battaglia.
     /// </summary>
-    public class Path31Window : MonoBehaviour
+    public class CamminoWindow : MonoBehaviour
     {
         private bool open;
         private int tab;
@@ -106,8 +106,8 @@ namespace Custode.UI
             {
                 open = !open;
                 // Input lock follows the open state. Every path that closes the window must also
-                // call K31.Lock(false), as the Close button does.
-                K31.Lock(open);
+                // call WorldTables.Lock(false), as the Close button does.
+                WorldTables.Lock(open);
                 // Zeroing the timer makes the first frame after toggling refresh at once instead
                 // of waiting for the throttle.
                 dataAt = 0f;
@@ -135,8 +135,8 @@ namespace Custode.UI
 
         private void Refresh(NetworkManager nm)
         {
-            me = K31.Me(nm);
-            extra = K31.Extra(nm);
+            me = WorldTables.Me(nm);
+            extra = WorldTables.Extra(nm);
             // Reset before scanning so a released or replaced companion does not linger. If
             // several rows matched, the last one would win.
             pet = null;
@@ -273,7 +273,7 @@ namespace Custode.UI
                 24, HudKit.Gold, TextAnchor.MiddleCenter);
             if (GUI.Button(new Rect(r.xMax - 110f * u, r.y + 8f * u, 96f * u, 26f * u), "Chiudi (Y)"))
             {
-                open = false; K31.Lock(false); return;
+                open = false; WorldTables.Lock(false); return;
             }
 
             float tw = (w - 30f * u) / Tabs.Length;
@@ -354,7 +354,7 @@ namespace Custode.UI
             }
             GUILayout.BeginHorizontal();
             // Resetting is offered only within 7 units of a type 8 or type 13 shop.
-            bool priest = K31.NearShop(nm, 8, 7f) != null || K31.NearShop(nm, 13, 7f) != null;
+            bool priest = WorldTables.NearShop(nm, 8, 7f) != null || WorldTables.NearShop(nm, 13, 7f) != null;
             GUI.enabled = priest && myTalents.Count > 0;
             uint resets = extra != null ? extra.TalentResets : 0;
             // Reset price doubles with each previous reset, and the doubling stops after 6 resets.
@@ -384,7 +384,7 @@ namespace Custode.UI
                     Call(() => nm.Conn.Reducers.RaiseSkill("def"));
                 GUI.enabled = true;
                 GUILayout.EndHorizontal();
-                GUILayout.Label(defA.Text + "  Ricarica " + K31.Span((ulong)defA.Cd) + ". " + defA.Aw3, wrap);
+                GUILayout.Label(defA.Text + "  Ricarica " + WorldTables.Span((ulong)defA.Cd) + ". " + defA.Aw3, wrap);
                 GUILayout.EndVertical();
             }
             if (artA != null)
@@ -392,7 +392,7 @@ namespace Custode.UI
                 GUILayout.BeginVertical(GUI.skin.box);
                 GUILayout.Label("ARTE DELLA CLASSE (tasto 8, fuori dal combattimento): " + artA.Name, tit);
                 // Class 6 is shown an extra hint about targeting a specific player.
-                GUILayout.Label(artA.Text + "  Ricarica " + K31.Span((ulong)artA.Cd) + "." + (me.ClassId == 6 ? " Per un giocatore preciso sceglilo con Maiusc+Tab." : ""), wrap);
+                GUILayout.Label(artA.Text + "  Ricarica " + WorldTables.Span((ulong)artA.Cd) + "." + (me.ClassId == 6 ? " Per un giocatore preciso sceglilo con Maiusc+Tab." : ""), wrap);
                 GUILayout.EndVertical();
             }
             GUILayout.Label("Difese di tutti: schivata (Destrezza e talenti), parata con un'arma in mano, blocco con lo scudo. Il Guerriero ha l'Ultimo baluardo: un colpo mortale lo lascia in piedi una volta ogni 5 minuti.", wrap);
@@ -401,7 +401,7 @@ namespace Custode.UI
 
         private void TabProfs(NetworkManager nm, float u, GUIStyle lab, GUIStyle wrap, GUIStyle tit, GUIStyle dim, GUIStyle ok)
         {
-            var trainer = K31.NearShop(nm, 13, 7f);
+            var trainer = WorldTables.NearShop(nm, 13, 7f);
             int primaries = 0;
             // Counted over the six main professions, 0 to 5. The "Choose" button is disabled once
             // two are primary.
@@ -483,12 +483,12 @@ namespace Custode.UI
             GUILayout.EndHorizontal();
             // This section appears only while a sealed chest is in the bag. Opening one needs a
             // type 2 shop nearby.
-            uint sealed0 = K31.Count(nm, "forziere_sigillato");
+            uint sealed0 = WorldTables.Count(nm, "forziere_sigillato");
             if (sealed0 > 0)
             {
                 GUILayout.Space(6);
                 GUILayout.Label("Hai " + sealed0 + " forzieri sigillati: la Lama del Falco li scassina col tasto 8, altrimenti li apre un fabbro per 5 monete d'oro.", wrap);
-                GUI.enabled = K31.NearShop(nm, 2, 7f) != null;
+                GUI.enabled = WorldTables.NearShop(nm, 2, 7f) != null;
                 if (GUILayout.Button("Fai aprire un forziere dal fabbro (5 co)", GUILayout.Width(320f * u))) Call(() => nm.Conn.Reducers.OpenChestAtSmith());
                 GUI.enabled = true;
             }
@@ -498,25 +498,25 @@ namespace Custode.UI
         {
             int origin = me.OriginId;
             // Out-of-range origin ids fall back to the origin text stored on the character.
-            GUILayout.Label("ORIGINE: " + (origin < K31.Origins.Length ? K31.Origins[origin] : me.Origin), tit);
-            GUILayout.Label(origin < K31.OriginPerk.Length ? K31.OriginPerk[origin] : "", wrap);
+            GUILayout.Label("ORIGINE: " + (origin < WorldTables.Origins.Length ? WorldTables.Origins[origin] : me.Origin), tit);
+            GUILayout.Label(origin < WorldTables.OriginPerk.Length ? WorldTables.OriginPerk[origin] : "", wrap);
             GUILayout.Space(8);
             GUILayout.Label("REPUTAZIONE NELLE CITTA'", tit);
             GUILayout.Label("Si guadagna con le imprese e gli incarichi della citta', cacciando i mostri dei suoi dintorni, raccontando storie in locanda. Si perde con la Prigione della Rocca.", dim);
             for (int c = 0; c < 4; c++)
             {
-                int pt = K31.RepPoints(nm, origin, c);
-                int t = K31.Tier(pt);
+                int pt = WorldTables.RepPoints(nm, origin, c);
+                int t = WorldTables.Tier(pt);
                 // Next tier threshold. At the top tier it is 0, which hides the "/ next" part of
                 // the label.
-                int next = t + 1 < K31.TierMin.Length ? K31.TierMin[t + 1] : 0;
+                int next = t + 1 < WorldTables.TierMin.Length ? WorldTables.TierMin[t + 1] : 0;
                 GUILayout.BeginHorizontal();
-                GUILayout.Label(K31.Cities[c], tit, GUILayout.Width(150f * u));
-                GUILayout.Label(K31.Tiers[t] + "  (" + pt + (next > 0 ? " / " + next : "") + ")" +
-                    (K31.TierPerk[t].Length > 0 ? " - " + K31.TierPerk[t] : ""), t >= 3 ? ok : lab);
+                GUILayout.Label(WorldTables.Cities[c], tit, GUILayout.Width(150f * u));
+                GUILayout.Label(WorldTables.Tiers[t] + "  (" + pt + (next > 0 ? " / " + next : "") + ")" +
+                    (WorldTables.TierPerk[t].Length > 0 ? " - " + WorldTables.TierPerk[t] : ""), t >= 3 ? ok : lab);
                 GUILayout.EndHorizontal();
             }
-            var intend = K31.NearShop(nm, 11, 7f);
+            var intend = WorldTables.NearShop(nm, 11, 7f);
             GUILayout.Space(8);
             if (intend == null)
             {
@@ -526,8 +526,8 @@ namespace Custode.UI
             {
                 // The steward's city is the nearest city within 120 units. If none is in range it
                 // is -1, and no items are listed and buying stays disabled.
-                int city = K31.NearestCity(intend.X, intend.Z, 120f);
-                GUILayout.Label("L'INTENDENTE " + intend.Name + (city >= 0 ? " - " + K31.Cities[city] : ""), tit);
+                int city = WorldTables.NearestCity(intend.X, intend.Z, 120f);
+                GUILayout.Label("L'INTENDENTE " + intend.Name + (city >= 0 ? " - " + WorldTables.Cities[city] : ""), tit);
                 for (int i = 0; i < RepItems.Length; i++)
                 {
                     // RepItems holds two entries per city, in city order. Index i belongs to city
@@ -539,8 +539,8 @@ namespace Custode.UI
                     ulong price = (ulong)(i % 2 == 0 ? 5000 : 20000);
                     string key = RepItems[i];
                     GUILayout.BeginHorizontal();
-                    GUILayout.Label(N(key) + " - " + K31.Gold(price) + " - serve " + K31.Tiers[needTier], lab, GUILayout.Width(600f * u));
-                    GUI.enabled = city >= 0 && K31.Tier(K31.RepPoints(nm, origin, city)) >= needTier && wallet >= price;
+                    GUILayout.Label(N(key) + " - " + WorldTables.Gold(price) + " - serve " + WorldTables.Tiers[needTier], lab, GUILayout.Width(600f * u));
+                    GUI.enabled = city >= 0 && WorldTables.Tier(WorldTables.RepPoints(nm, origin, city)) >= needTier && wallet >= price;
                     if (GUILayout.Button("Compra", GUILayout.Width(100f * u)))
                         Call(() => nm.Conn.Reducers.BuyRepItem(key));
                     GUI.enabled = true;
@@ -558,15 +558,15 @@ namespace Custode.UI
             }
             GUILayout.Space(8);
             GUILayout.Label("ASSICURAZIONE DEL BANCHIERE", tit);
-            ulong now = K31.Now(nm);
+            ulong now = WorldTables.Now(nm);
             // Insurance is active while its end time lies in the future. The subtraction below
             // runs only in that case, so it never underflows.
             bool aon = extra != null && extra.InsuredUntil > now;
-            GUILayout.Label(aon ? "Sei assicurato ancora per " + K31.Span(extra.InsuredUntil - now) + ": se cadi tieni gli oggetti rari e il 60% delle monete."
+            GUILayout.Label(aon ? "Sei assicurato ancora per " + WorldTables.Span(extra.InsuredUntil - now) + ": se cadi tieni gli oggetti rari e il 60% delle monete."
                                 : "Costa il 2% del valore di quello che porti (minimo 5 co) a settimana: se cadi tieni gli oggetti rari e il 60% delle monete.", aon ? ok : wrap);
             // The label changes with GUI.enabled, so it names the missing banker when no type 10
             // shop is within 7 units.
-            GUI.enabled = K31.NearShop(nm, 10, 7f) != null;
+            GUI.enabled = WorldTables.NearShop(nm, 10, 7f) != null;
             if (GUILayout.Button(GUI.enabled ? "Assicurati per una settimana" : "Serve un banchiere vicino", GUILayout.Width(300f * u)))
                 Call(() => nm.Conn.Reducers.BuyInsurance());
             GUI.enabled = true;
@@ -589,7 +589,7 @@ namespace Custode.UI
                     lastCity = city;
                     GUILayout.Space(4);
                     // A city index outside 0 to 3 gets an empty header.
-                    GUILayout.Label(city >= 0 && city < 4 ? K31.Cities[city].ToUpper() : "", tit);
+                    GUILayout.Label(city >= 0 && city < 4 ? WorldTables.Cities[city].ToUpper() : "", tit);
                 }
                 qstate.TryGetValue(q.Key, out var st);
                 bool active = st != null && st.Active, done = st != null && st.Completed > 0;
@@ -607,7 +607,7 @@ namespace Custode.UI
                 {
                     // Kind 1 tasks count the target items currently carried. Other kinds use the
                     // progress stored on the server.
-                    GUILayout.Label(q.Kind == 1 ? K31.Count(nm, q.Target) + "/" + q.Count : st.Progress + "/" + q.Count, lab, GUILayout.Width(70f * u));
+                    GUILayout.Label(q.Kind == 1 ? WorldTables.Count(nm, q.Target) + "/" + q.Count : st.Progress + "/" + q.Count, lab, GUILayout.Width(70f * u));
                     if (GUILayout.Button("Consegna", GUILayout.Width(110f * u))) Call(() => nm.Conn.Reducers.QuestTurnIn(key));
                 }
                 GUILayout.EndHorizontal();
@@ -619,7 +619,7 @@ namespace Custode.UI
 
         private void TabPortals(NetworkManager nm, float u, GUIStyle lab, GUIStyle wrap, GUIStyle tit, GUIStyle dim, GUIStyle ok)
         {
-            ulong now = K31.Now(nm);
+            ulong now = WorldTables.Now(nm);
             var p = HudKit.Player;
             GUILayout.Label("PORTALI DELLA SOGLIA - si aprono a rotazione nelle terre selvagge, restano aperti un'ora", tit);
             GUILayout.Label("Ranghi E e D: difficolta' media. C e B: alta. A e S: leggendaria (nel rango S attende il Drago della Soglia). Dentro: ondate di mostri e il Signore del Portale; chi c'e' alla fine si divide il tesoro. Z davanti al portale per entrare, Z dentro per uscire.", wrap);
@@ -628,21 +628,21 @@ namespace Custode.UI
                 // State 0 is forming, 1 is open, 2 is in progress, and any other value means
                 // cleared.
                 if (z.State == 0)
-                    GUILayout.Label("- Un portale si sta formando" + (z.Opens > now ? " (tra " + K31.Span(z.Opens - now) + ")" : "") + ".", dim);
+                    GUILayout.Label("- Un portale si sta formando" + (z.Opens > now ? " (tra " + WorldTables.Span(z.Opens - now) + ")" : "") + ".", dim);
                 else
                 {
                     // Distance is measured on the ground plane only, ignoring height. Without a
                     // local player it is left blank.
                     string dist = p != null ? ((int)new Vector2(z.X - p.position.x, z.Z - p.position.z).magnitude) + " m a " +
-                        K31.Dir(z.X - p.position.x, z.Z - p.position.z) : "";
-                    string state = z.State == 1 ? "aperto, chiude tra " + (z.Closes > now ? K31.Span(z.Closes - now) : "poco")
+                        WorldTables.Dir(z.X - p.position.x, z.Z - p.position.z) : "";
+                    string state = z.State == 1 ? "aperto, chiude tra " + (z.Closes > now ? WorldTables.Span(z.Closes - now) : "poco")
                         : z.State == 2 ? "in corso: ondata " + Mathf.Min((int)z.Wave, (int)z.Waves) + " di " + z.Waves
                         : "conquistato da " + z.ClearedBy;
                     var col = new GUIStyle(lab);
                     // Rank is clamped to 5 so the lookup tables, which have six entries, are never
                     // overrun.
-                    col.normal.textColor = K31.RankColor[Mathf.Min(5, (int)z.Rank)];
-                    GUILayout.Label(z.Name + " - livello " + z.Level + " (dal " + K31.RankMin[Mathf.Min(5, (int)z.Rank)] + "), difficolta' " + K31.Diff[Mathf.Min(5, (int)z.Rank)] + " - " + state + " - " + dist, col);
+                    col.normal.textColor = WorldTables.RankColor[Mathf.Min(5, (int)z.Rank)];
+                    GUILayout.Label(z.Name + " - livello " + z.Level + " (dal " + WorldTables.RankMin[Mathf.Min(5, (int)z.Rank)] + "), difficolta' " + WorldTables.Diff[Mathf.Min(5, (int)z.Rank)] + " - " + state + " - " + dist, col);
                 }
             }
             GUILayout.Space(10);
@@ -650,11 +650,11 @@ namespace Custode.UI
             if (boss != null)
             {
                 string dist = p != null ? " (" + ((int)new Vector2(boss.X - p.position.x, boss.Z - p.position.z).magnitude) + " m a " +
-                    K31.Dir(boss.X - p.position.x, boss.Z - p.position.z) + ")" : "";
+                    WorldTables.Dir(boss.X - p.position.x, boss.Z - p.position.z) + ")" : "";
                 if (boss.Alive)
                     GUILayout.Label(boss.Name + " e' sveglio presso " + boss.Place + dist + "! Scappa dal cerchio rosso: quando colpisce, colpisce forte.", ok);
                 else
-                    GUILayout.Label("Prossimo: " + boss.Name + " presso " + boss.Place + dist + (boss.NextAt > now ? " tra " + K31.Span(boss.NextAt - now) : "") + ".", wrap);
+                    GUILayout.Label("Prossimo: " + boss.Name + " presso " + boss.Place + dist + (boss.NextAt > now ? " tra " + WorldTables.Span(boss.NextAt - now) : "") + ".", wrap);
                 GUILayout.Label("Chi e' vicino quando cade: 50 monete d'oro, frammenti di runa, essenze, spesso un oggetto epico, a volte un leggendario, e il titolo Sterminatore di Colossi.", dim);
             }
         }
@@ -668,8 +668,8 @@ namespace Custode.UI
                 int k = Mathf.Min(7, pet.Kind);
                 // Experience needed for the next level is level squared times 20. Level 3 needs
                 // 180. Nothing is shown at level 10, the maximum.
-                GUILayout.Label(pet.Name + " - " + K31.Pets[k] + ", livello " + pet.Level + "/10" + (pet.Level < 10 ? "  (esperienza " + pet.Xp + "/" + (pet.Level * pet.Level * 20) + ")" : ""), lab);
-                GUILayout.Label(K31.PetText[k] + " Cresce con te quando combatti.", wrap);
+                GUILayout.Label(pet.Name + " - " + WorldTables.Pets[k] + ", livello " + pet.Level + "/10" + (pet.Level < 10 ? "  (esperienza " + pet.Xp + "/" + (pet.Level * pet.Level * 20) + ")" : ""), lab);
+                GUILayout.Label(WorldTables.PetText[k] + " Cresce con te quando combatti.", wrap);
                 GUILayout.BeginHorizontal();
                 bool outNow = pet.Out;
                 if (GUILayout.Button(outNow ? "Mandalo a riposare" : "Chiamalo con te", GUILayout.Width(220f * u))) Call(() => nm.Conn.Reducers.PetOut(!outNow));
@@ -680,24 +680,24 @@ namespace Custode.UI
                 GUILayout.EndHorizontal();
             }
             else GUILayout.Label("Non hai ancora un compagno: l'Allevatrice di Vallechiara e l'Allevatore del quartiere ovest di Kermas te ne affidano uno.", wrap);
-            if (K31.Count(nm, "cucciolo_lupo") > 0)
+            if (WorldTables.Count(nm, "cucciolo_lupo") > 0)
             {
                 GUILayout.Space(6);
                 if (GUILayout.Button("Adotta il cucciolo di lupo (prende il posto del compagno attuale)", GUILayout.Height(30f * u)))
                     Call(() => nm.Conn.Reducers.AdoptWolfCub());
             }
             GUILayout.Space(8);
-            var breeder = K31.NearShop(nm, 12, 7f);
+            var breeder = WorldTables.NearShop(nm, 12, 7f);
             GUILayout.Label(breeder != null ? "DA " + breeder.Name.ToUpper() + " (prende il posto del compagno attuale)" : "COMPAGNI DISPONIBILI (vai da un'Allevatrice)", tit);
-            for (byte i = 0; i < K31.Pets.Length; i++)
+            for (byte i = 0; i < WorldTables.Pets.Length; i++)
             {
                 // Pet 5 is skipped because it cannot be bought.
                 if (i == 5) continue; // il lupacchiotto non si compra
-                ulong price = K31.PetPrice[i];
+                ulong price = WorldTables.PetPrice[i];
                 // Class 3 pays half for pet 2.
                 if (i == 2 && me.ClassId == 3) price /= 2;
                 GUILayout.BeginHorizontal();
-                GUILayout.Label(K31.Pets[i] + " - " + K31.Gold(price) + " - " + K31.PetText[i], lab, GUILayout.Width(700f * u));
+                GUILayout.Label(WorldTables.Pets[i] + " - " + WorldTables.Gold(price) + " - " + WorldTables.PetText[i], lab, GUILayout.Width(700f * u));
                 GUI.enabled = breeder != null && wallet >= price;
                 byte kk = i;
                 if (GUILayout.Button("Adotta", GUILayout.Width(100f * u))) Call(() => nm.Conn.Reducers.AdoptPet(kk));
@@ -745,14 +745,14 @@ namespace Custode.UI
         private void TabLog(NetworkManager nm, GUIStyle wrap, GUIStyle tit, GUIStyle dim)
         {
             GUILayout.Label("DIARIO DI BATTAGLIA - gli ultimi 15 minuti", tit);
-            ulong now = K31.Now(nm);
+            ulong now = WorldTables.Now(nm);
             if (log.Count == 0) GUILayout.Label("Nulla di notevole.", dim);
             int n = 0;
             foreach (var c in log)
             {
                 // The age label is skipped when a tick is not earlier than now, so the unsigned
                 // subtraction never wraps.
-                GUILayout.Label((now > c.Tick ? K31.Span(now - c.Tick) + " fa: " : "") + c.Text, wrap);
+                GUILayout.Label((now > c.Tick ? WorldTables.Span(now - c.Tick) + " fa: " : "") + c.Text, wrap);
                 // At most 60 diary entries are drawn, the newest ones.
                 if (++n >= 60) break;
             }

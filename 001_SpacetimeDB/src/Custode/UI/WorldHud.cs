@@ -10,7 +10,7 @@ namespace Custode.UI
     /// Case, portali/arene, raccolta, pesca, lettere, colossi del mondo,
     /// tecniche di classe e clima.
     /// </summary>
-    public class Hud31 : MonoBehaviour
+    public class WorldHud : MonoBehaviour
     {
         public static float FishingUntil;
         public static Vector3 FishingAt;
@@ -81,8 +81,8 @@ namespace Custode.UI
                                 ctxKind = 2; ctxPortal = po.Id;
                                 // Rank is capped at 5 so it stays a valid index into Diff and
                                 // RankMin. A negative rank is not guarded.
-                                hint = "Z: entra nel " + po.Name + "  (difficolta' " + K31.Diff[Mathf.Min(5, (int)po.Rank)]
-                                    + ", livello " + po.Level + ", dal livello " + K31.RankMin[Mathf.Min(5, (int)po.Rank)] + ")";
+                                hint = "Z: entra nel " + po.Name + "  (difficolta' " + WorldTables.Diff[Mathf.Min(5, (int)po.Rank)]
+                                    + ", livello " + po.Level + ", dal livello " + WorldTables.RankMin[Mathf.Min(5, (int)po.Rank)] + ")";
                                 break;
                             }
                 if (ctxKind == 0)
@@ -92,7 +92,7 @@ namespace Custode.UI
                             ctxKind = 3; nearHouse = h;
                             bool mine = h.HasOwner && h.Owner.Equals(nm.LocalIdentity);
                             hint = mine ? "Z: entra in casa (" + h.Name + ")"
-                                : (h.HasOwner ? h.Name : "Z: casa in affitto a " + K31.Cities[Mathf.Min(3, (int)h.City)]
+                                : (h.HasOwner ? h.Name : "Z: casa in affitto a " + WorldTables.Cities[Mathf.Min(3, (int)h.City)]
                                     + " - " + (h.Rent / 100).ToString() + " monete d'oro a settimana");
                             break;
                         }
@@ -100,15 +100,15 @@ namespace Custode.UI
                     foreach (HerbNode hn in nm.Conn.Db.HerbNode.Iter())
                         if (hn.Amount > 0 && (new Vector2(hn.X, hn.Z) - p).magnitude < 3.5f)
                         { ctxKind = 4; ctxHerb = hn.Id; hint = "Z: raccogli " + N(hn.Herb); break; }
-                if (ctxKind == 0 && K31.FishZone(p.x, p.y) >= 0)
+                if (ctxKind == 0 && WorldTables.FishZone(p.x, p.y) >= 0)
                 {
                     ctxKind = 5;
-                    hint = K31.Count(nm, "canna_pesca") > 0 ? "Z: pesca" : "Qui si pesca: serve una canna da pesca (emporio o Mastro pescatore)";
+                    hint = WorldTables.Count(nm, "canna_pesca") > 0 ? "Z: pesca" : "Qui si pesca: serve una canna da pesca (emporio o Mastro pescatore)";
                 }
             }
 
             defK = null; defO = null; rankK = 1;
-            PlayerCharacter me = K31.Me(nm);
+            PlayerCharacter me = WorldTables.Me(nm);
             if (me != null)
             {
                 foreach (AbilityDef a in nm.Conn.Db.AbilityDef.Iter())
@@ -128,7 +128,7 @@ namespace Custode.UI
                 // Weather is clamped to 0..5 to index the weather tables. If there are several
                 // WorldTime rows, the last one with a non-empty effect wins.
                 int w = Mathf.Clamp((int)wt.Weather, 0, 5);
-                if (K31.WeatherFx[w].Length > 0) weatherLine = K31.WeatherNames[w] + ": " + K31.WeatherFx[w];
+                if (WorldTables.WeatherFx[w].Length > 0) weatherLine = WorldTables.WeatherNames[w] + ": " + WorldTables.WeatherFx[w];
             }
 
             bossLine = ""; bossFrac = -1f;
@@ -140,7 +140,7 @@ namespace Custode.UI
                         if (e.Id == wb.EnemyId && !e.Dead) bossFrac = (float)e.Hp / Mathf.Max(1, e.MaxHp);
                     string dist = pl != null
                         ? " - " + ((int)new Vector2(wb.X - pl.position.x, wb.Z - pl.position.z).magnitude) + " m a "
-                          + K31.Dir(wb.X - pl.position.x, wb.Z - pl.position.z)
+                          + WorldTables.Dir(wb.X - pl.position.x, wb.Z - pl.position.z)
                         : "";
                     // With several bosses the last one iterated sets the line. An alive boss
                     // overrides a warning only if it comes later in the iteration.
@@ -199,14 +199,14 @@ namespace Custode.UI
                     case 3:
                         // Z toggles the panel and locks the player's input along with it. dataAt=0
                         // fills the lists right away, and any pending leave confirmation is reset.
-                        houseOpen = !houseOpen; leaveAsk = false; K31.Lock(houseOpen); dataAt = 0;
+                        houseOpen = !houseOpen; leaveAsk = false; WorldTables.Lock(houseOpen); dataAt = 0;
                         if (nearHouse != null) houseName = nearHouse.Name;
                         break;
                     case 4: nm.Conn.Reducers.GatherHerb(ctxHerb); break;
                     case 5:
                         // With no fishing rod the key does nothing, even though the hint was
                         // shown.
-                        if (K31.Count(nm, "canna_pesca") == 0) return;
+                        if (WorldTables.Count(nm, "canna_pesca") == 0) return;
                         nm.Conn.Reducers.FishCast();
                         Transform pl = HudKit.Player;
                         // The bobber marker uses scaled Time.time, 4 units ahead for 4 seconds,
@@ -227,7 +227,7 @@ namespace Custode.UI
         readonly List<HouseItem> chest = new List<HouseItem>();
         Vector2 hs1, hs2;
 
-        void CloseHouse() { houseOpen = false; K31.Lock(false); }
+        void CloseHouse() { houseOpen = false; WorldTables.Lock(false); }
 
         // ----- disegno
 
@@ -299,7 +299,7 @@ namespace Custode.UI
             {
                 string resn = def.Res == 0 ? "mana" : def.Res == 1 ? "vigore" : def.Res == 2 ? "furia" : "";
                 string txt = def.Name + (i == 0 ? "  (grado " + rankK + "/5, si perfeziona con Y)" : "  (fuori dal combattimento)")
-                    + "\n" + def.Text + (def.Cost > 0 ? "\nCosto: " + def.Cost + " " + resn : "") + "\nRicarica: " + K31.Span(def.Cd);
+                    + "\n" + def.Text + (def.Cost > 0 ? "\nCosto: " + def.Cost + " " + resn : "") + "\nRicarica: " + WorldTables.Span(def.Cd);
                 GUIStyle sty = HudKit.Label(13, HudKit.Parchment, TextAnchor.UpperLeft);
                 sty.wordWrap = true;
                 float tw = 320f * u;
@@ -324,7 +324,7 @@ namespace Custode.UI
             Rect r = new Rect((Screen.width - W) * 0.5f, (Screen.height - H) * 0.5f, W, H);
             HudKit.Box(r, new Color(0.09f, 0.07f, 0.05f, 0.97f));
             HudKit.Frame(r, HudKit.Gold, 2f * u);
-            string city = K31.Cities[Mathf.Min(3, (int)h.City)];
+            string city = WorldTables.Cities[Mathf.Min(3, (int)h.City)];
             HudKit.Text(new Rect(r.x, r.y + 8f * u, W, 32f * u), h.HasOwner ? h.Name : "Casa in affitto a " + city, 24, HudKit.Gold, TextAnchor.MiddleCenter);
             if (GUI.Button(new Rect(r.xMax - 120f * u, r.y + 12f * u, 100f * u, 28f * u), "Chiudi (Z)")) { CloseHouse(); return; }
 
@@ -333,7 +333,7 @@ namespace Custode.UI
             if (!h.HasOwner)
             {
                 GUI.Label(new Rect(r.x + 24f * u, r.y + 60f * u, W - 48f * u, 120f * u),
-                    "Affitto: " + K31.Gold(h.Rent) + " a settimana (dal livello 10, mai da Sospetto in citta').\n"
+                    "Affitto: " + WorldTables.Gold(h.Rent) + " a settimana (dal livello 10, mai da Sospetto in citta').\n"
                     + "La casa e' il tuo punto di ritorno quando cadi, ha un forziere da 40 oggetti e un letto che ti fa riposare due ore (+10% esperienza). "
                     + "Il Notaio puo' prelevare l'affitto dalla tua banca ogni settimana; se non paghi per tre giorni la casa torna libera e le tue cose finiscono in banca.", bodyW);
                 if (GUI.Button(new Rect(r.x + 24f * u, r.y + 200f * u, 260f * u, 34f * u), "Affitta per una settimana"))
@@ -346,10 +346,10 @@ namespace Custode.UI
                 return;
             }
 
-            ulong now = K31.Now(nm);
-            string paid = h.PaidUntil > now ? "pagata ancora per " + K31.Span(h.PaidUntil - now) : "AFFITTO SCADUTO: paga entro tre giorni";
+            ulong now = WorldTables.Now(nm);
+            string paid = h.PaidUntil > now ? "pagata ancora per " + WorldTables.Span(h.PaidUntil - now) : "AFFITTO SCADUTO: paga entro tre giorni";
             GUI.Label(new Rect(r.x + 24f * u, r.y + 48f * u, W - 48f * u, 22f * u),
-                "Affitto " + K31.Gold(h.Rent) + " a settimana - " + paid, body);
+                "Affitto " + WorldTables.Gold(h.Rent) + " a settimana - " + paid, body);
             float bx = r.x + 24f * u, by = r.y + 76f * u;
             if (GUI.Button(new Rect(bx, by, 150f * u, 28f * u), "Paga 1 settimana")) try { nm.Conn.Reducers.PayRent(1); } catch { }
             if (GUI.Button(new Rect(bx + 160f * u, by, 150f * u, 28f * u), "Paga 4 settimane")) try { nm.Conn.Reducers.PayRent(4); } catch { }
