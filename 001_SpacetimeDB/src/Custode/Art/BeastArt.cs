@@ -136,7 +136,7 @@ namespace Custode.Art
 
         static void Wolf(B b, BeastRig rig)
         {
-            var board = CharacterKit.Fur(new Color(0.50f, 0.50f, 0.54f));
+            var fur = CharacterKit.Fur(new Color(0.50f, 0.50f, 0.54f));
             var mane = CharacterKit.Fur(new Color(0.80f, 0.79f, 0.76f));
             var nose = CharacterKit.Fur(new Color(0.16f, 0.16f, 0.18f));
 
@@ -144,30 +144,30 @@ namespace Custode.Art
             rig.Body = body;
             // Torso shapes are children of Body, so moving Body moves them. Legs hang from the
             // root instead, so they do not follow Body.
-            b.Ball(body, board, new Vector3(0, 0.62f, -0.05f), new Vector3(0.38f, 0.40f, 0.95f));
+            b.Ball(body, fur, new Vector3(0, 0.62f, -0.05f), new Vector3(0.38f, 0.40f, 0.95f));
             b.Ball(body, mane, new Vector3(0, 0.60f, 0.30f), new Vector3(0.40f, 0.46f, 0.46f));
 
             var head = b.Node("Testa", body, new Vector3(0, 0.80f, 0.48f));
             rig.Head = head;
-            b.Ball(head, board, new Vector3(0, 0.04f, 0.08f), new Vector3(0.30f, 0.28f, 0.34f));
-            b.Tube(head, board, new Vector3(0, -0.01f, 0.18f), Vector3.forward, 0.24f, 0.08f, 0.5f, 0.8f);
+            b.Ball(head, fur, new Vector3(0, 0.04f, 0.08f), new Vector3(0.30f, 0.28f, 0.34f));
+            b.Tube(head, fur, new Vector3(0, -0.01f, 0.18f), Vector3.forward, 0.24f, 0.08f, 0.5f, 0.8f);
             b.Ball(head, nose, new Vector3(0, 0, 0.43f), Vector3.one * 0.065f);
             foreach (var s in new[] { -1f, 1f })
-                b.Tube(head, board, new Vector3(s * 0.09f, 0.14f, 0.04f),
+                b.Tube(head, fur, new Vector3(s * 0.09f, 0.14f, 0.04f),
                     new Vector3(s * 0.25f, 1, -0.1f), 0.15f, 0.055f, 0.05f, 0.5f);
             Eyes(b, head, new Color(1f, 0.82f, 0.25f), 0.08f, 0.08f, 0.22f, 0.04f);
 
             // Legs are listed front left, front right, back left, back right, with front at +z.
             // All four-legged species keep this order.
             rig.Legs = new[] {
-                b.Leg(b.root, board, nose, new Vector3(-0.13f, 0.55f, 0.32f), 0.55f, 0.055f),
-                b.Leg(b.root, board, nose, new Vector3(0.13f, 0.55f, 0.32f), 0.55f, 0.055f),
-                b.Leg(b.root, board, nose, new Vector3(-0.14f, 0.55f, -0.36f), 0.55f, 0.06f),
-                b.Leg(b.root, board, nose, new Vector3(0.14f, 0.55f, -0.36f), 0.55f, 0.06f) };
+                b.Leg(b.root, fur, nose, new Vector3(-0.13f, 0.55f, 0.32f), 0.55f, 0.055f),
+                b.Leg(b.root, fur, nose, new Vector3(0.13f, 0.55f, 0.32f), 0.55f, 0.055f),
+                b.Leg(b.root, fur, nose, new Vector3(-0.14f, 0.55f, -0.36f), 0.55f, 0.06f),
+                b.Leg(b.root, fur, nose, new Vector3(0.14f, 0.55f, -0.36f), 0.55f, 0.06f) };
 
             var tail = b.Node("Coda", body, new Vector3(0, 0.7f, -0.48f));
             rig.Tail = tail;
-            b.Tube(tail, board, Vector3.zero, new Vector3(0, -0.35f, -1), 0.50f, 0.09f, 0.3f);
+            b.Tube(tail, fur, Vector3.zero, new Vector3(0, -0.35f, -1), 0.50f, 0.09f, 0.3f);
             // Swing and Bob tune the rig's motion for each species.
             rig.Swing = 32f; rig.Bob = 0.03f;
         }
@@ -176,7 +176,7 @@ namespace Custode.Art
         {
             var skin = CharacterKit.Fur(new Color(0.32f, 0.23f, 0.17f));
             var dark = CharacterKit.Fur(new Color(0.15f, 0.11f, 0.09f));
-            var tusk = CharacterKit.Fur(new Color(0.58f, 0.40f, 0.35f));
+            var snout = CharacterKit.Fur(new Color(0.58f, 0.40f, 0.35f));
             var ivory = CharacterKit.Cloth(new Color(0.95f, 0.92f, 0.82f));
 
             var body = b.Node("Corpo", b.root, Vector3.zero);
@@ -190,7 +190,7 @@ namespace Custode.Art
             var head = b.Node("Testa", body, new Vector3(0, 0.55f, 0.55f));
             rig.Head = head;
             b.Ball(head, skin, new Vector3(0, 0, 0.05f), new Vector3(0.40f, 0.38f, 0.42f));
-            b.Tube(head, tusk, new Vector3(0, -0.05f, 0.18f), Vector3.forward, 0.2f, 0.11f, 0.9f);
+            b.Tube(head, snout, new Vector3(0, -0.05f, 0.18f), Vector3.forward, 0.2f, 0.11f, 0.9f);
             b.Blob(head, CharacterKit.Frustum(1f), dark, new Vector3(0, -0.05f, 0.38f),
                 new Vector3(0.10f, 0.01f, 0.10f), Quaternion.Euler(90, 0, 0));   // muso
             foreach (var s in new[] { -1f, 1f })

@@ -121,30 +121,30 @@ namespace Custode.Art
             Vector3 wind = up * 0.7f + fwd * 0.4f + right * 0.2f;
             Vector3 close = fwd * 0.85f - up * 0.3f - right * 0.25f;
             Vector3 follow = fwd * 0.7f - up * 0.45f - right * 0.45f;
-            float weight; Vector3 wantUE, wantLA; float twist;
+            float weight; Vector3 wantUA, wantLA; float twist;
             // Three phases: wind-up for u 0..0.25, which blends weight in and turns the chest
             // -25°; the strike for 0.25..0.55, which slerps to the forward cut while the chest
             // turns to +30°; recovery for 0.55..1, which fades weight back to 0.
             if (u < 0.25f)
             {
                 float t = Mathf.SmoothStep(0f, 1f, u / 0.25f);
-                wantUE = rest; wantLA = wind; weight = t; twist = -25f * t;
+                wantUA = rest; wantLA = wind; weight = t; twist = -25f * t;
             }
             else if (u < 0.55f)
             {
                 float t = Mathf.SmoothStep(0f, 1f, (u - 0.25f) / 0.3f);
-                wantUE = Vector3.Slerp(rest, close, t); wantLA = Vector3.Slerp(wind, follow, t);
+                wantUA = Vector3.Slerp(rest, close, t); wantLA = Vector3.Slerp(wind, follow, t);
                 weight = 1f; twist = Mathf.Lerp(-25f, 30f, t);
             }
             else
             {
                 float t = Mathf.SmoothStep(0f, 1f, (u - 0.55f) / 0.45f);
-                wantUE = close; wantLA = follow; weight = 1f - t; twist = 30f * (1f - t);
+                wantUA = close; wantLA = follow; weight = 1f - t; twist = 30f * (1f - t);
             }
             if (chest != null) chest.rotation = Quaternion.AngleAxis(twist, up) * chest.rotation;
             // The upper arm is aimed first, because rotating it moves the lower arm, whose
             // direction is read afterwards.
-            Aim(rUA, rLA.position - rUA.position, wantUE, weight);
+            Aim(rUA, rLA.position - rUA.position, wantUA, weight);
             Aim(rLA, rH.position - rLA.position, wantLA, weight);
         }
 

@@ -321,28 +321,28 @@ namespace Custode.Art
             bool hoodOn = L.HoodUp || L.Outfit == Outfit.Predone || L.Outfit == Outfit.Ombra;
             // Wraps any int, negatives included, into 0..9. For example, -3 gives 7 and 13 gives
             // 3.
-            int hs = ((L.HairStyle % 10) + 10) % 10;
+            int style = ((L.HairStyle % 10) + 10) % 10;
 
             // Helmets and full masks hide all hair, and the beard is skipped only under helmets. A
             // hood removes the skull cap and the long extras but keeps the fringe visible.
             if (!maskedFace && !helmet)
             {
-                if (!hoodOn) HairCap(hs);
-                switch (hs)
+                if (!hoodOn) HairCap(style);
+                switch (style)
                 {
                     case 0: break;                 // rasato
                     case 6: break;                 // cresta tutta: non ha frangia
                     // Styles 0 and 6 get no fringe, and style 7 is left out by the if.
-                    default: if (hs != 7) Bangs(hs); break;
+                    default: if (style != 7) Bangs(style); break;
                 }
-                if (!hoodOn) HairExtra(hs);
+                if (!hoodOn) HairExtra(style);
             }
 
             if (!helmet)
             {
                 // Male characters of race 5 always get a beard, even without L.Beard.
-                bool orcMale = L.Race == 5 && !L.Female;
-                if (L.Beard || orcMale || L.Outfit == Outfit.Aster || L.Outfit == Outfit.Re)
+                bool dwarfMale = L.Race == 5 && !L.Female;
+                if (L.Beard || dwarfMale || L.Outfit == Outfit.Aster || L.Outfit == Outfit.Re)
                     Beard();
             }
 
@@ -455,19 +455,19 @@ namespace Custode.Art
         void Beard()
         {
             // si poggia sulla faccia, centrata proprio sotto la bocca
-            bool orc = L.Race == 5, sq = L.Outfit == Outfit.Aster || L.Outfit == Outfit.Re;
+            bool dwarf = L.Race == 5, sq = L.Outfit == Outfit.Aster || L.Outfit == Outfit.Re;
             // Length order is Aster 1.2, race 5 0.8, Re 0.7, default 0.34. An Aster of race 5 uses
             // 1.2.
-            float blen = L.Outfit == Outfit.Aster ? 1.2f : orc ? 0.8f : L.Outfit == Outfit.Re ? 0.7f : 0.34f;
+            float blen = L.Outfit == Outfit.Aster ? 1.2f : dwarf ? 0.8f : L.Outfit == Outfit.Re ? 0.7f : 0.34f;
             // Aster and Re always get a near-white beard whatever their hair colour.
             Material bm = sq ? CharacterKit.HairMat(new Color(0.94f, 0.94f, 0.97f)) : mHair;
-            Strand("Barba", bm, new Vector3(0, -0.30f, 0.30f), new Vector3(0, -1f, 0.35f), blen, orc ? 0.30f : 0.25f, 0.6f, 0.25f, new Vector3(0, 0.2f, 1f));
+            Strand("Barba", bm, new Vector3(0, -0.30f, 0.30f), new Vector3(0, -1f, 0.35f), blen, dwarf ? 0.30f : 0.25f, 0.6f, 0.25f, new Vector3(0, 0.2f, 1f));
             foreach (float s in new[] { -1f, 1f })
             {
                 Strand("Basette", bm, new Vector3(s * 0.40f, -0.05f, 0.2f), new Vector3(s * 0.15f, -1f, 0.2f), 0.30f, 0.10f, 0.6f, 0.4f, new Vector3(s, 0f, 0.3f));
                 Strand("Baffo", bm, new Vector3(s * 0.05f, -0.17f, 0.46f), new Vector3(s, -0.6f, 0.15f), 0.2f, 0.05f, 0.6f, 0.3f, Vector3.forward);
             }
-            if (orc) // anelli di bronzo nella barba
+            if (dwarf) // anelli di bronzo nella barba
                 for (int i = 0; i < 2; i++)
                     HL("Anello", CharacterKit.Frustum(1f), mGold, new Vector3(0f, -0.62f - i * 0.18f, 0.50f + i * 0.06f), Quaternion.Euler(20, 0, 0), new Vector3(0.12f, 0.06f, 0.10f));
         }
@@ -857,7 +857,7 @@ namespace Custode.Art
             var b = BackBone();
             Vector3 p = BackPoint() - Fw * (0.02f * rs);
             Quaternion rot = root.rotation * Quaternion.Euler(0, 0, 25f);
-            Vector3 up = rot * Vector3.up; Vector3 fwd = rot * Vector3.right;
+            Vector3 up = rot * Vector3.up; Vector3 side = rot * Vector3.right;
             // arco: spezzata di tubi sottili
             Vector3 prev = Vector3.zero; Vector3 first = Vector3.zero;
             for (int i = 0; i <= 6; i++)
@@ -866,7 +866,7 @@ namespace Custode.Art
                 // Seven nodes on an arc from -55 to 55 degrees, 0.62 tall, bowing 0.2 along the
                 // rotated right axis. Six tubes join them, and the string goes straight from the
                 // first node to the last.
-                Vector3 node = p + (fwd * (Mathf.Cos(t) - 1f) * 0.2f + up * Mathf.Sin(t) * 0.62f) * rs;
+                Vector3 node = p + (side * (Mathf.Cos(t) - 1f) * 0.2f + up * Mathf.Sin(t) * 0.62f) * rs;
                 if (i == 0) first = node;
                 else { Vector3 dd = node - prev; Tube("Arco", b, prev, dd, dd.magnitude, 0.016f, 0.016f, mWood, 1f); }
                 prev = node;

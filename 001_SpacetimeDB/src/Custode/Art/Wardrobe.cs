@@ -89,8 +89,8 @@ namespace Custode.Art
                 foreach (var p in nm.Conn.Db.Player.Iter())
                 {
                     if (p.Identity.Equals(nm.LocalIdentity)) continue;
-                    float d2 = Vector2.Distance(new Vector2(p.X, p.Z), new Vector2(r.position.x, r.position.z));
-                    if (d2 < bd) { bd = d2; best = p; }
+                    float dist = Vector2.Distance(new Vector2(p.X, p.Z), new Vector2(r.position.x, r.position.z));
+                    if (dist < bd) { bd = dist; best = p; }
                 }
                 if (best == null) return;
                 if (Looks.Disguise(nm, best.Identity, out var dsg)) { Dresser.Dress(an, dsg); return; }

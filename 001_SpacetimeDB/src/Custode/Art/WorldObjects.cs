@@ -630,14 +630,14 @@ namespace Custode.Art
                 if (v.go == null) continue;
                 if (!ownerOf.TryGetValue(kv.Key, out Transform owner) || owner == null) continue;
                 // gli uccelli volano sopra la spalla, gli altri seguono dietro di lato
-                Vector3 onwer = v.bird
+                Vector3 spot = v.bird
                 ? owner.position + owner.right * 0.7f + Vector3.up * (2.3f + Mathf.Sin(Time.time * 1.7f) * 0.15f) - owner.forward * 0.3f
                 : owner.position - owner.forward * 1.3f + owner.right * 0.9f;
                 Vector3 at = v.go.transform.position;
                 // A pet more than 40 m from its spot, for example after a teleport, jumps there
                 // instead of running.
-                if ((onwer - at).sqrMagnitude > 40f * 40f) at = onwer;
-                Vector3 d = onwer - at;
+                if ((spot - at).sqrMagnitude > 40f * 40f) at = spot;
+                Vector3 d = spot - at;
                 if (!v.bird) d.y = 0;
                 float dist = d.magnitude;
                 // Speed is three times the distance, capped at 11 and zero within 0.3 m. At 2 m it

@@ -502,16 +502,16 @@ namespace Custode.Audio
                 float[] gn = vowel == 0 ? new float[] { 1f, 0.55f, 0.22f } : new float[] { 1f, 0.6f, 0.18f };
                 float a = 0.6f, rel = 1.2f;
                 int n = (int)((dur + rel) * Rate);
-                float[] b1 = new float[3], nb1 = new float[3], nb2 = new float[3], d = new float[3];
+                float[] b0 = new float[3], a1 = new float[3], a2 = new float[3], a0 = new float[3];
                 for (int k = 0; k < 3; k++)
                 {
                     float w = TwoPi * fmt[k] / Rate;
                     // Q of 9 (alpha = sin w / 18) gives narrow formant peaks.
                     float al = Mathf.Sin(w) / 18f;
-                    d[k] = 1f + al;
-                    b1[k] = al / d[k];
-                    nb1[k] = -2f * Mathf.Cos(w) / d[k];
-                    nb2[k] = (1f - al) / d[k];
+                    a0[k] = 1f + al;
+                    b0[k] = al / a0[k];
+                    a1[k] = -2f * Mathf.Cos(w) / a0[k];
+                    a2[k] = (1f - al) / a0[k];
                 }
                 float gain = amp * 4f / (3 * midis.Length);
                 foreach (int midi in midis)
@@ -522,7 +522,7 @@ namespace Custode.Audio
                         float ph = R(), vp = R() * TwoPi;
                         // Filter state is per voice, so each detuned voice is filtered
                         // independently.
-                        float[] y1l = new float[3], y2l = new float[3], nx1 = new float[3], nx2 = new float[3];
+                        float[] y1 = new float[3], y2 = new float[3], x1 = new float[3], x2 = new float[3];
                         for (int i = 0; i < n; i++)
                         {
                             int k = start + i;
@@ -537,8 +537,8 @@ namespace Custode.Audio
                             {
                                 // Band-pass biquad (b0 = alpha, b1 = 0, b2 = -alpha), normalized
                                 // by a0 = 1 + alpha.
-                                float x = b1[o] * saw - b1[o] * nx2[o] - nb1[o] * y1l[o] - nb2[o] * y2l[o]; // biquad
-                                nx2[o] = nx1[o]; nx1[o] = saw; y2l[o] = y1l[o]; y1l[o] = x;
+                                float x = b0[o] * saw - b0[o] * x2[o] - a1[o] * y1[o] - a2[o] * y2[o]; // biquad
+                                x2[o] = x1[o]; x1[o] = saw; y2[o] = y1[o]; y1[o] = x;
                                 fin += x * gn[o];
                             }
                             buf[k] += fin * env * gain;

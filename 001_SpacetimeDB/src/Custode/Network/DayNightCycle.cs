@@ -129,9 +129,9 @@ namespace Custode.Network
             // across minutes.
             if (wt.TotalMinutes != lastTotal) { lastTotal = wt.TotalMinutes; receivedAt = Time.time; }
             // Tra un messaggio e l'altro l'orologio scorre dolcemente (fino a un minuto), così l'alba è una curva, non uno scatto.
-            float hourNow = wt.Hour * 60f + wt.Minute + Mathf.Min(1f, (Time.time - receivedAt) / 5f);
+            float minuteOfDay = wt.Hour * 60f + wt.Minute + Mathf.Min(1f, (Time.time - receivedAt) / 5f);
             // 06:00 alba (0°), mezzogiorno alto (90°), 18:00 tramonto (180°), poi notte fino alla nuova alba.
-            float elevation = ((hourNow / 60f - 6f) / 12f) * 180f;
+            float elevation = ((minuteOfDay / 60f - 6f) / 12f) * 180f;
             // The sine of the elevation is positive only between 06:00 and 18:00. Clamping drops
             // the negative half, so day is 0 all night and peaks at 1 at noon. For example, 09:00
             // gives elevation 45° and day ≈ 0.71.

@@ -450,11 +450,11 @@ namespace Custode.UI
         {
             // True when the current identity has no character and no link. In that case it is kept
             // and bound, instead of switching to a new one.
-            bool hasOil = CharOf(nm, nm.LocalIdentity) == null && !Bound(nm, nm.LocalIdentity);
+            bool deviceIdentityFree = CharOf(nm, nm.LocalIdentity) == null && !Bound(nm, nm.LocalIdentity);
             // Set on both paths. After the switch, Update binds whichever identity the session
             // opens with.
             pendingBind = "bind";
-            if (hasOil)  // l'identita' di questo dispositivo e' libera: la collego e basta
+            if (deviceIdentityFree)  // l'identita' di questo dispositivo e' libera: la collego e basta
             {
                  step = Step.Waiting;
                  waitUntil = Time.unscaledTime + 10f;

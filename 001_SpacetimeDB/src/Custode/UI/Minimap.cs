@@ -193,8 +193,8 @@ namespace Custode.UI
                 if (t != null && t.gameObject.activeInHierarchy)
                 {
                     // The enemy currently in TargetFrame is drawn larger and paler.
-                    bool boss = t == TargetFrame.Target;
-                    Mark(r, c, h, t.position, boss ? new Color(1f, 0.55f, 0.5f) : new Color(0.9f, 0.18f, 0.15f), (boss ? 10f : 7f) * u, false, limit);
+                    bool targeted = t == TargetFrame.Target;
+                    Mark(r, c, h, t.position, targeted ? new Color(1f, 0.55f, 0.5f) : new Color(0.9f, 0.18f, 0.15f), (targeted ? 10f : 7f) * u, false, limit);
                 }
             if (Diario.HasTarget)
             {

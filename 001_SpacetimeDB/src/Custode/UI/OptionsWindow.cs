@@ -48,12 +48,12 @@ namespace Custode.UI
             // because switching levels reapplies the expensive settings.
             if (quality >= 0 && quality < QualitySettings.names.Length && quality != QualitySettings.GetQualityLevel())
                 QualitySettings.SetQualityLevel(quality, true);
-            var u = GraphicsSettings.currentRenderPipeline as UniversalRenderPipelineAsset;
+            var urp = GraphicsSettings.currentRenderPipeline as UniversalRenderPipelineAsset;
             // Values are clamped here as well as by the sliders, so out-of-range saved prefs
             // cannot reach the pipeline asset.
-            if (u != null) { u.renderScale = Mathf.Clamp(renderScale, 0.5f, 1.5f); u.shadowDistance = Mathf.Clamp(shadow, 10f, 150f);
+            if (urp != null) { urp.renderScale = Mathf.Clamp(renderScale, 0.5f, 1.5f); urp.shadowDistance = Mathf.Clamp(shadow, 10f, 150f);
                 // The toolbar index maps to sample counts: 0 → 1 (off), 1 → 2x, 2 → 4x.
-                u.msaaSampleCount = msaa == 0 ? 1 : msaa == 1 ? 2 : 4; }
+                urp.msaaSampleCount = msaa == 0 ? 1 : msaa == 1 ? 2 : 4; }
             // A value of -1 removes the cap and lets the platform default decide.
             Application.targetFrameRate = fps == 0 ? 30 : fps == 1 ? 60 : -1;
             AudioListener.volume = Mathf.Clamp01(master);
