@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Custode.World;
 using UnityEngine;
 
 namespace Custode.Art
@@ -140,7 +141,7 @@ namespace Custode.Art
             if (wt != null) { hour = wt.Hour; weather = wt.Weather; }
             bool day = hour >= 6 && hour < 20;
             // Only weather codes 0 and 1 count as calm for butterflies.
-            bool calm = weather == 0 || weather == 1;
+            bool calm = weather == (int)Weather.Sereno || weather == (int)Weather.Nuvole;
             float now = Time.time;
             for (int i = 0; i < birds.Count; i++)
             {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Custode.Network;
+using Custode.World;
 
 namespace Custode.Art
 {
@@ -110,8 +111,8 @@ namespace Custode.Art
                 bool indoor = Physics.Raycast(cam.transform.position, Vector3.up, out _, 20f, ~0, QueryTriggerInteraction.Ignore);
                 // Weather values 2 and 5 both show rain, 4 shows snow; any other value shows
                 // nothing.
-                wantRain = !indoor && (weather == 2 || weather == 5);
-                wantSnow = !indoor && weather == 4;
+                wantRain = !indoor && (weather == (int)Weather.Pioggia || weather == (int)Weather.Temporale);
+                wantSnow = !indoor && weather == (int)Weather.Neve;
             }
             Toggle(rain, wantRain);
             Toggle(snow, wantSnow);

@@ -52,10 +52,10 @@ namespace Custode.Art
         {
             RaycastHit hit;
             // The ray starts at y = 200 and travels 400, so it covers ground between -200 and 200.
-            // The mask ~4 leaves out layer 2 (Ignore Raycast), and triggers are ignored. With no
+            // The default raycast layers leave out layer 2 (Ignore Raycast), and triggers are ignored. With no
             // hit the height falls back to 0.
             if (Physics.Raycast(new Vector3(x, 200f, z), Vector3.down, out hit, 400f,
-                    ~4, QueryTriggerInteraction.Ignore)) return hit.point.y;
+                    Physics.DefaultRaycastLayers, QueryTriggerInteraction.Ignore)) return hit.point.y;
             return 0f;
         }
 
@@ -648,7 +648,7 @@ namespace Custode.Art
                 at += step;
                 if (!v.bird)
                 {
-                    if (Physics.Raycast(at + Vector3.up * 2f, Vector3.down, out RaycastHit gh, 6f, ~4, QueryTriggerInteraction.Ignore)
+                    if (Physics.Raycast(at + Vector3.up * 2f, Vector3.down, out RaycastHit gh, 6f, Physics.DefaultRaycastLayers, QueryTriggerInteraction.Ignore)
                         && gh.collider.GetComponentInParent<Animator>() == null) at.y = gh.point.y; // non sopra i modelli animati
                     else at.y = owner.position.y;
                 }

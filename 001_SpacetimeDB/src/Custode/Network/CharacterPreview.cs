@@ -56,7 +56,7 @@ namespace Custode.Network
             go.transform.LookAt(rig.transform.position+new Vector3(0,0.95f,0));
             cam=go.AddComponent<Camera>();cam.fieldOfView=30f;
             // This mask has only bit 31 set, so the camera renders just the preview layer.
-            cam.cullingMask=~0x7fffffff; // solo il layer 31
+            cam.cullingMask=1<<Layer; // solo il layer 31
             cam.clearFlags=CameraClearFlags.SolidColor;
             // Alpha 0 keeps the background transparent when the texture is drawn with alpha
             // blending.

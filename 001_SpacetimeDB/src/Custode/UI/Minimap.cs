@@ -261,9 +261,9 @@ namespace Custode.UI
             for (int i = 0; i < Places.Length; i++)
                 if (Mark(r, BigCenter, BigHalf, PlacePos[i], HudKit.Parchment, 9f * u, false, 0.5f))
                 {
-                    // 350 is 2 × BigHalf, which is the same normalisation that Mark uses. It is
-                    // repeated here so the label can sit under the dot Mark has just drawn.
-                    var off = new Vector2((PlacePos[i].x - BigCenter.x) / 350f, -(PlacePos[i].z - BigCenter.z) / 350f);
+                    // 2 × BigHalf is the same normalisation that Mark uses. It is repeated here so
+                    // the label can sit under the dot Mark has just drawn.
+                    var off = new Vector2((PlacePos[i].x - BigCenter.x) / (2f * BigHalf), -(PlacePos[i].z - BigCenter.z) / (2f * BigHalf));
                     var o = r.center + off * r.width;
                     HudKit.Text(new Rect(o.x - 110 * u, o.y + 6 * u, 220 * u, 22 * u), Places[i], 15, HudKit.Parchment);
                 }

@@ -255,10 +255,8 @@ namespace Custode.UI
                 boltName.text = "Dardo " + RuneCaster.ElementNames[sel];
                 waveName.text = "Onda " + RuneCaster.ElementNames[sel];
 
-                // The bolt and wave totals are fixed at 1.2 and 6 seconds here. If RuneCaster uses
-                // other cooldowns, the overlay fill will not match them.
-                SetCd(boltCd, runes.BoltRemaining, 1.2f);
-                SetCd(waveCd, runes.WaveRemaining, 6f);
+                SetCd(boltCd, runes.BoltRemaining, RuneCaster.BoltCooldown);
+                SetCd(waveCd, runes.WaveRemaining, RuneCaster.WaveCooldown);
                 // Tempo restante o, se non basta il mana, quanto ne manca: cosi' il giocatore
                 // capisce subito perche' l'abilita' non parte.
                 boltTimer.text = runes.BoltRemaining > 0.05f ? runes.BoltRemaining.ToString("0.0")
