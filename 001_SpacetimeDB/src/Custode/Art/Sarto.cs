@@ -265,10 +265,9 @@ namespace Custode.Art
             // ---- volto: sfera di carne piantata DENTRO al cranio. Solo la punta sporge. ----
             float fs = L.Female ? 0.95f : 1f;
             if (L.Race == 6 || L.Race == 8 || L.Outfit == Outfit.Folletto) fs *= 1.12f; // nanerottolo/orso/folletto: testone
-            var vol = Part("Volto", CharacterKit.Sphere(), mSkin, hr.transform);
             // hs is set here, and HL and Strand parent to it, so Head must run before Hair and
             // Beard.
-            hs = vol.transform;
+            hs = Part("Volto", CharacterKit.Sphere(), mSkin, hr.transform).transform;
             hs.localPosition = Vector3.zero;
             hs.localRotation = Quaternion.identity;
             hs.localScale = new Vector3(0.235f, 0.262f, 0.245f) * fs;

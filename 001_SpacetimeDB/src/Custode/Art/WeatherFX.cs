@@ -69,16 +69,14 @@ namespace Custode.Art
 
         void Start()
         {
-            Material baseMat = null;
             var sh = Resources.Load<Material>("Art/Volto");
             Material glow = null;
             if (sh != null)
             {
                 glow = new Material(sh);
                 glow.name = "Meteo";
-                baseMat = glow;
-                baseMat.SetTexture("_BaseMap", Dot());
-                baseMat.SetFloat("_Glow", 0.35f);
+                glow.SetTexture("_BaseMap", Dot());
+                glow.SetFloat("_Glow", 0.35f);
             }
             rain = Make("Pioggia", true, glow);
             snow = Make("Neve", false, glow);

@@ -212,7 +212,7 @@ namespace Custode.Art
             // none is made.
             if (auras.TryGetValue(key, out var old) && old != null
                 && old.name != "AuraGiocatore_" + want) { Destroy(old); old = null; }
-            if (old == null && want > 0) { var a = MakeAura(who, want); auras[key] = a; }
+            if (old == null && want > 0) auras[key] = MakeAura(who, want);
 
             // The local player gets only the aura: no title and no name colour.
             if (key == "io") return; // per se stessi solo l'aura

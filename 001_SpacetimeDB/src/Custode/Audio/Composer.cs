@@ -50,9 +50,8 @@ namespace Custode.Audio
                 case 4: Battaglia(tr, beat, bar); break;
                 default: Torre(tr, beat, bar); break;
             }
-            float[] wet = tr.buf;
             // Battle and tavern get a drier mix (0.35 and 0.22 wet); the other moods use 0.60.
-            Reverb(wet, mood == 4 ? 0.35f : (mood == 2 ? 0.22f : 0.60f));
+            Reverb(tr.buf, mood == 4 ? 0.35f : (mood == 2 ? 0.22f : 0.60f));
 
             // loop: si integra la coda in testa (suono di loop perfetto)
             float[] outp = new float[loopSamples];

@@ -156,7 +156,7 @@ namespace Custode.UI
             try { nm.Conn.Reducers.UseAbility((byte)slot, target, victim); } catch { return; }
             // Cooldown shrinks 6% per rank above 1, from d.Cd in tenths of a second. Example: Cd
             // 120 at rank 3 gives 12 s * 88/100 = 10.56 s.
-            float cd = (float)d.Cd / 10f * (100 - 6 * (ranks[slot] - 1)) / 100f;
+            float cd = d.Cd / 10f * (100 - 6 * (ranks[slot] - 1)) / 100f;
             // Floor of half a second, so a high rank or a zero Cd still leaves a short lockout
             // between sends.
             cdLen[slot] = Mathf.Max(0.5f, cd);

@@ -384,7 +384,7 @@ namespace Custode.UI
                     Call(() => nm.Conn.Reducers.RaiseSkill("def"));
                 GUI.enabled = true;
                 GUILayout.EndHorizontal();
-                GUILayout.Label(defA.Text + "  Ricarica " + WorldTables.Span((ulong)defA.Cd) + ". " + defA.Aw3, wrap);
+                GUILayout.Label(defA.Text + "  Ricarica " + WorldTables.Span(defA.Cd) + ". " + defA.Aw3, wrap);
                 GUILayout.EndVertical();
             }
             if (artA != null)
@@ -392,7 +392,7 @@ namespace Custode.UI
                 GUILayout.BeginVertical(GUI.skin.box);
                 GUILayout.Label("ARTE DELLA CLASSE (tasto 8, fuori dal combattimento): " + artA.Name, tit);
                 // Class 6 is shown an extra hint about targeting a specific player.
-                GUILayout.Label(artA.Text + "  Ricarica " + WorldTables.Span((ulong)artA.Cd) + "." + (me.ClassId == 6 ? " Per un giocatore preciso sceglilo con Maiusc+Tab." : ""), wrap);
+                GUILayout.Label(artA.Text + "  Ricarica " + WorldTables.Span(artA.Cd) + "." + (me.ClassId == 6 ? " Per un giocatore preciso sceglilo con Maiusc+Tab." : ""), wrap);
                 GUILayout.EndVertical();
             }
             GUILayout.Label("Difese di tutti: schivata (Destrezza e talenti), parata con un'arma in mano, blocco con lo scudo. Il Guerriero ha l'Ultimo baluardo: un colpo mortale lo lascia in piedi una volta ogni 5 minuti.", wrap);

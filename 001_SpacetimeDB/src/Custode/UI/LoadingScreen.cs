@@ -55,7 +55,7 @@ namespace Custode.UI
         {
             t0 = Time.realtimeSinceStartup;
             var s = Resources.Load<Sprite>("Art/Caricamento");
-            art = s != null ? (Texture)s.texture : Resources.Load<Texture2D>("Art/Caricamento");
+            art = s != null ? s.texture : Resources.Load<Texture2D>("Art/Caricamento");
             // The prologue plays only while the stored flag is 0; EndIntro sets it to 1.
             introOn = PlayerPrefs.GetInt(IntroKey, 0) == 0;
             // The first line waits 0.6 s before its 5 s timer starts.
