@@ -224,7 +224,7 @@ namespace Custode.Art
         /// </summary>
         static Material Toon(string kind, Color c, float outline)
         {
-            string key = kind + ColorUtilityKey(c);
+            string key = kind + ColorKey(c);
             if (mats.TryGetValue(key, out Material m) && m != null) return m;
             if (toon == null)
             {
@@ -239,7 +239,7 @@ namespace Custode.Art
             return m;
         }
 
-        static string ColorUtilityKey(Color c)
+        static string ColorKey(Color c)
         {
             return "|" + Mathf.RoundToInt(c.r * 255f) + "," + Mathf.RoundToInt(c.g * 255f) + "," + Mathf.RoundToInt(c.b * 255f);
         }
@@ -264,7 +264,7 @@ namespace Custode.Art
         /// </summary>
         public static Material Glow(Color c)
         {
-            string key = "Luce" + ColorUtilityKey(c);
+            string key = "Luce" + ColorKey(c);
             if (mats.TryGetValue(key, out Material m) && m != null) return m;
             Material s = Custode.UI.ImpactFX.GlowMaterial();
             if (s == null) return Toon("Luce", c, 0f);
@@ -283,7 +283,7 @@ namespace Custode.Art
         /// </summary>
         public static Material Trail(Color c)
         {
-            string key = "Scia" + ColorUtilityKey(c);
+            string key = "Scia" + ColorKey(c);
             if (mats.TryGetValue(key, out Material m) && m != null) return m;
             Material src = Resources.Load<Material>("Art/Volto");
             if (src == null) return null;
@@ -317,7 +317,7 @@ namespace Custode.Art
         public static Material FaceMat(Look look, Color hair, int mask)
         {
             string key = "Viso|" + look.Skin + "|" + look.Race + "|" + (int)look.Outfit + "|" + look.Eyes + "|" + look.Marking
-                + "|" + look.Female + "|" + look.Seed + "|" + mask + ColorUtilityKey(hair);
+                + "|" + look.Female + "|" + look.Seed + "|" + mask + ColorKey(hair);
             if (mats.TryGetValue(key, out Material m) && m != null) return m;
             Material src = Resources.Load<Material>("Art/Volto");
             if (src == null) return null;

@@ -103,17 +103,17 @@ namespace Custode.Art
                 if (!net) return;
                 // Names whose suffix is not a ulong id are ignored.
                 if (!ulong.TryParse(r.name.Substring("NemicoServer_".Length), out ulong eid)) return;
-                enemyNames.TryGetValue(eid, out string nm2);
+                enemyNames.TryGetValue(eid, out string enemyName);
                 species.TryGetValue(eid, out string sp);
                 var cp = an.GetComponent<CombatPose>();
                 // CombatPose is added once and then reused, so repeated ticks never stack
                 // components.
                 if (cp == null) cp = an.gameObject.AddComponent<CombatPose>();
                 cp.EnemyId = eid;
-                string mk = Looks.BeastFromName(sp, nm2);
+                string beast = Looks.BeastFromName(sp, enemyName);
                 // eid % 1000 keeps the variation seed under 1000, e.g. id 12345 gives 345.
-                if (mk != null) { Dresser.DressBeast(an, mk, (int)(eid % 1000)); return; }
-                if (Looks.EnemyOutfit(sp, nm2, out var ps)) Dresser.Dress(an, Looks.Monster(ps, (int)(eid % 1000)));
+                if (beast != null) { Dresser.DressBeast(an, beast, (int)(eid % 1000)); return; }
+                if (Looks.EnemyOutfit(sp, enemyName, out var preset)) Dresser.Dress(an, Looks.Monster(preset, (int)(eid % 1000)));
             }
         }
     }

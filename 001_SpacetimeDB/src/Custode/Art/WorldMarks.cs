@@ -184,8 +184,8 @@ namespace Custode.Art
             {
                 // Assumes every root returned by Roots starts with this prefix; a shorter name
                 // would make Substring throw.
-                string nm2 = t.name.Substring("GiocatoreRemoto_".Length);
-                if (byName.TryGetValue(nm2, out var f)) Dress(t, nm2, f);
+                string playerName = t.name.Substring("GiocatoreRemoto_".Length);
+                if (byName.TryGetValue(playerName, out var f)) Dress(t, playerName, f);
             }
 
             Obelisk(legendNames);
@@ -399,14 +399,14 @@ namespace Custode.Art
             var go = new GameObject("GuardianoDellaSoglia");
             var plateM = Toon(new Color(0.62f, 0.65f, 0.72f));   // armatura azzurrata
             var gold = Toon(new Color(0.92f, 0.76f, 0.36f));
-            var visor = Toon(new Color(0.18f, 0.2f, 0.42f));
+            var navy = Toon(new Color(0.18f, 0.2f, 0.42f));
             var eye = ImpactFX.GlowMaterial();
             var body = new GameObject("Corpo").transform;
             // Parts are laid out at human scale and the whole body is enlarged 2.6 times.
             body.SetParent(go.transform, false); body.localScale = Vector3.one * 2.6f;
             Part(PrimitiveType.Cube, body, new Vector3(-.14f, .42f, 0), new Vector3(.22f, .84f, .26f), plateM);
             Part(PrimitiveType.Cube, body, new Vector3(.14f, .42f, 0), new Vector3(.22f, .84f, .26f), plateM);
-            Part(PrimitiveType.Cube, body, new Vector3(0, .95f, .02f), new Vector3(.5f, .4f, .3f), visor);       // bacino
+            Part(PrimitiveType.Cube, body, new Vector3(0, .95f, .02f), new Vector3(.5f, .4f, .3f), navy);       // bacino
             Part(PrimitiveType.Cube, body, new Vector3(0, 1.25f, 0), new Vector3(.62f, .55f, .36f), plateM);     // torace
             Part(PrimitiveType.Cube, body, new Vector3(0, 1.25f, .185f), new Vector3(.12f, .5f, .02f), gold);     // colata
             // spalle
@@ -424,10 +424,10 @@ namespace Custode.Art
             Part(PrimitiveType.Cube, body, new Vector3(.5f, 1.0f, .3f), new Vector3(.06f, 1.5f, .03f), plateM, new Vector3(15, 0, 0));
             Part(PrimitiveType.Cube, body, new Vector3(.5f, .32f, .12f), new Vector3(.28f, .05f, .06f), gold, new Vector3(15, 0, 0));
             // scudo, con l'araldica d'oro
-            Part(PrimitiveType.Cube, body, new Vector3(-.55f, 1.05f, .18f), new Vector3(.08f, .75f, .55f), visor);
+            Part(PrimitiveType.Cube, body, new Vector3(-.55f, 1.05f, .18f), new Vector3(.08f, .75f, .55f), navy);
             Part(PrimitiveType.Cube, body, new Vector3(-.6f, 1.05f, .18f), new Vector3(.02f, .3f, .2f), gold);
             // mantello
-            Part(PrimitiveType.Cube, body, new Vector3(0, 1f, -.22f), new Vector3(.6f, 1.1f, .03f), visor, new Vector3(-6, 0, 0));
+            Part(PrimitiveType.Cube, body, new Vector3(0, 1f, -.22f), new Vector3(.6f, 1.1f, .03f), navy, new Vector3(-6, 0, 0));
             return go;
         }
 

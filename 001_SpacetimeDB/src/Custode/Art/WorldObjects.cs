@@ -464,11 +464,11 @@ namespace Custode.Art
             at.y = Mathf.Max(-0.3f, Ground(at.x, at.z)) + 0.05f + Mathf.Sin(Time.time * 6f) * 0.03f
                    - (left < 1f ? 0.15f : 0f);
             bobber.transform.position = at;
-            LineRenderer rod = bobber.GetComponent<LineRenderer>();
-            // The line starts at a point in front of and above the player, standing in for the rod
+            LineRenderer fishingLine = bobber.GetComponent<LineRenderer>();
+            // The line starts at a point in front of and above the player, standing in for the fishingLine
             // tip.
-            rod.SetPosition(0, me.position + Vector3.up * 1.4f + me.forward * 0.6f);
-            rod.SetPosition(1, at);
+            fishingLine.SetPosition(0, me.position + Vector3.up * 1.4f + me.forward * 0.6f);
+            fishingLine.SetPosition(1, at);
         }
 
         // ---------- compagni ----------

@@ -173,20 +173,20 @@ namespace Custode.Network
             logText.supportRichText = true;
 
             // Campo di testo.
-            var fieldGo = UIFactory.CreateRect("Campo", p);
-            fieldGo.anchorMin = new Vector2(0f, 0f);
-            fieldGo.anchorMax = new Vector2(1f, 0f);
-            fieldGo.pivot = new Vector2(0.5f, 0f);
-            fieldGo.offsetMin = new Vector2(20f, 20f);
-            fieldGo.offsetMax = new Vector2(-20f, 68f);
-            var fieldImg = fieldGo.gameObject.AddComponent<Image>();
+            var fieldRect = UIFactory.CreateRect("Campo", p);
+            fieldRect.anchorMin = new Vector2(0f, 0f);
+            fieldRect.anchorMax = new Vector2(1f, 0f);
+            fieldRect.pivot = new Vector2(0.5f, 0f);
+            fieldRect.offsetMin = new Vector2(20f, 20f);
+            fieldRect.offsetMax = new Vector2(-20f, 68f);
+            var fieldImg = fieldRect.gameObject.AddComponent<Image>();
             fieldImg.color = new Color(1f, 1f, 1f, 0.08f);
 
-            var input = fieldGo.gameObject.AddComponent<InputField>();
-            var textArea = UIFactory.CreateText("Testo", fieldGo, "", 19, TextAnchor.MiddleLeft);
+            var input = fieldRect.gameObject.AddComponent<InputField>();
+            var textArea = UIFactory.CreateText("Testo", fieldRect, "", 19, TextAnchor.MiddleLeft);
             UIFactory.Stretch(textArea.rectTransform, 10f);
             textArea.supportRichText = false;
-            var placeholder = UIFactory.CreateText("Segnaposto", fieldGo,
+            var placeholder = UIFactory.CreateText("Segnaposto", fieldRect,
                 "Scrivi e premi Invio. Esc per chiudere.", 19, TextAnchor.MiddleLeft);
             UIFactory.Stretch(placeholder.rectTransform, 10f);
             placeholder.color = new Color(1f, 1f, 1f, 0.35f);

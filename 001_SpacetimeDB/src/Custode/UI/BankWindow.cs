@@ -13,7 +13,7 @@ namespace Custode.UI
     /// </summary>
     public class BankWindow : MonoBehaviour
     {
-        bool open; int tab; Vector2 s1, s2;
+        bool open; int tab; Vector2 leftScroll, rightScroll;
         NpcProfile banker;
         BankAccount acc;
         ulong wallet;
@@ -122,7 +122,7 @@ namespace Custode.UI
             if (GUI.Toggle(new Rect(r.x + 20 * u, r.y + 46 * u, 180 * u, 28 * u), tab == 0, "Banca", GUI.skin.button)) tab = 0;
             if (GUI.Toggle(new Rect(r.x + 210 * u, r.y + 46 * u, 180 * u, 28 * u), tab == 1, "Casa d'Aste", GUI.skin.button)) tab = 1;
             if (GUI.Button(new Rect(r.xMax - 120 * u, r.y + 46 * u, 100 * u, 28 * u), "Chiudi (U)")) { open = false; Cursor.lockState = CursorLockMode.Locked; }
-            var name = HudKit.Label(14, HudKit.Parchment, TextAnchor.MiddleLeft);
+            var rowStyle = HudKit.Label(14, HudKit.Parchment, TextAnchor.MiddleLeft);
             float half = (w - 48 * u) * 0.5f;
             if (tab == 0)
             {
@@ -135,7 +135,7 @@ namespace Custode.UI
                     ? $"In banca: {Gold(acc != null ? acc.Copper : 0)}   Con te: {Gold(wallet)}   Spazi: {bank.Count}/{(acc != null ? (int)acc.Slots : 40)}   Tassa settimanale: {Gold(tax)}" + (acc != null && acc.Debt > 0 ? $"   DEBITO: {Gold(acc.Debt)}" : "")
                     : "La banca apre i suoi forzieri dal livello 10.";
                 HudKit.Text(new Rect(r.x + 20 * u, r.y + 80 * u, w - 40 * u, 22 * u), info, 14, acc != null && acc.Debt > 0 ? new Color(1f, 0.5f, 0.4f) : HudKit.Parchment, TextAnchor.MiddleLeft);
-                GUI.Label(new Rect(r.x + 20 * u, r.y + 108 * u, 150 * u, 26 * u), "Monete d'oro:", name);
+                GUI.Label(new Rect(r.x + 20 * u, r.y + 108 * u, 150 * u, 26 * u), "Monete d'oro:", rowStyle);
                 coinText = GUI.TextField(new Rect(r.x + 150 * u, r.y + 108 * u, 90 * u, 26 * u), coinText, 8);
                 // Unparseable or empty input becomes 0. The field holds at most 8 digits, so gold
                 // * 100 cannot overflow ulong.
@@ -146,22 +146,22 @@ namespace Custode.UI
                 if (GUI.Button(new Rect(r.x + 490 * u, r.y + 108 * u, 200 * u, 26 * u), "Compra 20 spazi")) net.Conn.Reducers.BankBuySlots();
                 GUILayout.BeginArea(new Rect(r.x + 16 * u, r.y + 144 * u, half, h - 160 * u));
                 GUILayout.Label("ZAINO", HudKit.Label(16, HudKit.Gold, TextAnchor.UpperLeft));
-                s1 = GUILayout.BeginScrollView(s1);
+                leftScroll = GUILayout.BeginScrollView(leftScroll);
                 foreach (var it in inv)
                 {
                     GUILayout.BeginHorizontal();
-                    GUILayout.Label(Name(it.Key) + (it.Qty > 1 ? $" x{it.Qty}" : ""), name, GUILayout.Width(half - 130 * u));
+                    GUILayout.Label(Name(it.Key) + (it.Qty > 1 ? $" x{it.Qty}" : ""), rowStyle, GUILayout.Width(half - 130 * u));
                     if (GUILayout.Button("Deposita", GUILayout.Width(100 * u))) net.Conn.Reducers.BankDeposit(it.Id, 0);
                     GUILayout.EndHorizontal();
                 }
                 GUILayout.EndScrollView(); GUILayout.EndArea();
                 GUILayout.BeginArea(new Rect(r.x + 32 * u + half, r.y + 144 * u, half, h - 160 * u));
                 GUILayout.Label("FORZIERE", HudKit.Label(16, HudKit.Gold, TextAnchor.UpperLeft));
-                s2 = GUILayout.BeginScrollView(s2);
+                rightScroll = GUILayout.BeginScrollView(rightScroll);
                 foreach (var it in bank)
                 {
                     GUILayout.BeginHorizontal();
-                    GUILayout.Label(Name(it.Key) + (it.Qty > 1 ? $" x{it.Qty}" : ""), name, GUILayout.Width(half - 130 * u));
+                    GUILayout.Label(Name(it.Key) + (it.Qty > 1 ? $" x{it.Qty}" : ""), rowStyle, GUILayout.Width(half - 130 * u));
                     if (GUILayout.Button("Ritira", GUILayout.Width(100 * u))) net.Conn.Reducers.BankWithdraw(it.Id);
                     GUILayout.EndHorizontal();
                 }
@@ -169,26 +169,26 @@ namespace Custode.UI
             }
             else
             {
-                GUI.Label(new Rect(r.x + 20 * u, r.y + 80 * u, 520 * u, 24 * u), "Prezzo (monete d'oro, vuoto = valore dell'oggetto). Commissione 5% alla vendita.", name);
+                GUI.Label(new Rect(r.x + 20 * u, r.y + 80 * u, 520 * u, 24 * u), "Prezzo (monete d'oro, vuoto = valore dell'oggetto). Commissione 5% alla vendita.", rowStyle);
                 priceText = GUI.TextField(new Rect(r.x + 560 * u, r.y + 80 * u, 100 * u, 24 * u), priceText, 9);
                 // Empty or invalid text gives 0, which the label presents as "use the item's
                 // value".
                 ulong gold = 0; ulong.TryParse(priceText, out gold);
                 GUILayout.BeginArea(new Rect(r.x + 16 * u, r.y + 112 * u, half, h - 128 * u));
                 GUILayout.Label("METTI ALL'ASTA", HudKit.Label(16, HudKit.Gold, TextAnchor.UpperLeft));
-                s1 = GUILayout.BeginScrollView(s1);
+                leftScroll = GUILayout.BeginScrollView(leftScroll);
                 foreach (var it in inv)
                 {
                     GUILayout.BeginHorizontal();
                     // The shown value covers the whole stack: unit value times Qty.
-                    GUILayout.Label(Name(it.Key) + (it.Qty > 1 ? $" x{it.Qty}" : "") + $"  ({Gold(Value(it.Key, it.Durability, it.Enchant) * it.Qty)})", name, GUILayout.Width(half - 120 * u));
+                    GUILayout.Label(Name(it.Key) + (it.Qty > 1 ? $" x{it.Qty}" : "") + $"  ({Gold(Value(it.Key, it.Durability, it.Enchant) * it.Qty)})", rowStyle, GUILayout.Width(half - 120 * u));
                     if (GUILayout.Button("All'asta", GUILayout.Width(90 * u))) net.Conn.Reducers.AuctionList(it.Id, 0, gold * 100);
                     GUILayout.EndHorizontal();
                 }
                 GUILayout.EndScrollView(); GUILayout.EndArea();
                 GUILayout.BeginArea(new Rect(r.x + 32 * u + half, r.y + 112 * u, half, h - 128 * u));
                 GUILayout.Label("IN VENDITA", HudKit.Label(16, HudKit.Gold, TextAnchor.UpperLeft));
-                s2 = GUILayout.BeginScrollView(s2);
+                rightScroll = GUILayout.BeginScrollView(rightScroll);
                 foreach (var l in lots)
                 {
                     // Lots flagged Bank are never treated as the player's own, so they always show
@@ -197,8 +197,8 @@ namespace Custode.UI
                     GUILayout.BeginHorizontal();
                     // A fresh style is made per row so the rarity colour doesn't leak into the
                     // shared label style.
-                    var nm = new GUIStyle(name); nm.normal.textColor = ItemInfo.RarityColor[ItemInfo.RarityOf(l.Key)];
-                    GUILayout.Label(Name(l.Key) + (l.Qty > 1 ? $" x{l.Qty}" : "") + $" - {Gold(l.Price)} - {l.SellerName}", nm, GUILayout.Width(half - 120 * u));
+                    var rarityStyle = new GUIStyle(rowStyle); rarityStyle.normal.textColor = ItemInfo.RarityColor[ItemInfo.RarityOf(l.Key)];
+                    GUILayout.Label(Name(l.Key) + (l.Qty > 1 ? $" x{l.Qty}" : "") + $" - {Gold(l.Price)} - {l.SellerName}", rarityStyle, GUILayout.Width(half - 120 * u));
                     if (GUILayout.Button(own ? "Ritira" : "Compra", GUILayout.Width(90 * u)))
                     {
                         if (own) net.Conn.Reducers.AuctionCancel(l.Id);

@@ -483,11 +483,11 @@ namespace Custode.UI
             GUILayout.EndHorizontal();
             // This section appears only while a sealed chest is in the bag. Opening one needs a
             // type 2 shop nearby.
-            uint sealed0 = WorldTables.Count(nm, "forziere_sigillato");
-            if (sealed0 > 0)
+            uint sealedChests = WorldTables.Count(nm, "forziere_sigillato");
+            if (sealedChests > 0)
             {
                 GUILayout.Space(6);
-                GUILayout.Label("Hai " + sealed0 + " forzieri sigillati: la Lama del Falco li scassina col tasto 8, altrimenti li apre un fabbro per 5 monete d'oro.", wrap);
+                GUILayout.Label("Hai " + sealedChests + " forzieri sigillati: la Lama del Falco li scassina col tasto 8, altrimenti li apre un fabbro per 5 monete d'oro.", wrap);
                 GUI.enabled = WorldTables.NearShop(nm, 2, 7f) != null;
                 if (GUILayout.Button("Fai aprire un forziere dal fabbro (5 co)", GUILayout.Width(320f * u))) Call(() => nm.Conn.Reducers.OpenChestAtSmith());
                 GUI.enabled = true;
@@ -561,9 +561,9 @@ namespace Custode.UI
             ulong now = WorldTables.Now(nm);
             // Insurance is active while its end time lies in the future. The subtraction below
             // runs only in that case, so it never underflows.
-            bool aon = extra != null && extra.InsuredUntil > now;
-            GUILayout.Label(aon ? "Sei assicurato ancora per " + WorldTables.Span(extra.InsuredUntil - now) + ": se cadi tieni gli oggetti rari e il 60% delle monete."
-                                : "Costa il 2% del valore di quello che porti (minimo 5 co) a settimana: se cadi tieni gli oggetti rari e il 60% delle monete.", aon ? ok : wrap);
+            bool insured = extra != null && extra.InsuredUntil > now;
+            GUILayout.Label(insured ? "Sei assicurato ancora per " + WorldTables.Span(extra.InsuredUntil - now) + ": se cadi tieni gli oggetti rari e il 60% delle monete."
+                                : "Costa il 2% del valore di quello che porti (minimo 5 co) a settimana: se cadi tieni gli oggetti rari e il 60% delle monete.", insured ? ok : wrap);
             // The label changes with GUI.enabled, so it names the missing banker when no type 10
             // shop is within 7 units.
             GUI.enabled = WorldTables.NearShop(nm, 10, 7f) != null;

@@ -74,12 +74,12 @@ namespace Custode.UI
             mates.Clear();
             if (party != 0)
             {
-                var ids = new List<PartyMember>();
+                var members = new List<PartyMember>();
                 foreach (var m in net.Conn.Db.PartyMember.Iter())
-                    if (m.PartyId == party && !m.Player.Equals(net.LocalIdentity)) ids.Add(m);
+                    if (m.PartyId == party && !m.Player.Equals(net.LocalIdentity)) members.Add(m);
                 // Players are added in Player table order, not party order.
                 foreach (var p in net.Conn.Db.Player.Iter())
-                    foreach (var m in ids)
+                    foreach (var m in members)
                         if (p.Identity.Equals(m.Player)) mates.Add(p);
             }
             // If there are several pending invites, the last one found wins.

@@ -490,11 +490,11 @@ namespace Custode.UI
             scroll = GUILayout.BeginScrollView(scroll);
             var title = HudKit.Label(18, HudKit.Gold, TextAnchor.UpperLeft);
             var text = new GUIStyle(HudKit.Label(15, HudKit.Parchment, TextAnchor.UpperLeft)) { wordWrap = true };
-            var small2 = new GUIStyle(HudKit.Label(13, new Color(0.8f, 0.72f, 0.55f), TextAnchor.UpperLeft)) { wordWrap = true };
-            if (tab == 0) GuideTab(title, text, small2);
-            else if (tab == 1) QuestTab(title, text, small2, u);
-            else if (tab == 2) ArtTab(title, text, small2, u);
-            else ChronicleTab(title, text, small2);
+            var small = new GUIStyle(HudKit.Label(13, new Color(0.8f, 0.72f, 0.55f), TextAnchor.UpperLeft)) { wordWrap = true };
+            if (tab == 0) GuideTab(title, text, small);
+            else if (tab == 1) QuestTab(title, text, small, u);
+            else if (tab == 2) ArtTab(title, text, small, u);
+            else ChronicleTab(title, text, small);
             GUILayout.EndScrollView();
             GUILayout.EndArea();
         }

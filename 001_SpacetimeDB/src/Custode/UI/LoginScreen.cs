@@ -525,10 +525,10 @@ namespace Custode.UI
                 }
 
                 GUI.enabled = step == Step.Form && !busy;
-                string go = step == Step.Waiting || busy ? "Un momento..." : (mode == Mode.Login ? "Entra" : "Mandami il codice");
+                string submitLabel = step == Step.Waiting || busy ? "Un momento..." : (mode == Mode.Login ? "Entra" : "Mandami il codice");
                 // The button is disabled while Waiting or busy, and because Enter also requires
                 // GUI.enabled, the keyboard cannot submit twice either.
-                if (GUI.Button(new Rect(x, y, fw, 38 * u), go) || (enter && GUI.enabled)) Submit(nm);
+                if (GUI.Button(new Rect(x, y, fw, 38 * u), submitLabel) || (enter && GUI.enabled)) Submit(nm);
                 y += 46 * u;
 
                 if (mode == Mode.Login)

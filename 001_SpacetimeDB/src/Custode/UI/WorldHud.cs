@@ -45,8 +45,8 @@ namespace Custode.UI
         int ctxKind;          // 0 niente, 1 esci portale, 2 entra portale, 3 casa, 4 erba, 5 acque
         uint ctxPortal;
         ulong ctxHerb;
-        AbilityDef defK, defO;
-        int rankK = 1;
+        AbilityDef defenseAbility, classArtAbility;
+        int defenseRank = 1;
         readonly float[] readyAt = new float[2];
         readonly float[] cdLen = new float[2];
         string weatherLine = "", bossLine = "";
@@ -107,7 +107,7 @@ namespace Custode.UI
                 }
             }
 
-            defK = null; defO = null; rankK = 1;
+            defenseAbility = null; classArtAbility = null; defenseRank = 1;
             PlayerCharacter me = WorldTables.Me(nm);
             if (me != null)
             {
@@ -115,11 +115,11 @@ namespace Custode.UI
                 {
                     // Ability keys are a prefix plus the class id: "k" is the defense slot (7) and
                     // "o" is the class art slot (8). With no match the slot shows "-".
-                    if (a.Key == "k" + me.ClassId) defK = a;
-                    else if (a.Key == "o" + me.ClassId) defO = a;
+                    if (a.Key == "k" + me.ClassId) defenseAbility = a;
+                    else if (a.Key == "o" + me.ClassId) classArtAbility = a;
                 }
                 foreach (PlayerSkill ps in nm.Conn.Db.PlayerSkill.Iter())
-                    if (ps.Player.Equals(nm.LocalIdentity) && ps.Key == "def") rankK = ps.Rank;
+                    if (ps.Player.Equals(nm.LocalIdentity) && ps.Key == "def") defenseRank = ps.Rank;
             }
 
             weatherLine = "";
@@ -171,7 +171,7 @@ namespace Custode.UI
 
         void Use(NetworkManager nm, int i)
         {
-            AbilityDef def = i == 0 ? defK : defO;
+            AbilityDef def = i == 0 ? defenseAbility : classArtAbility;
             // The cooldown is only tracked on this client (unscaled time), so it is a local
             // throttle. The server gets no say in it here.
             if (def == null || Time.unscaledTime < readyAt[i]) return;
@@ -181,7 +181,7 @@ namespace Custode.UI
             catch { return; }
             // Defense cooldown shrinks 6% per rank above 1: with Cd 300 (tenths of a second) and
             // rank 3, 30 s × 0.88 = 26.4 s. The class art uses no rank factor.
-            float basecd = def.Cd / 10f * (i == 0 ? (100 - 6 * (rankK - 1)) / 100f : 1f);
+            float basecd = def.Cd / 10f * (i == 0 ? (100 - 6 * (defenseRank - 1)) / 100f : 1f);
             // The class art always gets a fixed 2-second local cooldown whatever its Cd. The
             // defense is floored at 1 second, so a zero or tiny Cd still locks the slot briefly.
             cdLen[i] = Mathf.Max(1f, i == 0 ? basecd : 2f);
@@ -225,7 +225,7 @@ namespace Custode.UI
         string houseName = "";
         readonly List<InventoryItem> inv = new List<InventoryItem>();
         readonly List<HouseItem> chest = new List<HouseItem>();
-        Vector2 hs1, hs2;
+        Vector2 packScroll, chestScroll;
 
         void CloseHouse() { houseOpen = false; WorldTables.Lock(false); }
 
@@ -270,16 +270,16 @@ namespace Custode.UI
         void Slot(int i, float x, float y, float s, string key)
         {
             float u = HudKit.U;
-            AbilityDef def = i == 0 ? defK : defO;
+            AbilityDef def = i == 0 ? defenseAbility : classArtAbility;
             Rect r = new Rect(x, y, s, s);
             HudKit.Box(r, new Color(0.06f, 0.08f, 0.1f, 0.85f));
             HudKit.Frame(r, i == 0 ? new Color(0.45f, 0.75f, 1f) : new Color(0.55f, 0.9f, 0.55f), 1.5f * u);
             HudKit.Text(new Rect(r.x + 3f * u, r.y + 1f * u, 20f * u, 16f * u), key, 12, HudKit.Gold, TextAnchor.UpperLeft);
             if (def == null) { HudKit.Text(r, "-", 18, Color.gray, TextAnchor.MiddleCenter); return; }
             // Names are cut to 9 characters to fit the 58-unit slot.
-            string nm2 = def.Name.Length > 9 ? def.Name.Substring(0, 9) : def.Name;
-            HudKit.Text(new Rect(r.x, r.y + 4f * u, r.width, r.height - 8f * u), nm2, 11, Color.white, TextAnchor.MiddleCenter);
-            if (i == 0) HudKit.Text(new Rect(r.x, r.yMax - 16f * u, r.width - 3f * u, 15f * u), "G" + rankK, 10, new Color(0.8f, 0.9f, 1f), TextAnchor.LowerRight);
+            string shortName = def.Name.Length > 9 ? def.Name.Substring(0, 9) : def.Name;
+            HudKit.Text(new Rect(r.x, r.y + 4f * u, r.width, r.height - 8f * u), shortName, 11, Color.white, TextAnchor.MiddleCenter);
+            if (i == 0) HudKit.Text(new Rect(r.x, r.yMax - 16f * u, r.width - 3f * u, 15f * u), "G" + defenseRank, 10, new Color(0.8f, 0.9f, 1f), TextAnchor.LowerRight);
 
             float left = readyAt[i] - Time.unscaledTime;
             if (left > 0f && cdLen[i] > 0f)
@@ -298,7 +298,7 @@ namespace Custode.UI
             if (r.Contains(Event.current.mousePosition))
             {
                 string resn = def.Res == 0 ? "mana" : def.Res == 1 ? "vigore" : def.Res == 2 ? "furia" : "";
-                string txt = def.Name + (i == 0 ? "  (grado " + rankK + "/5, si perfeziona con Y)" : "  (fuori dal combattimento)")
+                string txt = def.Name + (i == 0 ? "  (grado " + defenseRank + "/5, si perfeziona con Y)" : "  (fuori dal combattimento)")
                     + "\n" + def.Text + (def.Cost > 0 ? "\nCosto: " + def.Cost + " " + resn : "") + "\nRicarica: " + WorldTables.Span(def.Cd);
                 GUIStyle sty = HudKit.Label(13, HudKit.Parchment, TextAnchor.UpperLeft);
                 sty.wordWrap = true;
@@ -375,7 +375,7 @@ namespace Custode.UI
             float colW = (W - 60f * u) * 0.5f, top = by + 40f * u;
             GUILayout.BeginArea(new Rect(r.x + 20f * u, top, colW, r.yMax - top - 16f * u));
             GUILayout.Label("ZAINO", HudKit.Label(16, HudKit.Gold, TextAnchor.UpperLeft));
-            hs1 = GUILayout.BeginScrollView(hs1);
+            packScroll = GUILayout.BeginScrollView(packScroll);
             foreach (InventoryItem it in inv)
             {
                 GUILayout.BeginHorizontal();
@@ -389,7 +389,7 @@ namespace Custode.UI
             GUILayout.EndArea();
             GUILayout.BeginArea(new Rect(r.x + 40f * u + colW, top, colW, r.yMax - top - 16f * u));
             GUILayout.Label("FORZIERE DI CASA (" + chest.Count + "/40)", HudKit.Label(16, HudKit.Gold, TextAnchor.UpperLeft));
-            hs2 = GUILayout.BeginScrollView(hs2);
+            chestScroll = GUILayout.BeginScrollView(chestScroll);
             foreach (HouseItem it in chest)
             {
                 GUILayout.BeginHorizontal();
