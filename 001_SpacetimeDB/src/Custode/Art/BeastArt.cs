@@ -34,7 +34,7 @@ namespace Custode.Art
             // Everything for the creature hangs under this one root. Removing it removes the whole
             // beast.
             var g = new GameObject("Bestia");
-            // The beast takes the animator's layer, and B passes that layer to every part, so all
+            // The beast takes the animator's layer, and Builder passes that layer to every part, so all
             // of it is drawn and culled like the normal body.
             g.layer = a.gameObject.layer;
             g.transform.SetParent(a.transform, false);
@@ -43,9 +43,9 @@ namespace Custode.Art
             st.Parts.Add(g);
             st.WeaponKind = 6;
             var rig = g.AddComponent<BeastRig>();
-            // B carries the root, the dress state and the layer, so every helper registers and
+            // Builder carries the root, the dress state and the layer, so every helper registers and
             // layers its objects the same way.
-            var b = new B { root = g.transform, st = st, layer = a.gameObject.layer };
+            var b = new Builder { root = g.transform, st = st, layer = a.gameObject.layer };
 
             switch (sp)
             {
@@ -62,7 +62,7 @@ namespace Custode.Art
         }
 
         // ----- forme semplici --------------------------------------------------------------
-        class B
+        class Builder
         {
             public Transform root;
             public DressState st;
@@ -124,7 +124,7 @@ namespace Custode.Art
             }
         }
 
-        static void Eyes(B b, Transform head, Color c, float x, float y, float z, float size)
+        static void Eyes(Builder b, Transform head, Color c, float x, float y, float z, float size)
         {
             // s is -1 then 1, which mirrors the part across x. The same pattern places ears, tusks
             // and claws.
@@ -134,7 +134,7 @@ namespace Custode.Art
 
         // ----- le sette bestie --------------------------------------------------------------
 
-        static void Wolf(B b, BeastRig rig)
+        static void Wolf(Builder b, BeastRig rig)
         {
             var fur = CharacterKit.Fur(new Color(0.50f, 0.50f, 0.54f));
             var mane = CharacterKit.Fur(new Color(0.80f, 0.79f, 0.76f));
@@ -172,7 +172,7 @@ namespace Custode.Art
             rig.Swing = 32f; rig.Bob = 0.03f;
         }
 
-        static void Boar(B b, BeastRig rig)
+        static void Boar(Builder b, BeastRig rig)
         {
             var skin = CharacterKit.Fur(new Color(0.32f, 0.23f, 0.17f));
             var dark = CharacterKit.Fur(new Color(0.15f, 0.11f, 0.09f));
@@ -214,7 +214,7 @@ namespace Custode.Art
             rig.Swing = 28f; rig.Bob = 0.025f;
         }
 
-        static void Deer(B b, BeastRig rig, int seed)
+        static void Deer(Builder b, BeastRig rig, int seed)
         {
             var fur = CharacterKit.Fur(new Color(0.62f, 0.43f, 0.27f));
             var belly = CharacterKit.Fur(new Color(0.90f, 0.84f, 0.72f));
@@ -261,7 +261,7 @@ namespace Custode.Art
             rig.Swing = 26f; rig.Bob = 0.035f;
         }
 
-        static void Hare(B b, BeastRig rig)
+        static void Hare(Builder b, BeastRig rig)
         {
             var fur = CharacterKit.Fur(new Color(0.62f, 0.52f, 0.40f));
             var pale = CharacterKit.Fur(new Color(0.95f, 0.94f, 0.92f));
@@ -290,7 +290,7 @@ namespace Custode.Art
             rig.Swing = 40f; rig.Hop = 0.08f;
         }
 
-        static void Crab(B b, BeastRig rig)
+        static void Crab(Builder b, BeastRig rig)
         {
             var shell = CharacterKit.Fur(new Color(0.85f, 0.32f, 0.18f));
             var belly = CharacterKit.Fur(new Color(0.95f, 0.6f, 0.4f));
@@ -333,7 +333,7 @@ namespace Custode.Art
             rig.Swing = 18f; rig.Bob = 0.01f;
         }
 
-        static void Leech(B b, BeastRig rig)
+        static void Leech(Builder b, BeastRig rig)
         {
             var flesh = CharacterKit.Fur(new Color(0.28f, 0.30f, 0.20f));
             var mouth = CharacterKit.Fur(new Color(0.45f, 0.10f, 0.12f));
@@ -360,7 +360,7 @@ namespace Custode.Art
             rig.Bob = 0.01f;
         }
 
-        static void Sheep(B b, BeastRig rig)
+        static void Sheep(Builder b, BeastRig rig)
         {
             var wool = CharacterKit.Fur(new Color(0.95f, 0.94f, 0.90f));
             var face = CharacterKit.Fur(new Color(0.16f, 0.17f, 0.20f));
