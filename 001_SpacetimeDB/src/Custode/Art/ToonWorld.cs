@@ -60,9 +60,9 @@ namespace Custode.Art
                        sn == "Universal Render Pipeline/Simple Lit" ||
                        sn == "Universal Render Pipeline/Baked Lit" ||
                        sn == "Standard";
-            // A render queue of 2500 or above (alpha test, transparent) is left unchanged, as are
+            // A render queue of 2450 or above (alpha test, transparent) is left unchanged, as are
             // other shaders.
-            if (!urp || m.renderQueue >= 2500)     // altro shader / alpha: lasciali
+            if (!urp || m.renderQueue >= 2450)     // altro shader / alpha: lasciali
             {
                 cache[m] = m;
                 return m;
